@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Grid;
+using Pelmeto.Utils;
+using Pelmeto.Properties;
+
+namespace Pelmeto
+{
+    public partial class FrmKonfigDok: FrmStandart
+    {
+        GridView gw;
+        System.Data.SqlClient.SqlDataAdapter adapter;
+
+        List<RepositoryEntry> listaRep;
+
+        public FrmKonfigDok()
+        {
+            InitializeComponent();
+            Icon = Resources.operacje_zbiorcze;
+            InicjalizacjaRepository();
+
+            gw = grid.MainView as GridView;
+            gw.OptionsView.ShowFooter = false;
+            gw.OptionsView.ShowGroupPanel = false;
+            gw.OptionsBehavior.Editable = true;
+            gw.CustomRowCellEdit += new CustomRowCellEditEventHandler(gw_CustomRowCellEdit);
+
+            try
+            {
+#pragma warning disable CA2100
+                // The select text is empty because only UpdateCommand is used. There are no insert
+                // or delete commands, which is why the grid is opened without add and delete.
+                adapter = new System.Data.SqlClient.SqlDataAdapter("", MsSqlU.Connection);
+                string UpdateProcedureName =
+                    "UPDATE [" + eTabl.Zzzqa_Inv_UstawieniaDok + "] SET " +
+                    "[" + SqlColumns.SettingsDokColumns.UdIdSzabl + "] = @" + SqlColumns.SettingsDokColumns.UdIdSzabl +
+                    ", [" + SqlColumns.SettingsDokColumns.UdWzorzecId + "] = @" + SqlColumns.SettingsDokColumns.UdWzorzecId +
+                    ", [" + SqlColumns.SettingsDokColumns.UdWysylaj + "] = @" + SqlColumns.SettingsDokColumns.UdWysylaj +
+                    " WHERE [" + SqlColumns.SettingsDokColumns.UdId + "] = @" + SqlColumns.SettingsDokColumns.UdId;
+
+                System.Data.SqlClient.SqlCommand upd = new System.Data.SqlClient.SqlCommand
+                    (UpdateProcedureName, MsSqlU.Connection);
+
+                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdIdSzabl, SqlDbType.Int, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl));
+                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdWzorzecId, SqlDbType.Int, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId));
+                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdWysylaj, SqlDbType.Bit, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWysylaj));
+                // The source column is named literally, so the grid's table must contain a column
+                // called "Id".
+                var type_Id =  upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdId, SqlDbType.Int, 0, "Id");
+                // Original version, so the WHERE clause matches the Id the row was loaded with
+                // even if the Id value was edited in the grid.
+                type_Id.SourceVersion = DataRowVersion.Original;
+
+                adapter.UpdateCommand = upd;
+#pragma warning restore CA2100
+            }
+            catch (Exception ex)
+            {
+                MsgU.ErrorStandart(ex.Message);
+            }
+        }
+
+        private void InicjalizacjaRepository()
+        {
+            try
+            {
+                listaRep = new List<RepositoryEntry>(13); 
+                listaRep.Add(new RepositoryEntry(101, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(117, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(118, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(107, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(121, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(122, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(106, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(24, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(104, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(123, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(115, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(131, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(132, new RepositoryItemLookUpEdit()));
+                listaRep.Add(new RepositoryEntry(102, new RepositoryItemLookUpEdit()));
+
+                foreach (var l in listaRep)
+                {
+                    // Fills each lookup with the patterns of its own type.
+                    PatternLookups.WzorceToLookUpRepository(l.typWzorca, l.look);
+                }
+            }
+            catch (Exception ex)
+            {
+                MsgU.ErrorStandart(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Each layout cell gets the lookup for its own row's pattern type, so the list offers only
+        /// layouts of that type.
+        /// </summary>
+        void gw_CustomRowCellEdit(object sender, CustomRowCellEditEventArgs e)
+        {
+            try
+            {
+                if (e.Column.FieldName == SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId))
+                {
+                    // The pattern type column must hold a non-null int, or this cast throws.
+                    var typWzorca = (int)gw.GetRowCellValue(e.RowHandle, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecTyp));
+                    // Every pattern type that can appear in the grid needs an entry in listaRep.
+                    // Otherwise Find returns null, and the error is shown for that cell.
+                    e.RepositoryItem = listaRep.Find(x => x.typWzorca == typWzorca).look;
+                }
+            }
+            catch (Exception ex)
+            {
+                MsgU.ErrorStandart(ex.Message);
+            }
+        }
+
+        private void FrmKonfigDok_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                tab.KonfigDokToGrid(grid, add: false, del: false, adapter: adapter);
+            }
+            catch (Exception ex)
+            {
+                MsgU.ErrorStandart(ex.Message);
+            }
+        }
+
+        private void FrmKonfigDok_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            try
+            {
+                // Only OK validates and saves; any other close discards the edits.
+                if (DialogResult == DialogResult.OK)
+                {
+                    if (SprawdzGrid())
+                        UpdateGrid();
+                    else
+                        e.Cancel = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                MsgU.ErrorStandart(ex.Message);
+            }
+        }
+
+        void UpdateGrid()
+        {
+            DataTable table = grid.DataSource as DataTable;
+            if (table != null)
+            {
+                adapter.Update(table);
+            }
+        }
+
+        bool SprawdzGrid()
+        {
+            DataTable table = grid.DataSource as DataTable;
+            bool wynik = true;
+            // Does not stop at the first bad row, so every invalid row gets its errors marked.
+            foreach (DataRow wiersz in table.Rows)
+                if (!SprawdzWiersz(wiersz))
+                    wynik = false;
+
+            return wynik;
+        }
+
+        bool SprawdzWiersz(DataRow row)        
+        {
+            bool wynik = true;
+            // Drops errors left from an earlier failed attempt once the row has been corrected.
+            row.ClearErrors();
+            // Rows not set to be sent are never checked.
+            if ((bool)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWysylaj)])
+            {
+                // 0 means no message template was chosen.
+                if ((int)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl)] == 0)
+                {
+                    wynik = false;
+                    row.SetColumnError(SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl), "Nie wybrano szablonu wiadomości");
+                }
+                // 0 means no print layout was chosen.
+                if ((int)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId)] == 0)
+                {
+                    wynik = false;
+                    row.SetColumnError(SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId), "Nie wybrano wzorca wydruku");
+                }
+            }
+            return wynik;
+        }
+
+        /// <summary>
+        /// Pairs a pattern type with the lookup editor listing patterns of that type.
+        /// </summary>
+        private class RepositoryEntry
+        {
+            public RepositoryItemLookUpEdit look;
+            public int typWzorca;
+
+            public RepositoryEntry(int TypWzorca, RepositoryItemLookUpEdit Look)
+            {
+                typWzorca = TypWzorca;
+                look = Look;
+            }
+        }
+    }
+}
