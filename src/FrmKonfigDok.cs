@@ -36,20 +36,20 @@ namespace Pelmeto
                 adapter = new System.Data.SqlClient.SqlDataAdapter("", MsSqlU.Connection);
                 string UpdateProcedureName =
                     "UPDATE [" + eTabl.Zzzqa_Inv_UstawieniaDok + "] SET " +
-                    "[" + SqlColumns.SettingsDokColumns.UdIdSzabl + "] = @" + SqlColumns.SettingsDokColumns.UdIdSzabl +
-                    ", [" + SqlColumns.SettingsDokColumns.UdWzorzecId + "] = @" + SqlColumns.SettingsDokColumns.UdWzorzecId +
-                    ", [" + SqlColumns.SettingsDokColumns.UdWysylaj + "] = @" + SqlColumns.SettingsDokColumns.UdWysylaj +
-                    " WHERE [" + SqlColumns.SettingsDokColumns.UdId + "] = @" + SqlColumns.SettingsDokColumns.UdId;
+                    "[" + t.ud.UdIdSzabl + "] = @" + t.ud.UdIdSzabl +
+                    ", [" + t.ud.UdWzorzecId + "] = @" + t.ud.UdWzorzecId +
+                    ", [" + t.ud.UdWysylaj + "] = @" + t.ud.UdWysylaj +
+                    " WHERE [" + t.ud.UdId + "] = @" + t.ud.UdId;
 
                 System.Data.SqlClient.SqlCommand upd = new System.Data.SqlClient.SqlCommand
                     (UpdateProcedureName, MsSqlU.Connection);
 
-                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdIdSzabl, SqlDbType.Int, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl));
-                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdWzorzecId, SqlDbType.Int, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId));
-                upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdWysylaj, SqlDbType.Bit, 0, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWysylaj));
+                upd.Parameters.Add("@" + t.ud.UdIdSzabl, SqlDbType.Int, 0, t.Get(t.ud.UdIdSzabl));
+                upd.Parameters.Add("@" + t.ud.UdWzorzecId, SqlDbType.Int, 0, t.Get(t.ud.UdWzorzecId));
+                upd.Parameters.Add("@" + t.ud.UdWysylaj, SqlDbType.Bit, 0, t.Get(t.ud.UdWysylaj));
                 // The source column is named literally, so the grid's table must contain a column
                 // called "Id".
-                var type_Id =  upd.Parameters.Add("@" + SqlColumns.SettingsDokColumns.UdId, SqlDbType.Int, 0, "Id");
+                var type_Id =  upd.Parameters.Add("@" + t.ud.UdId, SqlDbType.Int, 0, "Id");
                 // Original version, so the WHERE clause matches the Id the row was loaded with
                 // even if the Id value was edited in the grid.
                 type_Id.SourceVersion = DataRowVersion.Original;
@@ -103,10 +103,10 @@ namespace Pelmeto
         {
             try
             {
-                if (e.Column.FieldName == SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId))
+                if (e.Column.FieldName == t.Get(t.ud.UdWzorzecId))
                 {
                     // The pattern type column must hold a non-null int, or this cast throws.
-                    var typWzorca = (int)gw.GetRowCellValue(e.RowHandle, SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecTyp));
+                    var typWzorca = (int)gw.GetRowCellValue(e.RowHandle, t.Get(t.ud.UdWzorzecTyp));
                     // Every pattern type that can appear in the grid needs an entry in listaRep.
                     // Otherwise Find returns null, and the error is shown for that cell.
                     e.RepositoryItem = listaRep.Find(x => x.typWzorca == typWzorca).look;
@@ -122,7 +122,7 @@ namespace Pelmeto
         {
             try
             {
-                tab.KonfigDokToGrid(grid, add: false, del: false, adapter: adapter);
+                tab.KonfigDokToGrid(grid, saveLayout: false, restoreLayout: false, adapter: adapter);
             }
             catch (Exception ex)
             {
@@ -176,19 +176,19 @@ namespace Pelmeto
             // Drops errors left from an earlier failed attempt once the row has been corrected.
             row.ClearErrors();
             // Rows not set to be sent are never checked.
-            if ((bool)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWysylaj)])
+            if ((bool)row[t.Get(t.ud.UdWysylaj)])
             {
                 // 0 means no message template was chosen.
-                if ((int)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl)] == 0)
+                if ((int)row[t.Get(t.ud.UdIdSzabl)] == 0)
                 {
                     wynik = false;
-                    row.SetColumnError(SqlColumns.Get(SqlColumns.SettingsDokColumns.UdIdSzabl), "Nie wybrano szablonu wiadomości");
+                    row.SetColumnError(t.Get(t.ud.UdIdSzabl), "Nie wybrano szablonu wiadomości");
                 }
                 // 0 means no print layout was chosen.
-                if ((int)row[SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId)] == 0)
+                if ((int)row[t.Get(t.ud.UdWzorzecId)] == 0)
                 {
                     wynik = false;
-                    row.SetColumnError(SqlColumns.Get(SqlColumns.SettingsDokColumns.UdWzorzecId), "Nie wybrano wzorca wydruku");
+                    row.SetColumnError(t.Get(t.ud.UdWzorzecId), "Nie wybrano wzorca wydruku");
                 }
             }
             return wynik;

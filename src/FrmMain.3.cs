@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Pelmeto.Utils;
 using static Pelmeto.Utils.gtU;
-using static SqlColumns;
+using SettingsColumns = Pelmeto.t.us; using StatusDokColumns = Pelmeto.t.sd; using SettingsDokColumns = Pelmeto.t.ud; using AddressColumns = Pelmeto.t.adr; using Globals = Pelmeto.glo;
 using DevExpress.XtraBars;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraGrid.Columns;

@@ -1,7 +1,4 @@
 using EASendMail;
-using QInvoice;
-using QInvoice2Mail.Forms;
-using Pelmeto.Helper;
 using Pelmeto.Utils;
 using System.Data.SqlClient;
 using System.Windows.Forms;

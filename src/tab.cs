@@ -229,11 +229,11 @@ namespace Pelmeto
                                 " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                                 " if " + Environment.NewLine + typyDok + Environment.NewLine +
                                 " begin" + Environment.NewLine +
-                                " select TOP 1 @jest_triggerek = ("+t.sd.SdId+") from "+eTabl.Zzzqa_Inv_StatusDok+" where "+t.sd.SdIdDok+" = @dok_Id and ("+t.sd.SdStatus+" = "+(int)eStatusDok.DodanyDoKolejki+" or "+t.sd.SdStatus+" = "+(int)eStatusDok.Zmodyfikowany+")" + Environment.NewLine +
+                                " select TOP 1 @jest_triggerek = ("+t.sd.SdId+") from "+eTabl.Zzzqa_Inv_StatusDok+" where "+t.sd.SdIdDok+" = @dok_Id and ("+t.sd.SdStatus+" = "+(int)eStatusDok.Niewysl+" or "+t.sd.SdStatus+" = "+(int)eStatusDok.ZmodyfNiewysl+")" + Environment.NewLine +
                                 " if (@jest_triggerek is null) " + Environment.NewLine +
                                 " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "("+t.sd.SdIdDok+", "+t.sd.SdStatus+", "+t.sd.SdDataStatusu+") " + Environment.NewLine +
-                                " VALUES (@dok_id, " + (int)eStatusDok.DodanyDoKolejki + ", GETDATE()) " + Environment.NewLine +
-                                " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "+t.sd.SdStatus+" = "+(int)eStatusDok.DodanyDoKolejki+", "+t.sd.SdDataStatusu+" = GETDATE() WHERE "+t.sd.SdId+" = @jest_triggerek" + Environment.NewLine +
+                                " VALUES (@dok_id, " + (int)eStatusDok.Niewysl + ", GETDATE()) " + Environment.NewLine +
+                                " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "+t.sd.SdStatus+" = "+(int)eStatusDok.Niewysl+", "+t.sd.SdDataStatusu+" = GETDATE() WHERE "+t.sd.SdId+" = @jest_triggerek" + Environment.NewLine +
                                 " end" + Environment.NewLine;
                     MsSqlU.ExeCom(zapytanie);
 
@@ -248,10 +248,10 @@ namespace Pelmeto
                                 " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                                 " if " + Environment.NewLine + typyDok + Environment.NewLine +
                                 " begin" + Environment.NewLine +
-                                " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.Zmodyfikowany + ")" + Environment.NewLine +
+                                " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                                 " if (@jest_triggerek is null) " + Environment.NewLine +
                                 " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
-                                " VALUES (@dok_id, " + (int)eStatusDok.Zmodyfikowany + ", GETDATE()) " + Environment.NewLine +
+                                " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE()) " + Environment.NewLine +
                                 " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
                                 " end" + Environment.NewLine;
                     MsSqlU.ExeCom(zapytanie);
@@ -488,11 +488,11 @@ namespace Pelmeto
                         " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDok + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.Zmodyfikowany + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
-                        " VALUES (@dok_id, " + (int)eStatusDok.DodanyDoKolejki + ", GETDATE()) " + Environment.NewLine +
-                        " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + ", " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
+                        " VALUES (@dok_id, " + (int)eStatusDok.Niewysl + ", GETDATE()) " + Environment.NewLine +
+                        " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + ", " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
 
@@ -504,10 +504,10 @@ namespace Pelmeto
                         " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDok + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.Zmodyfikowany + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
-                        " VALUES (@dok_id, " + (int)eStatusDok.Zmodyfikowany + ", GETDATE()) " + Environment.NewLine +
+                        " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE()) " + Environment.NewLine +
                         " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
@@ -762,11 +762,11 @@ namespace Pelmeto
                         " select @dok_id = " + gtU.nzf.nz_Id + " , @typ = " + gtU.nzf.nz_Typ + " from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDokFin + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.Zmodyfikowany + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ", " + t.sd.SdTypDok + ") " + Environment.NewLine +
-                        " VALUES (@dok_id, " + (int)eStatusDok.DodanyDoKolejki + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
-                        " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + ", " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
+                        " VALUES (@dok_id, " + (int)eStatusDok.Niewysl + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
+                        " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + ", " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
 
@@ -778,10 +778,10 @@ namespace Pelmeto
                         " select @dok_id = " + gtU.nzf.nz_Id + " , @typ = " + gtU.nzf.nz_Typ + " from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDokFin + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.DodanyDoKolejki + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.Zmodyfikowany + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ", " + t.sd.SdTypDok + ") " + Environment.NewLine +
-                        " VALUES (@dok_id, " + (int)eStatusDok.Zmodyfikowany + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
+                        " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
                         " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET " + t.sd.SdDataStatusu + " = GETDATE() WHERE " + t.sd.SdId + " = @jest_triggerek" + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
@@ -968,10 +968,10 @@ namespace Pelmeto
                                 " if (" + Environment.NewLine + typyDok + Environment.NewLine + ") " + Environment.NewLine +
                                 " and (@status = 0 or @status = 2)" + Environment.NewLine +
                                 " begin" + Environment.NewLine +
-                                " select TOP 1 @jest_triggerek = ("+t.sd.SdId+") from "+eTabl.Zzzqa_Inv_StatusDok+" where "+t.sd.SdIdDok+" = @dok_Id and ("+t.sd.SdStatus+" = "+(int)eStatusDok.DodanyDoKolejki+" or "+t.sd.SdStatus+" = "+(int)eStatusDok.Zmodyfikowany+")" + Environment.NewLine +
+                                " select TOP 1 @jest_triggerek = ("+t.sd.SdId+") from "+eTabl.Zzzqa_Inv_StatusDok+" where "+t.sd.SdIdDok+" = @dok_Id and ("+t.sd.SdStatus+" = "+(int)eStatusDok.Niewysl+" or "+t.sd.SdStatus+" = "+(int)eStatusDok.ZmodyfNiewysl+")" + Environment.NewLine +
                                 " if (@jest_triggerek is null) " + Environment.NewLine +
                                 " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
-                                " VALUES (@dok_id, " + (int)eStatusDok.Zmodyfikowany + ", GETDATE()) " + Environment.NewLine +
+                                " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE()) " + Environment.NewLine +
                                 " else  UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "+t.sd.SdDataStatusu+" = GETDATE() WHERE "+t.sd.SdId+" = @jest_triggerek" + Environment.NewLine +
                                 " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
@@ -1106,7 +1106,7 @@ namespace Pelmeto
                 {
                     GridView gw = grid.MainView as GridView;
 
-                    zapytanie = "SELECT " + t.sz.SzId + " AS 'Id', " + t.sz.SzNazwa + " AS 'Nazwa' FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Mail + " ORDER BY 'Nazwa'";
+                    zapytanie = "SELECT " + t.sz.SzId + " AS 'Id', " + t.sz.SzNazwa + " AS 'Nazwa' FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Email + " ORDER BY 'Nazwa'";
                     DataTable dt = MsSqlU.ExeComToDataTable(zapytanie);
                     // Only mail templates are offered. ConstU.NieWybrCombo is passed for the
                     // unselected entry.
@@ -1416,7 +1416,7 @@ namespace Pelmeto
         /// </summary>
         public static void SzablonySmsToLookUp(LookUpEdit look, int typSzabl, string zerowyWiersz)
         {
-            string zapytanie = "SELECT " + t.sz.SzId + " AS 'Id', " + t.sz.SzNazwa + " AS 'Nazwa' FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzTypWiad + " = " + (int)en.TypWiad.SMS + " AND " + t.sz.SzTypSzabl + " = " + typSzabl + " ORDER BY " + t.sz.SzNazwa + "";
+            string zapytanie = "SELECT " + t.sz.SzId + " AS 'Id', " + t.sz.SzNazwa + " AS 'Nazwa' FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Sms + " AND " + t.sz.SzTypSzabl + " = " + typSzabl + " ORDER BY " + t.sz.SzNazwa + "";
             DataTable dt = MsSqlU.ExeComToDataTable(zapytanie);
             DevU.TableToLookUp(dt, look, zerowyWiersz, 0);
         }

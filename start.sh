@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Starts the SQL Server and SMS gateway stand-ins, then the program under the current DISPLAY.
+set -e
+cd "$(dirname "$0")"
+export MONO_IOMAP=all PELMETO_SMS_URL=http://127.0.0.1:8081
+dotnet build Pelmeto.sln -v q -nologo
+mkdir -p data/sms
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll --port 1433 --data data --schema stubs/InsERT/Subiekt.sql &
+sql=$!
+dotnet stubs/SmsGateway/bin/Debug/net10.0/SmsGatewayStandIn.dll --port 8081 --data data/sms &
+sms=$!
+trap 'kill $sql $sms 2>/dev/null' EXIT
+sleep 3
+cd src/bin/Debug/net48 && mono Pelmeto.exe "$@"

@@ -1,0 +1,282 @@
+// The parts the jobs rest on: the stand-ins, mail and SMS, the connection dialog, the progress form, the
+// connection settings file and the password coding.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraRichEdit;
+using Pelmeto.Utils;
+using Xunit;
+
+namespace Pelmeto.Tests
+{
+    [Collection("S")]
+    public class CzesciTesty
+    {
+        readonly Srodowisko env;
+        public CzesciTesty(Srodowisko env) { this.env = env; }
+
+        [Fact]
+        public void SqlServerTworzyIAktualizujeTabeleATriggeryPiszaStatusy()
+        {
+            // tab.UtworzTabele and the Konwersja chain ran in the fixture, through SqlClient
+            Assert.Equal("1.16.0", env.Sql("SELECT UsWersja FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1"));
+            foreach (string tabela in new[] { "Zzzqa_Inv_StatusDok", "Zzzqa_Inv_UstawieniaDok", "Zzzqa_Inv_Szablony", "Zzzqa_Inv_Pamietanie", "Zzzqa_Inv_Uprawnienia", "Zzzqa_Inv_UstawieniaSms", "Zzzqa_Inv_SferaBledy" })
+                Assert.False(env.Sql("SELECT OBJECT_ID('" + tabela + "')") is DBNull, tabela);
+            Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaDok")) > 0);
+            Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_SferaBledy")) > 0);
+
+            // insert: a new document of a watched type gets status 2, one of another type none
+            int id = Convert.ToInt32(env.Sql("INSERT INTO dok__Dokument (dok_Typ, dok_Podtyp, dok_NrPelnyOryg) VALUES (2, 0, 'FS 900/2026'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+            int inny = Convert.ToInt32(env.Sql("INSERT INTO dok__Dokument (dok_Typ, dok_Podtyp, dok_NrPelnyOryg) VALUES (99, 0, 'X 1'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+            DataTable st = env.Tabela("SELECT SdStatus FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", id);
+            Assert.Equal(new[] { 2 }, st.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+            Assert.Equal(0, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", inny)));
+
+            // update: the open row keeps its status; once sent, a change opens a new row with status 6
+            env.Sql("UPDATE dok__Dokument SET dok_UwagiStopka = 'a' WHERE dok_Id = @p0", id);
+            Assert.Equal(1, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", id)));
+            env.Sql("UPDATE Zzzqa_Inv_StatusDok SET SdStatus = 5 WHERE SdIdDok = @p0", id);
+            env.Sql("UPDATE dok__Dokument SET dok_UwagiStopka = 'b' WHERE dok_Id = @p0", id);
+            Assert.Equal(new[] { 5, 6 }, env.Tabela("SELECT SdStatus FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0 ORDER BY SdId", id).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+
+            // delete: the document's statuses go with it
+            env.Sql("DELETE FROM dok__Dokument WHERE dok_Id = @p0", id);
+            Assert.Equal(0, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", id)));
+        }
+
+        [Fact]
+        public void SubiektDrukujeDokumentDoPdfZNumeremABrakujacyIdRzucaWyjatek()
+        {
+            Dane.Przygotuj(env);
+            int id = Dane.Dokument(env, "FS 77/PDF/2026", 2, 0, Dane.Klient(env, "PDFKLIENT", "pdf@klient.test"));
+            string plik = Path.Combine(env.Temp, "dok.pdf");
+            env.Ui(() =>
+            {
+                InsERT.SuDokument dok = Sfera.Subiekt.Dokumenty.Wczytaj(id) as InsERT.SuDokument;
+                dok.DrukujDoPliku(plik, InsERT.TypPlikuEnum.gtaTypPlikuPdf);
+                dok.Zamknij();
+                Assert.ThrowsAny<Exception>(() => Sfera.Subiekt.Dokumenty.Wczytaj(987654));
+            });
+            string pdf = Dane.TekstPdf(plik);
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Contains("FS 77/PDF/2026", pdf);
+        }
+
+        [Fact]
+        public void DevExpress_UkladSiatkiZaznaczenieWierszaLookupICheckedCombo()
+        {
+            int kh = Dane.Klient(env, "DEVX", "devx@klient.test", null, 1);
+            env.Ui(() =>
+            {
+                Form f = new Form { Size = new Size(700, 500) };
+                GridPodstawowy g1 = new GridPodstawowy { Dock = DockStyle.Top, Height = 180 }, g2 = new GridPodstawowy { Dock = DockStyle.Top, Height = 180 };
+                TextBox inne = new TextBox { Dock = DockStyle.Bottom };
+                LookUpEdit look = new LookUpEdit { Dock = DockStyle.Bottom };
+                CheckedComboBoxEdit combo = new CheckedComboBoxEdit { Dock = DockStyle.Bottom };
+                f.Controls.AddRange(new Control[] { g1, g2, inne, look, combo });
+                f.Show();
+                try
+                {
+                    // layout saved to the view's row and restored into another grid
+                    string sql = "SELECT kh_Id AS Id, kh_Symbol AS Symbol, kh_EMail AS Email FROM kh__Kontrahent ORDER BY kh_Id";
+                    Assert.True(MsSqlU.ExeComToGrid(sql, g1, true));
+                    GridView v1 = (GridView)g1.MainView;
+                    v1.Columns["Symbol"].Width = 190;
+                    v1.Columns["Email"].Visible = false;
+                    v1.Columns["Symbol"].VisibleIndex = 0;
+                    tab.PamietanieToDataRow(eTabl.adr__Ewid);
+                    tab.SaveGridLayout(eTabl.adr__Ewid, v1);
+                    Assert.True(MsSqlU.ExeComToGrid(sql, g2, true));
+                    GridView v2 = (GridView)g2.MainView;
+                    tab.RestoreGridLayout(eTabl.adr__Ewid, v2);
+                    Assert.Equal(new object[] { 190, false, 0, 1 }, new object[] { v2.Columns["Symbol"].Width, v2.Columns["Email"].Visible, v2.Columns["Symbol"].VisibleIndex, v2.Columns["colCheck"].VisibleIndex });
+
+                    // the user ticks a row's check box (the cell's click), then moves on; only the check column can be edited
+                    DataGridView d = g1.Controls.OfType<DataGridView>().Single();
+                    DataTable dt = (DataTable)g1.DataSource;
+                    int wiersz = Enumerable.Range(0, v1.RowCount).Single(i => Convert.ToInt32(v1.GetRowCellValue(i, "Id")) == kh);
+                    DataGridViewColumn kol = d.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "colCheck");
+                    Assert.True(d.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Symbol").ReadOnly);
+                    Assert.False(kol.ReadOnly);
+                    d.FirstDisplayedScrollingRowIndex = wiersz;
+                    Rectangle k = d.GetCellDisplayRectangle(kol.Index, wiersz, false);
+                    MouseEventArgs klik = new MouseEventArgs(MouseButtons.Left, 1, k.Left + k.Width / 2, k.Top + k.Height / 2, 0);
+                    foreach (string zd in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                        Srodowisko.Wywolaj(d, zd, klik);
+                    inne.Focus();
+                    Assert.Equal(new[] { kh }, dt.Select("colCheck = 'true'").Select(r => Convert.ToInt32(r["Id"])));
+
+                    // lookup: the value of the row picked, and the row of the value given
+                    DevU.TableToLookUp(MsSqlU.ExeComToDataTable("SELECT ckh_Id AS Id, ckh_Nazwa AS Nazwa FROM sl_CechaKh ORDER BY ckh_Id"), look, "(brak)", 1);
+                    Assert.Equal(new object[] { 1, "E-faktura" }, new object[] { Convert.ToInt32(look.EditValue), look.Text });
+                    look.ItemIndex = 0;
+                    Assert.Equal(0, Convert.ToInt32(look.EditValue));
+
+                    // checked combo: its value is the ticked ids as text, shown by their names
+                    gtU.c.CechyKhToCheckCombo(combo, "1");
+                    Assert.Equal(new object[] { "1", "E-faktura" }, new object[] { combo.EditValue.ToString(), combo.Text });
+                    combo.EditValue = "-1, 1";
+                    Assert.Equal(new[] { "-1", "1" }, combo.EditValue.ToString().Split(',').Select(x => x.Trim()).OrderBy(x => x, StringComparer.Ordinal));
+                    Assert.Contains("(bez cech)", combo.Text);
+                }
+                finally
+                {
+                    f.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void RichEdit_ZamianaWszystkichZachowujeFormatIDajeHtml()
+        {
+            env.Ui(() =>
+            {
+                RichEditControl r = new RichEditControl();
+                r.RtfText = @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 Faktura <Dokument - Numer> i {\b <Dokument - Numer>} koniec\par}";
+                r.Document.ReplaceAll(new Regex(Regex.Escape("<Dokument - Numer>")), "FV 7/2026");
+                Assert.Equal("Faktura FV 7/2026 i FV 7/2026 koniec", r.Text.Trim());
+                Assert.Contains("FV 7/2026", r.RtfText);
+                Assert.Contains(@"\b", r.RtfText);
+                string html = r.HtmlText;
+                Assert.Contains("FV 7/2026", html);
+                Assert.True(html.Contains("<b") || html.Contains("<strong") || html.Contains("bold"), html);
+            });
+        }
+
+        [Fact]
+        public void MailZZalacznikiemIKopiaDochodziDoSerweraSmtp()
+        {
+            Dane.Przygotuj(env);
+            env.Sql("UPDATE Zzzqa_Inv_Ustawienia SET UsMailBezKopii = 0, UsMailKopii = 'kopia@firma.test', UsMailBezKopiiUkr = 0, UsMailCopyUkr = 'ukryta@firma.test' WHERE UsId = 1");
+            string zal = Path.Combine(env.Temp, "Zalacznik_FV-1.pdf");
+            File.WriteAllText(zal, "%PDF-1.4 zalacznik");
+            env.Ui(() =>
+            {
+                glo.richEdit = new DevExpress.XtraRichEdit.RichEditControl();
+                DataRow ust = MsSqlU.ExeComToDataRow("SELECT * FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1");
+                Sfera.WyslijEmail(ust, new List<string> { "odbiorca@klient.test" }, "Temat MAIL-CZESC", @"{\rtf1\ansi Tresc wiadomosci HTML-CZESC\par}",
+                    true, true, EASendMail.MailPriority.High, new List<string> { zal });
+            });
+            string m = env.CzekajNaMail("MAIL-CZESC");
+            Assert.Contains("odbiorca@klient.test", m);
+            Assert.Contains("kopia@firma.test", m.Split('\n').First(l => l.StartsWith("Cc:", StringComparison.OrdinalIgnoreCase)));
+            Assert.Contains("recip: ukryta@firma.test", m);
+            Assert.Contains("Disposition-Notification-To", m);
+            Assert.Contains("text/html", m);
+            Assert.Contains("Zalacznik_FV-1.pdf", m);
+        }
+
+        [Fact]
+        public void SmsPrzezSmsUDochodziDoBramkiAStatusWracaZNiej()
+        {
+            SmsU.SmsIdent sms = SmsU.WyslijSms(SmsU.OperatorSms.SMSAPI, SmsU.FormatNumerow.FormatKrajowy2, "login", "haslo", "+48 601-234-567", "Faktura SMS-CZESC", "Firma", "");
+            Assert.NotEqual("", sms.Id);
+            string zapis = File.ReadAllText(Path.Combine(env.Temp, "sms", "sms.txt"));
+            Assert.Contains("48601234567", zapis);
+            Assert.Contains("SMS-CZESC", Uri.UnescapeDataString(zapis));
+            Assert.Equal("QUEUED", SmsU.GetStatus(SmsU.OperatorSms.SMSAPI, sms.Id, "login", "haslo", ""));
+            Assert.Equal("DELIVERED", SmsU.GetStatus(SmsU.OperatorSms.SMSAPI, sms.Id, "login", "haslo", ""));
+            Assert.ThrowsAny<Exception>(() => SmsU.WyslijSms(SmsU.OperatorSms.SMSAPI, SmsU.FormatNumerow.FormatKrajowy2, "login", "haslo", "12", "x", "", ""));
+        }
+
+        [Fact]
+        public void OknoPolaczeniaZBlednymSerweremZostajeOtwarteIMowiOBledzie()
+        {
+            Config cfg = new Config { msServer = env.Serwer, msDatabase = Srodowisko.Baza, msUser = "sa", msPassword = SzyfrHaslaU.ZaKoduj("x") };
+            int krok = 0;
+            bool otwartePoBledzie = false;
+            int bledy = env.Dialogi.Count;
+            env.PrzyOknie = f =>
+            {
+                if (!(f is FrmStart)) return;
+                if (krok == 0)
+                {
+                    krok = 1;
+                    Srodowisko.Pole<TextEdit>(f, "txtSerwer").Text = "127.0.0.1,1";
+                    Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
+                }
+                else if (krok == 1 && env.Dialogi.Skip(bledy).Any(d => d.Contains("Nie udało się połączyć")))
+                {
+                    krok = 2;
+                    otwartePoBledzie = f.Visible;
+                    f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            try
+            {
+                DialogResult w = env.Ui(() => new FrmStart("Test", cfg, true).ShowDialog(), 60);
+                Assert.Equal(2, krok);
+                Assert.True(otwartePoBledzie);
+                Assert.Equal(DialogResult.Cancel, w);
+                Assert.Equal(env.Serwer, cfg.msServer);
+            }
+            finally
+            {
+                env.PrzyOknie = null;
+                env.Ui(() => env.Polacz(Srodowisko.Baza));
+            }
+        }
+
+        [Fact]
+        public void PasekPostepuPrzeprowadzaPraceDoKonca()
+        {
+            List<string> kroki = new List<string>();
+            Func<Action<WorkerPasek>, DialogResult> uruchom = praca => env.Ui(() =>
+            {
+                FrmPasekPostepu frm = new FrmPasekPostepu("Test");
+                frm.Worker.ListaObiektow.Add(3);
+                frm.Worker.DoWork += (s, e) => praca((WorkerPasek)s);
+                return frm.ShowDialog();
+            }, 60);
+
+            Assert.Equal(DialogResult.OK, uruchom(w =>
+            {
+                int n = (int)w.ListaObiektow[0];
+                for (int i = 1; i <= n; i++)
+                {
+                    Thread.Sleep(100);
+                    w.ReportProgress(i * 100 / n, "Krok " + i);
+                    lock (kroki) kroki.Add("Krok " + i);
+                }
+            }));
+            Assert.Equal(new[] { "Krok 1", "Krok 2", "Krok 3" }, kroki);
+
+            Assert.Equal(DialogResult.Abort, uruchom(w => { throw new Exception("Praca przerwana BLAD-PASKA"); }));
+            Assert.Contains(env.Dialogi, d => d.Contains("BLAD-PASKA"));
+        }
+
+        [Fact]
+        public void PlikUstawienPolaczeniaIHasloWracajaTakieSameJakZapisane()
+        {
+            Config zapisany = SaverConfigU.config;
+            try
+            {
+                Config c = new Config { msServer = "127.0.0.1,1499", msDatabase = "Firma_Ąę", msAutenty = false, msUser = "operator", msPassword = SzyfrHaslaU.ZaKoduj("Hasło:ż;\"<x>") };
+                Assert.True(SaverConfigU.SaveToFile(c));
+                Config w = new Config();
+                Assert.True(SaverConfigU.LoadFromFile(ref w));
+                Assert.Equal(new object[] { c.msServer, c.msDatabase, c.msAutenty, c.msUser }, new object[] { w.msServer, w.msDatabase, w.msAutenty, w.msUser });
+                Assert.Equal("Hasło:ż;\"<x>", SzyfrHaslaU.OdKoduj(w.msPassword));
+                Assert.DoesNotContain("Hasło", File.ReadAllText(SaverConfigU.Plik));
+
+                // the coding hides the text and reads back; anything it did not code reads as empty, without throwing
+                Assert.NotEqual("tajne", SzyfrHaslaU.ZaKoduj("tajne"));
+                Assert.NotEqual(SzyfrHaslaU.ZaKoduj("tajne1"), SzyfrHaslaU.ZaKoduj("tajne2"));
+                Assert.Equal("", SzyfrHaslaU.OdKoduj(""));
+                Assert.Equal("", SzyfrHaslaU.OdKoduj("to nie jest kod"));
+            }
+            finally
+            {
+                SaverConfigU.SaveToFile(zapisany);
+            }
+        }
+    }
+}
