@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Starts the SQL Server and SMS gateway stand-ins, then the program under the current DISPLAY.
+# Starts the SQL Server and SMS gateway stand-ins (and a tray where the display has none),
+# then the program under the current DISPLAY.
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all PELMETO_SMS_URL=http://127.0.0.1:8081
@@ -10,5 +11,9 @@ sql=$!
 dotnet stubs/SmsGateway/bin/Debug/net10.0/SmsGatewayStandIn.dll --port 8081 --data data/sms &
 sms=$!
 trap 'kill $sql $sms 2>/dev/null' EXIT
+# The program lives in the system tray (Opcje > tray); give a bare X display one.
+if command -v trayer >/dev/null && ! pgrep -x trayer >/dev/null; then
+  trayer --edge top --align right --widthtype pixel --width 60 --height 24 &
+fi
 sleep 3
 cd src/bin/Debug/net48 && mono Pelmeto.exe "$@"

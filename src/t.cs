@@ -279,7 +279,7 @@ namespace Pelmeto
         }
 
         /// <summary>
-        /// UdRodzajiTypDokumentu has no caption. The two VAT members are captioned crosswise to
+        /// The two VAT members are captioned crosswise to
         /// their names: UdRodzajOperacjiVAT shows the transaction-type caption and
         /// UdRodzajTransakcjiVAT shows the VAT ID caption.
         /// </summary>
@@ -297,6 +297,7 @@ namespace Pelmeto
                 case ud.UdWysylaj: return "Wysyłaj";
                 case ud.UdRodzajOperacjiVAT: return "Rodzaj transakcji VAT";
                 case ud.UdRodzajTransakcjiVAT: return "Rodzaj VAT ID";
+                case ud.UdRodzajiTypDokumentu: return "Rodzaj i typ dokumentu";
                 default: return "";
             }
         }

@@ -56,6 +56,7 @@ namespace Pelmeto.Utils
             combo.Properties.DisplayMember = "Nazwa";
             combo.Properties.ValueMember = "Id";
             combo.EditValue = editValue == null ? "" : editValue.ToString();
+            combo.Visible = true;
         }
     }
 }

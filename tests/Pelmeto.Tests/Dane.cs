@@ -61,6 +61,14 @@ namespace Pelmeto.Tests
             env.Sql("UPDATE Zzzqa_Inv_UstawieniaDok SET UdIdSzabl = @p0, UdWzorzecId = @p1, UdWysylaj = @p2 WHERE UdDokTyp = 2 AND UdDokPodTyp = 0", idSzabl, Wzorzec, wysylaj);
         }
 
+        /// <summary>The SMS operator as FrmOpcje saves it: in settings row 1 and in Zzzqa_Inv_UstawieniaSms.</summary>
+        public static void OperatorSms(Srodowisko env)
+        {
+            env.Sql("UPDATE Zzzqa_Inv_Ustawienia SET UsSmsOperator = 1, UsSmsLogin = 'login', UsSmsHaslo = '', UsSmsPoleod = 'Firma', UsSmsApiId = '' WHERE UsId = 1");
+            if (Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaSms WHERE SmsIdOperatora = 1")) == 0)
+                env.Sql("INSERT INTO Zzzqa_Inv_UstawieniaSms (SmsIdOperatora, SmsLogin, SmsHaslo, SmsPoleOd, SmsApiId) VALUES (1, 'login', '', 'Firma', '')");
+        }
+
         static int Id(Srodowisko env, string insert, params object[] p)
         {
             return Convert.ToInt32(env.Sql(insert + "; SELECT CAST(SCOPE_IDENTITY() AS int)", p));

@@ -206,7 +206,7 @@ namespace Pelmeto.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (f == kotwica || !f.Visible) continue;
-                    if (f != Program.frmMain) widziane.Add(f);
+                    if (f != Program.frmMain && !f.InvokeRequired) widziane.Add(f);
                     string typ = f.GetType().Name;
                     if (typ.Contains("MessageBox") || typ == "FrmInfo")
                     {

@@ -344,7 +344,7 @@ namespace Pelmeto.Tests
         {
             int sms = Dane.Szablon(env, "Wysylka SMS", "", "Faktura <Dokument - Numer> SMS-WYSYLKA", 1, 2);
             Dane.KonfigurujFs(env, Dane.Szablon(env, "Wysylka mail", "Faktura <Dokument - Numer> WYSYLKA-ZAZN", "Dzień dobry <Kontrahenci - Nazwa>", 1, 1, sms));
-            env.Sql("UPDATE Zzzqa_Inv_Ustawienia SET UsSmsOperator = 1, UsSmsLogin = 'login', UsSmsHaslo = '', UsSmsPoleod = 'Firma', UsSmsApiId = '' WHERE UsId = 1");
+            Dane.OperatorSms(env);
             int d = Dane.Dokument(env, "FS 10/WYSYLKA", 2, 0, Dane.Klient(env, "WYSYLKA", "wysylka@klient.test", "601 100 200"));
             DateTime start = DateTime.Now.AddSeconds(-1);
             Zaznacz(d);
@@ -381,8 +381,7 @@ namespace Pelmeto.Tests
         public void AktualizacjaStatusowSms()
         {
             SmsU.SmsIdent sms = SmsU.WyslijSms(SmsU.OperatorSms.SMSAPI, SmsU.FormatNumerow.FormatKrajowy2, "login", "", "601200300", "Status SMS", "", "");
-            if (Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaSms WHERE SmsIdOperatora = 1")) == 0)
-                env.Sql("INSERT INTO Zzzqa_Inv_UstawieniaSms (SmsIdOperatora, SmsLogin, SmsHaslo, SmsPoleOd, SmsApiId) VALUES (1, 'login', '', '', '')");
+            Dane.OperatorSms(env);
             int d = Dane.Dokument(env, "FS 13/SMS", 2, 0, Dane.Klient(env, "SMSSTATUS", "sms@klient.test"));
             env.Sql("UPDATE Zzzqa_Inv_StatusDok SET SdSmsOperator = 1, SdSmsId = @p0, SdSmsStatus = @p1 WHERE SdIdDok = @p2", sms.Id, sms.Status, d);
             Thread.Sleep(3200);
