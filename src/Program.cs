@@ -13,8 +13,9 @@ namespace Pelmeto
         [STAThread]
         static void Main(string[] args)
         {
-            frmMain = new FrmMain(args);
-            Application.Run(frmMain);
+            // Disposed here, on the window's thread: the tray icon left to the finalizer hangs Mono's exit.
+            using (frmMain = new FrmMain(args))
+                Application.Run(frmMain);
         }
     }
 }

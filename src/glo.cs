@@ -55,7 +55,8 @@ namespace Pelmeto
             if (IdZalogowany == 1) return true;
             object o = MsSqlU.ExeComToObject("SELECT " + t.up.UpDostep + " FROM " + eTabl.Zzzqa_Inv_Uprawnienia + " WHERE " + t.up.UpIdUzytkownika + " = @uz AND " + t.up.UpIdModulu + " = @mod",
                 P("@uz", IdZalogowany), P("@mod", (int)upr));
-            return o != null && !(o is DBNull) && Convert.ToBoolean(o);
+            // Bez wiersza moduł jest dostępny, tak jak pokazuje go siatka uprawnień (ISNULL(UpDostep, 1)).
+            return o == null || o is DBNull || Convert.ToBoolean(o);
         }
 
         public static string MsgBrakUprawnien(en.Uprawnienia upr)

@@ -509,6 +509,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             GridColumn c = ColOf(e.ColumnIndex);
             if (c == null || e.RowIndex < 0 || c.D is DataGridViewCheckBoxColumn) return;
+            // A column error of the row (DataRow.SetColumnError) shows as the cell's error mark.
+            string er = GetDataRow(e.RowIndex)?.GetColumnError(c.FieldName) ?? "";
+            DataGridViewCell cell = D[e.ColumnIndex, e.RowIndex];
+            if (cell.ErrorText != er) cell.ErrorText = er;
             RepositoryItem ri = EditorFor(e.RowIndex, c);
             e.Value = ri != null ? ri.DisplayText(e.Value) : c.DisplayFormat.Format(e.Value);
             if (ri is RepositoryItemHyperLinkEdit) e.CellStyle.ForeColor = Color.Blue;

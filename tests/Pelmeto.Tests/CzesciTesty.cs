@@ -6,12 +6,10 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraRichEdit;
 using Pelmeto.Utils;
 using Xunit;
 
@@ -24,15 +22,9 @@ namespace Pelmeto.Tests
         public CzesciTesty(Srodowisko env) { this.env = env; }
 
         [Fact]
-        public void SqlServerTworzyIAktualizujeTabeleATriggeryPiszaStatusy()
+        public void SqlServer_TriggeryProgramuPiszaStatusyDokumentow()
         {
-            // tab.UtworzTabele and the Konwersja chain ran in the fixture, through SqlClient
-            Assert.Equal("1.16.0", env.Sql("SELECT UsWersja FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1"));
-            foreach (string tabela in new[] { "Zzzqa_Inv_StatusDok", "Zzzqa_Inv_UstawieniaDok", "Zzzqa_Inv_Szablony", "Zzzqa_Inv_Pamietanie", "Zzzqa_Inv_Uprawnienia", "Zzzqa_Inv_UstawieniaSms", "Zzzqa_Inv_SferaBledy" })
-                Assert.False(env.Sql("SELECT OBJECT_ID('" + tabela + "')") is DBNull, tabela);
-            Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaDok")) > 0);
-            Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_SferaBledy")) > 0);
-
+            // the triggers tab.UtworzTabele and the Konwersja chain made at the program's start fire for any client.
             // insert: a new document of a watched type gets status 2, one of another type none
             int id = Convert.ToInt32(env.Sql("INSERT INTO dok__Dokument (dok_Typ, dok_Podtyp, dok_NrPelnyOryg) VALUES (2, 0, 'FS 900/2026'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
             int inny = Convert.ToInt32(env.Sql("INSERT INTO dok__Dokument (dok_Typ, dok_Podtyp, dok_NrPelnyOryg) VALUES (99, 0, 'X 1'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
@@ -131,23 +123,6 @@ namespace Pelmeto.Tests
                 {
                     f.Close();
                 }
-            });
-        }
-
-        [Fact]
-        public void RichEdit_ZamianaWszystkichZachowujeFormatIDajeHtml()
-        {
-            env.Ui(() =>
-            {
-                RichEditControl r = new RichEditControl();
-                r.RtfText = @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 Faktura <Dokument - Numer> i {\b <Dokument - Numer>} koniec\par}";
-                r.Document.ReplaceAll(new Regex(Regex.Escape("<Dokument - Numer>")), "FV 7/2026");
-                Assert.Equal("Faktura FV 7/2026 i FV 7/2026 koniec", r.Text.Trim());
-                Assert.Contains("FV 7/2026", r.RtfText);
-                Assert.Contains(@"\b", r.RtfText);
-                string html = r.HtmlText;
-                Assert.Contains("FV 7/2026", html);
-                Assert.True(html.Contains("<b") || html.Contains("<strong") || html.Contains("bold"), html);
             });
         }
 

@@ -87,6 +87,24 @@ namespace Pelmeto.Tests
         }
 
         [Fact]
+        public void ZnacznikiWTresciRtf_ZamienioneZFormatemIWHtml()
+        {
+            int kh = Dane.Klient(env, "RTF", "rtf@klient.test");
+            DataRow dok = Faktura(Faktury(), "FV 7/2026", 10m, 12.3m, kh);
+            string[] w = PoPolsku(() =>
+            {
+                string rtf = Znaczniki.ZamienDanymi(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 Faktura {\b <Dokument - Numer>} dla <Kontrahenci - Nazwa>\par}",
+                    true, kh, dok, new StringBuilder());
+                RichEditControl r = new RichEditControl { RtfText = rtf };
+                return new[] { rtf, r.Text, r.HtmlText };
+            });
+            Assert.Contains(@"\b", w[0]);
+            Assert.Equal("Faktura FV 7/2026 dla Klient RTF", w[1].Trim());
+            Assert.Contains("FV 7/2026", w[2]);
+            Assert.True(w[2].Contains("<b") || w[2].Contains("<strong") || w[2].Contains("bold"), w[2]);
+        }
+
+        [Fact]
         public void ZnacznikiListyDokumentow_SumyIBlokPowtorzonyDlaKazdego()
         {
             int kh = Dane.Klient(env, "LISTA", "lista@klient.test");

@@ -34,8 +34,9 @@ namespace Pelmeto.Tests
         readonly List<Process> procesy = new List<Process>();
         readonly StringBuilder smtp = new StringBuilder();
 
-        /// <summary>Texts of the message boxes and windows the watcher closed, oldest first.</summary>
-        public readonly List<string> Dialogi = new List<string>();
+        readonly List<string> dialogi = new List<string>();
+        /// <summary>Texts of the message boxes and windows the watcher closed, oldest first (a copy).</summary>
+        public List<string> Dialogi { get { lock (dialogi) return dialogi.ToList(); } }
         /// <summary>The answer to questions (Yes unless a test says otherwise).</summary>
         public DialogResult Odpowiedz = DialogResult.Yes;
         /// <summary>Called for each other window open on the UI thread (a test drives a form shown modally).</summary>
@@ -159,6 +160,7 @@ namespace Pelmeto.Tests
         {
             if (!kotwica.InvokeRequired) { a(); return; }
             Exception blad = null;
+            int n = Dialogi.Count;
             ManualResetEvent koniec = new ManualResetEvent(false);
             kotwica.BeginInvoke((MethodInvoker)(() =>
             {
@@ -171,6 +173,8 @@ namespace Pelmeto.Tests
             if (!koniec.WaitOne(sekund * 1000))
                 throw new TimeoutException("UI thread hung; open windows: " + string.Join(", ", OtwarteOkna()) + "; dialogs: " + string.Join(" | ", Dialogi));
             if (blad != null) throw new Exception(blad.GetType().Name + ": " + blad.Message, blad);
+            string nieobsluzony = Dialogi.Skip(n).FirstOrDefault(d => d.StartsWith("ThreadExceptionDialog"));
+            if (nieobsluzony != null) throw new Exception("Unhandled exception in the program: " + nieobsluzony);
         }
 
         public T Ui<T>(Func<T> f, int sekund = 120)
@@ -208,12 +212,13 @@ namespace Pelmeto.Tests
                     if (f == kotwica || !f.Visible) continue;
                     if (f != Program.frmMain && !f.InvokeRequired) widziane.Add(f);
                     string typ = f.GetType().Name;
-                    if (typ.Contains("MessageBox") || typ == "FrmInfo")
+                    if (typ.Contains("MessageBox") || typ == "FrmInfo" || typ == "ThreadExceptionDialog")
                     {
                         if (f.Tag as string == "zamykany") continue;
                         f.Tag = "zamykany";
-                        lock (Dialogi) Dialogi.Add(typ + ": " + TekstOkna(f));
-                        DialogResult odp = typ == "FrmInfo" ? DialogResult.OK : Odpowiedz;
+                        lock (dialogi) dialogi.Add(typ + ": " + TekstOkna(f));
+                        // an exception the program left unhandled: the test running fails (Ui), the program goes on
+                        DialogResult odp = typ == "FrmInfo" ? DialogResult.OK : typ == "ThreadExceptionDialog" ? DialogResult.Cancel : Odpowiedz;
                         f.BeginInvoke((MethodInvoker)(() => { f.DialogResult = odp; f.Close(); }));
                     }
                     else if (PrzyOknie != null && !wToku)

@@ -71,6 +71,40 @@ namespace Pelmeto.Tests
         }
 
         [Fact]
+        public void LogowanieWymagane_ZleHasloNieWpuszczaAPoprawneLaczySubiektaJakoTenUzytkownik()
+        {
+            env.Sql("UPDATE pd_Uzytkownik SET uz_Haslo = @p0 WHERE uz_Id = 2", new InsERT.Dodatki().Szyfruj("tajne"));
+            env.Sql("UPDATE Zzzqa_Inv_Ustawienia SET UsLogWymagane = 1 WHERE UsId = 1");
+            int krok = 0, n = env.Dialogi.Count;
+            env.PrzyOknie = f =>
+            {
+                if (!(f is FrmLogowanieInsert)) return;
+                TextEdit haslo = Srodowisko.Pole<TextEdit>(f, "txtHaslo");
+                if (krok == 1 && env.Dialogi.Count == n) return;
+                haslo.Text = krok++ == 0 ? "złe" : "tajne";
+                Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
+            };
+            FrmLogowanieInsert frm = null;
+            try { Assert.Equal(DialogResult.OK, env.Ui(() => (frm = new FrmLogowanieInsert("Logowanie", 2)).ShowDialog())); }
+            finally { env.PrzyOknie = null; }
+            Assert.Contains("Nieprawidłowe hasło", env.Dialogi[n]);
+            Assert.Equal(2, frm.idUzytkownika);
+            try
+            {
+                env.Ui(() =>
+                {
+                    SferaU.ZakonczWszystkie();
+                    glo.IdZalogowany = frm.idUzytkownika;
+                    Assert.Equal("Kowal", Sfera.Subiekt.OperatorNazwa);
+                });
+            }
+            finally
+            {
+                env.Ui(() => { SferaU.ZakonczWszystkie(); glo.IdZalogowany = 1; });
+            }
+        }
+
+        [Fact]
         public void ParametryPolaczenia_OkZInnaBazaLaczyIWymagaRestartu()
         {
             Config cfg = new Config { msServer = env.Serwer, msDatabase = Srodowisko.Baza, msUser = "sa", msPassword = SzyfrHaslaU.ZaKoduj("x") };
@@ -431,15 +465,21 @@ namespace Pelmeto.Tests
             env.Ui(() => Srodowisko.Wywolaj(Okno, "nbUstPersonel_LinkClicked", null, null));
             Assert.Contains(Siatka().Rows.Cast<DataRow>(), r => Convert.ToInt32(r["Id"]) == 2);
             Assert.DoesNotContain(Siatka().Rows.Cast<DataRow>(), r => Convert.ToInt32(r["Id"]) == 1);
-            env.PrzyOknie = f =>
+            // user 2 gets only the right to delete templates, user 3 none (both saved through the rights form)
+            Action<int, en.Uprawnienia[]> zapisz = (uz, prawa) =>
             {
-                if (!(f is FrmUprawnienia)) return;
-                foreach (DataRow r in ((DataTable)Srodowisko.Pole<GridPodstawowy>(f, "grid").DataSource).Rows)
-                    r["colCheck"] = Convert.ToInt32(r["Moduł"]) == (int)en.Uprawnienia.SzablonyUsun;
-                Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
+                env.PrzyOknie = f =>
+                {
+                    if (!(f is FrmUprawnienia)) return;
+                    foreach (DataRow r in ((DataTable)Srodowisko.Pole<GridPodstawowy>(f, "grid").DataSource).Rows)
+                        r["colCheck"] = prawa.Contains((en.Uprawnienia)Convert.ToInt32(r["Moduł"]));
+                    Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
+                };
+                try { Assert.Equal(DialogResult.OK, env.Ui(() => new FrmUprawnienia(uz).ShowDialog())); }
+                finally { env.PrzyOknie = null; }
             };
-            try { Assert.Equal(DialogResult.OK, env.Ui(() => new FrmUprawnienia(2).ShowDialog())); }
-            finally { env.PrzyOknie = null; }
+            zapisz(2, new[] { en.Uprawnienia.SzablonyUsun });
+            zapisz(3, new en.Uprawnienia[0]);
             try
             {
                 Func<int, en.Uprawnienia, bool> ma = (uz, u) => env.Ui(() => { glo.IdZalogowany = uz; return glo.GetUprawnienie(u); });
