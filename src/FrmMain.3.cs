@@ -4,7 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Pelmeto.Utils;
 using static Pelmeto.Utils.gtU;
-using SettingsColumns = Pelmeto.t.us; using StatusDokColumns = Pelmeto.t.sd; using SettingsDokColumns = Pelmeto.t.ud; using AddressColumns = Pelmeto.t.adr; using Globals = Pelmeto.glo;
+using SettingsColumns = Pelmeto.t.us;
+using StatusDokColumns = Pelmeto.t.sd;
+using SettingsDokColumns = Pelmeto.t.ud;
+using AddressColumns = Pelmeto.t.adr;
+using Globals = Pelmeto.glo;
 using DevExpress.XtraBars;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraGrid.Columns;
@@ -242,7 +246,7 @@ namespace Pelmeto
         {
             if (disposing && components != null)
             {
-                components.Dispose();
+                components.Dispose(); Console.Error.WriteLine("components disposed");
             }
             base.Dispose(disposing);
         }

@@ -88,6 +88,15 @@ namespace Pelmeto
             int ostatni = Int(row["Ostatni status"]);
             if (idStatusu > 0 && (ostatni == (int)eStatusDok.Niewysl || ostatni == (int)eStatusDok.ZmodyfNiewysl))
                 ZapiszStatusDok(idStatusu, ostatni == (int)eStatusDok.ZmodyfNiewysl ? eStatusDok.ZmodyfWyslany : eStatusDok.Wyslany);
+            else if (idStatusu > 0)
+            {
+                // Sfera zapisał już SMS tej wysyłki w wierszu "Status id": przechodzi on do nowego wiersza Wyslany.
+                MsSqlU.ExeCom("INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ", " + t.sd.SdUzytkownik + ", " + t.sd.SdTypDok + ", " + t.sd.SdSmsOperator + ", " + t.sd.SdSmsId + ", " + t.sd.SdSmsStatus +
+                    ") SELECT " + t.sd.SdIdDok + ", @st, GETDATE(), @uz, " + t.sd.SdTypDok + ", " + t.sd.SdSmsOperator + ", " + t.sd.SdSmsId + ", " + t.sd.SdSmsStatus + " FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdId + " = @id",
+                    P("@id", idStatusu), P("@st", (int)eStatusDok.Wyslany), P("@uz", IdZalogowany));
+                if (ostatni != (int)eStatusDok.Wyslany && ostatni != (int)eStatusDok.ZmodyfWyslany)
+                    ZapiszStatusDokSms(idStatusu, SmsU.OperatorSms.None, null, null);
+            }
             else
                 DodajStatusDok(row[t.sd.SdIdDok.ToString()], row[t.sd.SdTypDok.ToString()], eStatusDok.Wyslany);
         }

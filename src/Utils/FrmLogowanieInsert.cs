@@ -47,6 +47,7 @@ namespace Pelmeto.Utils
             {
                 idUzytkownika = id;
                 SferaU.HasloOperatora = txtHaslo.Text;
+                SferaU.idOperatora = id;
                 return;
             }
             e.Cancel = true;

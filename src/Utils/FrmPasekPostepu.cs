@@ -7,7 +7,7 @@ namespace Pelmeto.Utils
 {
     /// <summary>
     /// Runs its Worker when shown, shows the percentage and the text that the worker reports, and
-    /// closes when the worker ends. It cannot be closed by the user meanwhile.
+    /// closes when the worker ends; until then closing it is refused.
     /// </summary>
     public class FrmPasekPostepu : XtraForm
     {
@@ -75,7 +75,6 @@ namespace Pelmeto.Utils
             // FrmPasekPostepu
             // 
             this.ClientSize = new System.Drawing.Size(460, 107);
-            this.ControlBox = false;
             this.Controls.Add(this.lblTekst);
             this.Controls.Add(this.pasek);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

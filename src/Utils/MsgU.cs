@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 
 namespace Pelmeto.Utils
 {
@@ -12,17 +13,17 @@ namespace Pelmeto.Utils
         public static void ErrorStandart(string tekst)
         {
             Logi.ErrorAw(tekst);
-            MessageBox.Show(tekst, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            XtraMessageBox.Show(tekst, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         public static void UwagaStandart(string tekst)
         {
-            MessageBox.Show(tekst, "Uwaga", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            XtraMessageBox.Show(tekst, "Uwaga", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         public static DialogResult PytanieStandart(string tekst)
         {
-            return MessageBox.Show(tekst, "Pytanie", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            return XtraMessageBox.Show(tekst, "Pytanie", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         }
 
         /// <summary>

@@ -19,7 +19,8 @@ namespace Pelmeto.Utils
         /// <summary>The password of the operator logging in with ZalogojSubiekt (given at the program's login).</summary>
         public static string HasloOperatora = "";
 
-        static int idOperatora = 1;
+        /// <summary>The program's user, as Subiekt's operator (set at the program's login).</summary>
+        internal static int idOperatora = 1;
 
         /// <summary>Tells the listeners the state: 0 connected (when Subiekt is running), anything else disconnected.</summary>
         public static void ZmienStatusSubiekta(int status)

@@ -14,12 +14,29 @@ namespace DevExpress.XtraEditors
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
-    public class XtraForm : Form { }
+    public class XtraForm : Form
+    {
+        /// <summary>Mono's Application.Exit closes the forms without FormClosed; it is raised here, as .NET does.</summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && e.CloseReason == CloseReason.ApplicationExitCall && Type.GetType("Mono.Runtime") != null)
+                OnFormClosed(new FormClosedEventArgs(e.CloseReason));
+        }
+    }
     public class XtraUserControl : UserControl { }
 
     public static class XtraMessageBox
     {
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            DialogResult r = MessageBox.Show(text, caption, buttons, icon);
+            // Mono leaves its closed message form owned by the active form and undisposed; its finalizer
+            // would detach it from the finalizer thread and crash the program, so it is disposed here.
+            foreach (Form f in Application.OpenForms.Cast<Form>().SelectMany(o => o.OwnedForms).ToList())
+                if (!f.Visible && f.GetType().DeclaringType == typeof(MessageBox)) f.Dispose();
+            return r;
+        }
     }
 
     public class SimpleButton : Button
@@ -272,10 +289,11 @@ namespace DevExpress.XtraEditors
             var lb = new CheckedListBox { CheckOnClick = true, IntegralHeight = false, BorderStyle = BorderStyle.None, Enabled = !Properties.ReadOnly };
             foreach (var i in all) lb.Items.Add(i.Description, i.CheckState == CheckState.Checked);
             lb.ItemCheck += (s, e) => all[e.Index].CheckState = e.NewValue;
-            lb.Size = new Size(Math.Max(Width, 120), Math.Min(all.Count, 12) * (Math.Max(lb.ItemHeight, lb.Font.Height) + 5) + 4);
+            lb.Size = new Size(Math.Max(Width, all.Max(i => TextRenderer.MeasureText(i.Description, lb.Font).Width) + 40), Math.Min(all.Count, 12) * (Math.Max(lb.ItemHeight, lb.Font.Height) + 5) + 4);
             var dd = new ToolStripDropDown { Padding = Padding.Empty };
             dd.Items.Add(new ToolStripControlHost(lb) { AutoSize = false, Size = lb.Size, Margin = Padding.Empty, Padding = Padding.Empty });
-            dd.Closed += (s, e) => { pending = DxU.Str(EditValue); ShowText(); };
+            // Focus goes back to the box: on Mono the list would keep it, and the control focused before the popup would get no keys.
+            dd.Closed += (s, e) => { box.Focus(); pending = DxU.Str(EditValue); ShowText(); };
             dd.Show(this, new Point(0, Height));
             lb.Focus();
         }

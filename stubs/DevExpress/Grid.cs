@@ -290,6 +290,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.Reset)
                 RowCountChanged?.Invoke(this, EventArgs.Empty);
+            // a changed row (its values or errors, DataRow.SetColumnError) is drawn again
+            else if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex >= 0 && e.NewIndex < (D?.RowCount ?? 0) && !D.InvokeRequired) D.InvalidateRow(e.NewIndex);
         }
 
         public void PopulateColumns()
