@@ -246,7 +246,7 @@ namespace Pelmeto
         {
             if (disposing && components != null)
             {
-                components.Dispose(); Console.Error.WriteLine("components disposed");
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -110,6 +110,7 @@ namespace Pelmeto
             this.gridMain = new Pelmeto.Utils.GridPodstawowy();
             this.gridWiad = new Pelmeto.Utils.GridPodstawowy();
             this.notifyIcon1 = new NotifyIcon(this.components);
+            this.components.Add(this.notifyIcon1); // Mono's NotifyIcon(container) does not add itself, so Dispose would miss it
             this.contextMenuStrip1 = new ContextMenuStrip(this.components);
             this.mnuTrayWyjscie = new ToolStripMenuItem();
             this.timerSprwadzanie = new Timer(this.components);

@@ -97,6 +97,7 @@ namespace Pelmeto.Utils
             // FrmInfo
             // 
             this.AcceptButton = this.btnOk;
+            this.ActiveControl = this.btnOk;
             this.Controls.Add(this.txtInfo);
             this.MaximizeBox = false;
             this.MinimizeBox = false;

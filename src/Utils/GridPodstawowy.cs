@@ -34,7 +34,7 @@ namespace Pelmeto.Utils
         {
             GridView view = sender as GridView;
             if (view != null)
-                view.IndicatorWidth = 16 + 8 * view.RowCount.ToString().Length;
+                view.IndicatorWidth = 24 + 8 * view.RowCount.ToString().Length;
         }
 
         private void mainView_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
