@@ -6,9 +6,10 @@ namespace Pelmeto.Utils
 {
     /// <summary>
     /// Connection parameters: server, database, authentication (Windows or SQL Server), user and
-    /// password (kept encoded in the config). OK connects through MsSqlU.Start with the values given
-    /// and keeps the connection open; if it fails, the dialog stays open and says so. Restart tells
-    /// the caller that the parameters of a running program (start false) were changed.
+    /// password (kept encoded in the config). At the start OK connects through MsSqlU.Start with the
+    /// values given and keeps the connection open; a running program (start false) only tries them
+    /// (MsSqlU.Sprawdz) and works on with its own connection until the restart, which Restart asks
+    /// for. If the connection fails, the dialog stays open and says so.
     /// </summary>
     public class FrmStart : FrmStandart
     {
@@ -61,19 +62,14 @@ namespace Pelmeto.Utils
         private void FrmStart_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (DialogResult != DialogResult.OK)
-            {
-                // A connection lost by a failed try is opened again with the old parameters.
-                if (!start && MsSqlU.ConnectState != System.Data.ConnectionState.Open)
-                    MsSqlU.Start(config);
                 return;
-            }
             Config c = Odczytaj();
             bool zmiana = c.msServer != config.msServer || c.msDatabase != config.msDatabase || c.msAutenty != config.msAutenty
                 || c.msUser != config.msUser || SzyfrHaslaU.OdKoduj(c.msPassword) != SzyfrHaslaU.OdKoduj(config.msPassword);
             // A running program keeps its connection when nothing changed.
             if (!start && !zmiana)
                 return;
-            if (c.msServer.Length == 0 || c.msDatabase.Length == 0 || !MsSqlU.Start(c))
+            if (c.msServer.Length == 0 || c.msDatabase.Length == 0 || !(start ? MsSqlU.Start(c) : MsSqlU.Sprawdz(c)))
             {
                 MsgU.ErrorStandart("Nie udało się połączyć z bazą danych '" + c.msDatabase + "' na serwerze '" + c.msServer + "'");
                 e.Cancel = true;

@@ -25,22 +25,43 @@ namespace Pelmeto.Utils
             get { return Connection == null ? ConnectionState.Closed : Connection.State; }
         }
 
+        static SqlConnection Polaczenie(Config cfg)
+        {
+            SqlConnectionStringBuilder b = new SqlConnectionStringBuilder();
+            b.DataSource = cfg.msServer;
+            b.InitialCatalog = cfg.msDatabase;
+            if (cfg.msAutenty) b.IntegratedSecurity = true;
+            else
+            {
+                b.UserID = cfg.msUser;
+                b.Password = SzyfrHaslaU.OdKoduj(cfg.msPassword);
+            }
+            return new SqlConnection(b.ConnectionString);
+        }
+
+        /// <summary>True when a connection with cfg opens; the program's connection stays as it is.</summary>
+        public static bool Sprawdz(Config cfg)
+        {
+            try
+            {
+                using (SqlConnection con = Polaczenie(cfg))
+                    con.Open();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logi.ErrorAw("Połączenie z serwerem '" + cfg.msServer + "': " + ex.Message);
+                return false;
+            }
+        }
+
         /// <summary>Closes the current connection and opens one with cfg; false (nothing shown) when it fails.</summary>
         public static bool Start(Config cfg)
         {
             try
             {
                 if (Connection != null) Connection.Close();
-                SqlConnectionStringBuilder b = new SqlConnectionStringBuilder();
-                b.DataSource = cfg.msServer;
-                b.InitialCatalog = cfg.msDatabase;
-                if (cfg.msAutenty) b.IntegratedSecurity = true;
-                else
-                {
-                    b.UserID = cfg.msUser;
-                    b.Password = SzyfrHaslaU.OdKoduj(cfg.msPassword);
-                }
-                SqlConnection con = new SqlConnection(b.ConnectionString);
+                SqlConnection con = Polaczenie(cfg);
                 con.StateChange += (s, e) => { if (ConnectStateChange != null) ConnectStateChange(s, e); };
                 Connection = con;
                 con.Open();

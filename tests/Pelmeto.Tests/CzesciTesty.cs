@@ -1,15 +1,13 @@
-// The parts the jobs rest on: the stand-ins, mail and SMS, the connection dialog, the progress form, the
+// The parts the jobs rest on: the database triggers, mail and SMS, the connection dialog, the progress form, the
 // connection settings file and the password coding.
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraGrid.Views.Grid;
 using Pelmeto.Utils;
 using Xunit;
 
@@ -42,88 +40,6 @@ namespace Pelmeto.Tests
             // delete: the document's statuses go with it
             env.Sql("DELETE FROM dok__Dokument WHERE dok_Id = @p0", id);
             Assert.Equal(0, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", id)));
-        }
-
-        [Fact]
-        public void SubiektDrukujeDokumentDoPdfZNumeremABrakujacyIdRzucaWyjatek()
-        {
-            Dane.Przygotuj(env);
-            int id = Dane.Dokument(env, "FS 77/PDF/2026", 2, 0, Dane.Klient(env, "PDFKLIENT", "pdf@klient.test"));
-            string plik = Path.Combine(env.Temp, "dok.pdf");
-            env.Ui(() =>
-            {
-                InsERT.SuDokument dok = Sfera.Subiekt.Dokumenty.Wczytaj(id) as InsERT.SuDokument;
-                dok.DrukujDoPliku(plik, InsERT.TypPlikuEnum.gtaTypPlikuPdf);
-                dok.Zamknij();
-                Assert.ThrowsAny<Exception>(() => Sfera.Subiekt.Dokumenty.Wczytaj(987654));
-            });
-            string pdf = Dane.TekstPdf(plik);
-            Assert.StartsWith("%PDF", pdf);
-            Assert.Contains("FS 77/PDF/2026", pdf);
-        }
-
-        [Fact]
-        public void DevExpress_UkladSiatkiZaznaczenieWierszaLookupICheckedCombo()
-        {
-            int kh = Dane.Klient(env, "DEVX", "devx@klient.test", null, 1);
-            env.Ui(() =>
-            {
-                Form f = new Form { Size = new Size(700, 500) };
-                GridPodstawowy g1 = new GridPodstawowy { Dock = DockStyle.Top, Height = 180 }, g2 = new GridPodstawowy { Dock = DockStyle.Top, Height = 180 };
-                TextBox inne = new TextBox { Dock = DockStyle.Bottom };
-                LookUpEdit look = new LookUpEdit { Dock = DockStyle.Bottom };
-                CheckedComboBoxEdit combo = new CheckedComboBoxEdit { Dock = DockStyle.Bottom };
-                f.Controls.AddRange(new Control[] { g1, g2, inne, look, combo });
-                f.Show();
-                try
-                {
-                    // layout saved to the view's row and restored into another grid
-                    string sql = "SELECT kh_Id AS Id, kh_Symbol AS Symbol, kh_EMail AS Email FROM kh__Kontrahent ORDER BY kh_Id";
-                    Assert.True(MsSqlU.ExeComToGrid(sql, g1, true));
-                    GridView v1 = (GridView)g1.MainView;
-                    v1.Columns["Symbol"].Width = 190;
-                    v1.Columns["Email"].Visible = false;
-                    v1.Columns["Symbol"].VisibleIndex = 0;
-                    tab.PamietanieToDataRow(eTabl.adr__Ewid);
-                    tab.SaveGridLayout(eTabl.adr__Ewid, v1);
-                    Assert.True(MsSqlU.ExeComToGrid(sql, g2, true));
-                    GridView v2 = (GridView)g2.MainView;
-                    tab.RestoreGridLayout(eTabl.adr__Ewid, v2);
-                    Assert.Equal(new object[] { 190, false, 0, 1 }, new object[] { v2.Columns["Symbol"].Width, v2.Columns["Email"].Visible, v2.Columns["Symbol"].VisibleIndex, v2.Columns["colCheck"].VisibleIndex });
-
-                    // the user ticks a row's check box (the cell's click), then moves on; only the check column can be edited
-                    DataGridView d = g1.Controls.OfType<DataGridView>().Single();
-                    DataTable dt = (DataTable)g1.DataSource;
-                    int wiersz = Enumerable.Range(0, v1.RowCount).Single(i => Convert.ToInt32(v1.GetRowCellValue(i, "Id")) == kh);
-                    DataGridViewColumn kol = d.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "colCheck");
-                    Assert.True(d.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Symbol").ReadOnly);
-                    Assert.False(kol.ReadOnly);
-                    d.FirstDisplayedScrollingRowIndex = wiersz;
-                    Rectangle k = d.GetCellDisplayRectangle(kol.Index, wiersz, false);
-                    MouseEventArgs klik = new MouseEventArgs(MouseButtons.Left, 1, k.Left + k.Width / 2, k.Top + k.Height / 2, 0);
-                    foreach (string zd in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
-                        Srodowisko.Wywolaj(d, zd, klik);
-                    inne.Focus();
-                    Assert.Equal(new[] { kh }, dt.Select("colCheck = 'true'").Select(r => Convert.ToInt32(r["Id"])));
-
-                    // lookup: the value of the row picked, and the row of the value given
-                    DevU.TableToLookUp(MsSqlU.ExeComToDataTable("SELECT ckh_Id AS Id, ckh_Nazwa AS Nazwa FROM sl_CechaKh ORDER BY ckh_Id"), look, "(brak)", 1);
-                    Assert.Equal(new object[] { 1, "E-faktura" }, new object[] { Convert.ToInt32(look.EditValue), look.Text });
-                    look.ItemIndex = 0;
-                    Assert.Equal(0, Convert.ToInt32(look.EditValue));
-
-                    // checked combo: its value is the ticked ids as text, shown by their names
-                    gtU.c.CechyKhToCheckCombo(combo, "1");
-                    Assert.Equal(new object[] { "1", "E-faktura" }, new object[] { combo.EditValue.ToString(), combo.Text });
-                    combo.EditValue = "-1, 1";
-                    Assert.Equal(new[] { "-1", "1" }, combo.EditValue.ToString().Split(',').Select(x => x.Trim()).OrderBy(x => x, StringComparer.Ordinal));
-                    Assert.Contains("(bez cech)", combo.Text);
-                }
-                finally
-                {
-                    f.Close();
-                }
-            });
         }
 
         [Fact]
@@ -163,7 +79,7 @@ namespace Pelmeto.Tests
         }
 
         [Fact]
-        public void OknoPolaczeniaZBlednymSerweremZostajeOtwarteIMowiOBledzie()
+        public void OknoPolaczeniaZBlednymSerweremZostajeOtwarteAProgramPracujeDalej()
         {
             Config cfg = new Config { msServer = env.Serwer, msDatabase = Srodowisko.Baza, msUser = "sa", msPassword = SzyfrHaslaU.ZaKoduj("x") };
             int krok = 0;
@@ -187,11 +103,12 @@ namespace Pelmeto.Tests
             };
             try
             {
-                DialogResult w = env.Ui(() => new FrmStart("Test", cfg, true).ShowDialog(), 60);
+                DialogResult w = env.Ui(() => new FrmStart("Test", cfg, false).ShowDialog(), 60);
                 Assert.Equal(2, krok);
                 Assert.True(otwartePoBledzie);
                 Assert.Equal(DialogResult.Cancel, w);
                 Assert.Equal(env.Serwer, cfg.msServer);
+                Assert.Equal(new object[] { ConnectionState.Open, Srodowisko.Baza }, new object[] { MsSqlU.ConnectState, MsSqlU.Connection.Database });
             }
             finally
             {

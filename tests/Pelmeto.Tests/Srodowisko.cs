@@ -115,7 +115,8 @@ namespace Pelmeto.Tests
 
         /// <summary>
         /// Waits for a received message holding the text; returns that message, its encoded parts decoded
-        /// after it, then its envelope's recipients as the server logged them ("recip: adres").
+        /// after it, then its envelope's recipients as the server logged them ("recip: adres"). The message comes
+        /// on stdout, the recipients on stderr before the session's DATA line: it waits for the message's end and that line.
         /// </summary>
         public string CzekajNaMail(string tekst, int sekund = 20)
         {
@@ -123,11 +124,12 @@ namespace Pelmeto.Tests
             do
             {
                 string log = Maile;
-                string m = log.Split(new[] { "---------- MESSAGE FOLLOWS ----------" }, StringSplitOptions.None).Skip(1).Select(Odkoduj).FirstOrDefault(x => x.Contains(tekst));
-                if (m != null)
+                string m = log.Split(new[] { "---------- MESSAGE FOLLOWS ----------" }, StringSplitOptions.None).Skip(1)
+                    .Where(x => x.Contains("------------ END MESSAGE ------------")).Select(Odkoduj).FirstOrDefault(x => x.Contains(tekst));
+                string peer = m == null ? "" : Regex.Match(m, @"X-Peer: (\(.*?\))").Groups[1].Value;
+                if (peer.Length > 0 && log.IndexOf(peer + " >> b'data'", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    string peer = Regex.Match(m, @"X-Peer: (\(.*?\))").Groups[1].Value;
-                    return m + "\n" + string.Join("\n", log.Split('\n').Where(l => peer.Length > 0 && l.Contains(peer + " recip: ")));
+                    return m + "\n" + string.Join("\n", log.Split('\n').Where(l => l.Contains(peer + " recip: ")));
                 }
                 Thread.Sleep(100);
             } while (DateTime.Now < koniec);

@@ -105,7 +105,7 @@ namespace Pelmeto.Tests
         }
 
         [Fact]
-        public void ParametryPolaczenia_OkZInnaBazaLaczyIWymagaRestartu()
+        public void ParametryPolaczenia_OkZInnaBazaSprawdzaJaIWymagaRestartu()
         {
             Config cfg = new Config { msServer = env.Serwer, msDatabase = Srodowisko.Baza, msUser = "sa", msPassword = SzyfrHaslaU.ZaKoduj("x") };
             bool klik = false;
@@ -122,7 +122,8 @@ namespace Pelmeto.Tests
                 Assert.Equal(DialogResult.OK, env.Ui(() => (frs = new FrmStart("Test", cfg, false)).ShowDialog(), 60));
                 Assert.True(frs.Restart);
                 Assert.Equal("Druga", cfg.msDatabase);
-                Assert.Equal("Druga", MsSqlU.Connection.Database);
+                // the running program works on, and closes against, its own database until the restart
+                Assert.Equal(new object[] { ConnectionState.Open, Srodowisko.Baza }, new object[] { MsSqlU.ConnectState, MsSqlU.Connection.Database });
             }
             finally
             {
@@ -134,6 +135,7 @@ namespace Pelmeto.Tests
         [Fact]
         public void Opcje_ZapisaneSaCzytanePrzezHarmonogramIWysylkeMaila()
         {
+            env.Sql("UPDATE Zzzqa_Inv_Ustawienia SET UsSprLiczbaDniWstecz = 0 WHERE UsId = 1");
             bool klik = false;
             env.PrzyOknie = f =>
             {
@@ -141,12 +143,14 @@ namespace Pelmeto.Tests
                 klik = true;
                 Dictionary<t.us, Control> pola = Srodowisko.Pole<Dictionary<t.us, Control>>(f, "pola");
                 ((CheckBox)pola[t.us.UsSprCo]).Checked = true;
-                ((NumericUpDown)pola[t.us.UsSprInterwal]).Value = 90;
+                // numbers typed into the fields, as a user types them
+                pola[t.us.UsSprInterwal].Text = "90";
+                pola[t.us.UsSprLiczbaDniWstecz].Text = "7";
                 ((DateTimePicker)pola[t.us.UsSprStart]).Value = DateTime.Today.AddHours(8);
                 pola[t.us.UsMailEmail].Text = "opcje@firma.test";
                 pola[t.us.UsMailName].Text = "Dzial Opcji";
                 pola[t.us.UsMailPass].Text = "Hasło poczty";
-                ((NumericUpDown)pola[t.us.UsMailPort]).Value = env.PortSmtp;
+                pola[t.us.UsMailPort].Text = env.PortSmtp.ToString();
                 Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
             };
             try
@@ -159,6 +163,7 @@ namespace Pelmeto.Tests
             }
             Assert.True(klik);
             Assert.Equal("Hasło poczty", SzyfrHaslaU.OdKoduj((string)env.Sql("SELECT UsMailPass FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1")));
+            Assert.Equal(7, Convert.ToInt32(env.Sql("SELECT UsSprLiczbaDniWstecz FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1")));
 
             // the schedule: steps of 90 minutes from 08:00, the first after now
             DateTime teraz = DateTime.Now, krok = DateTime.Today.AddHours(8);
