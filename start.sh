@@ -16,4 +16,10 @@ if command -v trayer >/dev/null && ! pgrep -x trayer >/dev/null; then
   trayer --edge top --align right --widthtype pixel --width 60 --height 24 &
 fi
 sleep 3
-cd src/bin/Debug/net48 && mono Pelmeto.exe "$@"
+cd src/bin/Debug/net48
+status=0
+mono "$PWD/Pelmeto.exe" "$@" || status=$?
+# Application.Restart (new connection parameters, change of user) starts the program anew and ends this
+# one: the stand-ins stay while a program started from here runs.
+while pgrep -f "$PWD/Pelmeto.exe" >/dev/null; do sleep 1; done
+exit $status
