@@ -146,6 +146,7 @@ namespace Pelmeto
             catch (Exception ex)
             {
                 MsgU.ErrorStandart(ex.Message);
+                e.Cancel = true;
             }
         }
 

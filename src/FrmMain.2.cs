@@ -186,7 +186,7 @@ namespace Pelmeto {
                             if((int)dts.Rows[i]["Id"] == id) indx = i;
                         }
                         // If the same Id is still present, focus goes to its row. Otherwise focus
-                        // falls back to the old position, or past the last row if the list has
+                        // falls back to the old position, or to the last row if the list has
                         // shrunk.
                         if(indx >= 0)
                             mainView.FocusedRowHandle = mainView.GetRowHandle(indx);
@@ -194,7 +194,7 @@ namespace Pelmeto {
                             if(poz < mainView.RowCount)
                                 mainView.FocusedRowHandle = poz;
                             else
-                                mainView.FocusedRowHandle = mainView.RowCount;
+                                mainView.FocusedRowHandle = mainView.RowCount - 1;
                         }
                     }
                 } catch {

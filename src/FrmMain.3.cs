@@ -28,7 +28,7 @@ namespace Pelmeto
 
                 // Set before anything else. The tick only starts a check while SprNastepne is
                 // later than SprOstatnie, so no new check can start until a new SprNastepne is
-                // computed near the end of the try block.
+                // computed near the end of the try block, or in its catch.
                 Globals.SprOstatnie = DateTime.Now;
                 checkAktywny.Enabled = false;
                 txtNastepneSprawdzanie.Visible = false;
@@ -42,7 +42,7 @@ namespace Pelmeto
                 string cmd = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + SettingsColumns.UsId + " = 1";
                 DataRow drUs = MsSqlU.ExeComToDataRow(cmd);
                 // The cast throws if the setting is NULL. The catch below then ends the whole
-                // check before the next time is computed.
+                // check and computes the next time.
                 int sprKhCechy = (int)drUs[SettingsColumns.UsSprKhCecha.ToString()];
 
                 // Two branches joined by UNION ALL. Type 1 reads dok__Dokument and type 2 reads
@@ -103,6 +103,7 @@ namespace Pelmeto
                         txtStatus.Text = "Wysyłanie dokumentów";
 
                         frm.ShowDialog();
+                        frm.Dispose();
 
                         Logi.InfoAw("Koniec przetwarzania zmodyfikowanych dokumentów");
                     }
@@ -132,6 +133,7 @@ namespace Pelmeto
             {
                 MsgU.ErrorSfera(ex);
                 Logi.ErrorAw("Przy sprawdzaniu dokumentów: " + ex.Message);
+                WyliczNastepneSprawdzanie();
             }
 
             // Runs even if the check failed. It re-enables the controls, ends all Sfera sessions

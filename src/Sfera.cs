@@ -173,6 +173,7 @@ namespace Pelmeto
 
                     qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + t.us.UsId + " = 1";
                     DataRow row = MsSqlU.ExeComToDataRow(qu);
+                    logiPelne = !(bool)row[t.us.UsLogiTylkoBledy.ToString()];
 
                     StringBuilder sbLogi = LogiU.Naglowek("Log drukowania dokumentów");
                     sbLogi.AppendLine();
@@ -216,7 +217,7 @@ namespace Pelmeto
                             {
                                 qu = "SELECT * FROM " + gtU.na.wzd + " WHERE " + gtU.wzd.TypDokumentu + " = " 
                                 + wiersz[t.ud.UdWzorzecTyp.ToString()] + " AND (" + gtU.wzd.Stanowisko + " = "
-                                + kU.s(String.Empty) + " OR " + gtU.wzd.Stanowisko + " = NULL)";
+                                + kU.s(String.Empty) + " OR " + gtU.wzd.Stanowisko + " IS NULL)";
                                 pom = MsSqlU.ExeComToDataTable(qu);
                                 if (pom.Rows.Count > 0)
                                 {
@@ -235,14 +236,14 @@ namespace Pelmeto
                             if ((en.TypDok)wiersz[t.sd.SdTypDok.ToString()] != en.TypDok.HadloweMagaz)
                             { //drukowanie faktury                            
                                 FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)wiersz[t.sd.SdIdDok.ToString()]) as FinDokument;
-                                drukFak.DrukujWgUstawien(uw);
-                                drukFak.Zamknij();
+                                try { drukFak.DrukujWgUstawien(uw); }
+                                finally { drukFak.Zamknij(); }
                             }
                             else
                             {
                                 SuDokument drukFak = Subiekt.Dokumenty.Wczytaj((int)wiersz[t.sd.SdIdDok.ToString()]) as SuDokument;
-                                drukFak.DrukujWgUstawien(uw);
-                                drukFak.Zamknij();
+                                try { drukFak.DrukujWgUstawien(uw); }
+                                finally { drukFak.Zamknij(); }
                             }
                             if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Wydrukowano");
                             drukowane++;
@@ -319,6 +320,7 @@ namespace Pelmeto
                     + "' do " + rowDok[gtU.kh.Symbol.ToString()] + " (" + rowDok["Kontrahent"]
                     + "), ilość: " + dok.Count() + ", waluta: " + rowDok[Znaczniki.GetZnacz(eFaktury.Waluta)];
                 bool czyLogowac = false;
+                int policzone = iloscWyslDok + anulowaneDok + bladDok;
 
                 try
                 {
@@ -409,8 +411,8 @@ namespace Pelmeto
                         }
                     }
 
-                    // If the collective send throws, the outer catch counts the whole group as
-                    // failed, including documents that were already sent individually.
+                    // If the collective send throws, the outer catch counts the documents of the
+                    // group not yet counted as failed.
                     if (resztaDok.Count > 0)
                     {
                         string blad = WyslijDokumenty(resztaDok, rowUst, rowSzabl, emaile, sbLogi);
@@ -438,9 +440,9 @@ namespace Pelmeto
                         }                        
                     }
                     sbLogi.AppendLine(LogiU.cLista + MsgU.ErrorSfera(ex, false));
-                    // Every document in the group is added to the error count, whatever progress
-                    // was made inside the group.
-                    bladDok += dok.Count();
+                    // Documents of the group already counted as sent, cancelled or failed are not
+                    // counted again.
+                    bladDok += dok.Count() - (iloscWyslDok + anulowaneDok + bladDok - policzone);
                     if (ex.GetType() != typeof(ExceptionApp))
                     {
                         glo.richEdit = new RichEditControl();
@@ -583,8 +585,7 @@ namespace Pelmeto
                     else if (warunekWysylki == en.Wysylaj.Niewysylaj && cechaKh == 0)
                     {
                         glo.ZapiszStatusDok(rowDok["Status id"], eStatusDok.ZmodyfAnulowany);
-                        glo.ZapiszStatusDok(rowDok["Status id"], eStatusDok.ZmodyfAnulowany);
-                        if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.Anulowany) + " - w ustawieniach ustawiono 'nie wysyłaj do Kontrahentów o wszystkich cechach'");
+                        if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.ZmodyfAnulowany) + " - w ustawieniach ustawiono 'nie wysyłaj do Kontrahentów o wszystkich cechach'");
                     }
                     else
                     {
@@ -608,7 +609,7 @@ namespace Pelmeto
                             if (listEmail.Count == 0)
                             {
                                 glo.ZapiszStatusDok(rowDok["Status id"], eStatusDok.ZmodyfAnulowanyBrakMaila);
-                                if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.AnulowanyBrakMaila));
+                                if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.ZmodyfAnulowanyBrakMaila));
                             }
                             else return true;
                         }
@@ -844,7 +845,7 @@ namespace Pelmeto
             else
             {
                 qu = "SELECT * FROM " + gtU.na.wzd + " WHERE " + gtU.wzd.TypDokumentu + " = "
-                            + typWzorca + " AND (" + gtU.wzd.Stanowisko + " = " + kU.s(String.Empty) + " OR " + gtU.wzd.Stanowisko + " = NULL)";
+                            + typWzorca + " AND (" + gtU.wzd.Stanowisko + " = " + kU.s(String.Empty) + " OR " + gtU.wzd.Stanowisko + " IS NULL)";
                 pom = MsSqlU.ExeComToDataTable(qu);
                 if (pom.Rows.Count > 0)
                 {
@@ -857,46 +858,53 @@ namespace Pelmeto
             qu = "UPDATE " + gtU.na.wzd + " SET  " + gtU.wzd.IdWzorca + " = " + idWzorca + " WHERE " + gtU.wzd.Id + " = " + rowId;
             MsSqlU.ExeCom(qu);
 
-            string katalog = KatalogPdf();
-            qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + t.us.UsId + " = 1";
-            DataTable ustawienia = MsSqlU.ExeComToDataTable(qu);
-            bool zalaczniki = false;
-            if (ustawienia.Rows.Count > 0)
+            try
             {
-                zalaczniki = (bool)ustawienia.Rows[0][t.us.UsZalaczniki.ToString()];
-            }
-
-            if ((en.TypDok)rowDok[t.sd.SdTypDok.ToString()] != en.TypDok.HadloweMagaz)
-            { //faktury i korekty
-                FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as FinDokument;
-                drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf);
-                drukFak.Zamknij();
-            }
-            else
-            { //dokumenty magazynowe
-                SuDokument drukFak = Subiekt.Dokumenty.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as SuDokument;
-                drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf);
-                // Library attachments are exported only for warehouse documents, and only when the
-                // attachments setting is on. Each one is saved as "<id>_<name>.<type>" in the PDF
-                // folder.
-                if (zalaczniki)
+                string katalog = KatalogPdf();
+                qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + t.us.UsId + " = 1";
+                DataTable ustawienia = MsSqlU.ExeComToDataTable(qu);
+                bool zalaczniki = false;
+                if (ustawienia.Rows.Count > 0)
                 {
-                    DataTable biblioteka = MsSqlU.ExeComToDataTable("select bib_Id,bib_Nazwa,bib_Typ from bib_Dokument "
-                        + "where bib_TypObiektu in (7,8,9,17,18,19,26,37,38,39,40,41,42) and bib_IdObiektu = " + drukFak.Identyfikator.ToString());
-                    foreach (DataRow bib in biblioteka.Rows)
-                    {
-                        string sciezka = katalog + "\\" + bib["bib_Id"].ToString() + "_" + bib["bib_Nazwa"].ToString() + "." + bib["bib_Typ"].ToString();
-                        drukFak.BibliotekaDokZapiszPlik((int)bib["bib_Id"], sciezka);
-                        if (!sciezki.ContainsKey(sciezka)) sciezki.Add(sciezka, "");
-                    }
+                    zalaczniki = (bool)ustawienia.Rows[0][t.us.UsZalaczniki.ToString()];
                 }
-                drukFak.Zamknij();
-            }
 
-            // The original template id is restored. An exception thrown while printing skips this
-            // restore.
-            qu = "UPDATE " + gtU.na.wzd + " SET  " + gtU.wzd.IdWzorca + " = " + idGtWzorca + " WHERE " + gtU.wzd.Id + " = " + rowId;
-            MsSqlU.ExeCom(qu);
+                if ((en.TypDok)rowDok[t.sd.SdTypDok.ToString()] != en.TypDok.HadloweMagaz)
+                { //faktury i korekty
+                    FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as FinDokument;
+                    try { drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf); }
+                    finally { drukFak.Zamknij(); }
+                }
+                else
+                { //dokumenty magazynowe
+                    SuDokument drukFak = Subiekt.Dokumenty.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as SuDokument;
+                    try
+                    {
+                        drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf);
+                        // Library attachments are exported only for warehouse documents, and only when the
+                        // attachments setting is on. Each one is saved as "<id>_<name>.<type>" in the PDF
+                        // folder.
+                        if (zalaczniki)
+                        {
+                            DataTable biblioteka = MsSqlU.ExeComToDataTable("select bib_Id,bib_Nazwa,bib_Typ from bib_Dokument "
+                                + "where bib_TypObiektu in (7,8,9,17,18,19,26,37,38,39,40,41,42) and bib_IdObiektu = " + drukFak.Identyfikator.ToString());
+                            foreach (DataRow bib in biblioteka.Rows)
+                            {
+                                string sciezka = katalog + "\\" + bib["bib_Id"].ToString() + "_" + string.Join("_", bib["bib_Nazwa"].ToString().Split(Path.GetInvalidFileNameChars())) + "." + bib["bib_Typ"].ToString();
+                                drukFak.BibliotekaDokZapiszPlik((int)bib["bib_Id"], sciezka);
+                                if (!sciezki.ContainsKey(sciezka)) sciezki.Add(sciezka, "");
+                            }
+                        }
+                    }
+                    finally { drukFak.Zamknij(); }
+                }
+            }
+            finally
+            {
+                // The original template id is restored, also when printing throws.
+                qu = "UPDATE " + gtU.na.wzd + " SET  " + gtU.wzd.IdWzorca + " = " + idGtWzorca + " WHERE " + gtU.wzd.Id + " = " + rowId;
+                MsSqlU.ExeCom(qu);
+            }
         }
 
         /// <summary>
@@ -996,12 +1004,11 @@ namespace Pelmeto
                                 if (ValidacjaU.Email(match.Groups["adres"].Value, false).Length == 0) adresy = adresy + match.Groups["adres"].Value + "; ";
                         }
                     }
-                    // If no tagged address is valid, the address marked as primary is used. That
-                    // Select throws when no e-mail row is marked primary, and the exception
-                    // reaches the caller.
+                    // If no tagged address is valid, the address marked as primary is used. With no
+                    // e-mail row marked primary, there is no address.
                     if (adresy.Length == 0)
                     {
-                        adresy = pom.Select("am_Podstawowy = 'true'")[0]["am_Email"].ToString().Trim();
+                        adresy = pom.Select("am_Podstawowy = 'true'").Select(r => r["am_Email"].ToString().Trim()).FirstOrDefault() ?? string.Empty;
                         Match match = Regex.Match(adresy, wzorzecAdresu);
                         if (match.Success) adresy = match.Groups["adres"].Value;
                         if (ValidacjaU.Email(adresy, false).Length > 0) adresy = string.Empty;

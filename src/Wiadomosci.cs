@@ -87,21 +87,23 @@ namespace Pelmeto
             DataRow ustawienia = MsSqlU.ExeComToDataRow(zapytanie);
 
             // The port column is unboxed as int, so it must be stored as an int.
-            SmtpClient sc = new SmtpClient(ustawienia[t.us.UsMailSMTP.ToString()].ToString(), (int)ustawienia[t.us.UsMailPort.ToString()]);
-            sc.EnableSsl = (bool)ustawienia[t.us.UsMailSsl.ToString()];
-            sc.Credentials = new NetworkCredential(ustawienia[t.us.UsMailUser.ToString()].ToString(),
-                SzyfrHaslaU.OdKoduj(ustawienia[t.us.UsMailPass.ToString()].ToString()));
+            using (SmtpClient sc = new SmtpClient(ustawienia[t.us.UsMailSMTP.ToString()].ToString(), (int)ustawienia[t.us.UsMailPort.ToString()]))
+            using (MailMessage mail = new MailMessage())
+            {
+                sc.EnableSsl = (bool)ustawienia[t.us.UsMailSsl.ToString()];
+                sc.Credentials = new NetworkCredential(ustawienia[t.us.UsMailUser.ToString()].ToString(),
+                    SzyfrHaslaU.OdKoduj(ustawienia[t.us.UsMailPass.ToString()].ToString()));
 
-            MailAddress fromMail = new MailAddress(ustawienia[t.us.UsMailEmail.ToString()].ToString(),
-                                                    ustawienia[t.us.UsMailName.ToString()].ToString());
+                MailAddress fromMail = new MailAddress(ustawienia[t.us.UsMailEmail.ToString()].ToString(),
+                                                        ustawienia[t.us.UsMailName.ToString()].ToString());
 
-            MailMessage mail = new MailMessage();
-            mail.From = fromMail;
-            mail.To.Add(new MailAddress(ustawienia[t.us.UsMailCopyUkr.ToString()].ToString()));
-            mail.Subject = "[QInvoice2Mail][" + DateTime.Now + "] Raport o niezrealizowanej wysyłce dokumentow";
-            mail.Body = tresc;
+                mail.From = fromMail;
+                mail.To.Add(new MailAddress(ustawienia[t.us.UsMailCopyUkr.ToString()].ToString()));
+                mail.Subject = "[QInvoice2Mail][" + DateTime.Now + "] Raport o niezrealizowanej wysyłce dokumentow";
+                mail.Body = tresc;
 
-            sc.Send(mail);
+                sc.Send(mail);
+            }
         }
     }
 }

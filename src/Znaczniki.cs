@@ -745,6 +745,7 @@ namespace Pelmeto
                 return new Blad(match.Index, match.Length, match.Value + ZnakPodzial + "Pusta wartość znacznika" + System.Environment.NewLine);
             }
 
+            matches = Regex.Matches(text, PatternZnacznikiWszystkie());
             for (int i = matches.Count - 1; i >= 0; i--)
             {
                 MatchCollection submatches = Regex.Matches(matches[i].Value, ZamiennikZnakOpen);
@@ -756,7 +757,7 @@ namespace Pelmeto
                 submatches = Regex.Matches(matches[i].Value, ZamiennikZnakClose);
                 foreach (Match submatch in submatches)
                 {
-                    return new Blad(matches[i].Index + submatch.Index, submatch.Length, Regex.Replace(matches[i].Value, ZamiennikZnakOpen, @"\" + ZnakClose) + ZnakPodzial + "W znaczniku nie może być '" + @"\" + ZnakClose + "'" + System.Environment.NewLine);
+                    return new Blad(matches[i].Index + submatch.Index, submatch.Length, Regex.Replace(matches[i].Value, ZamiennikZnakClose, @"\" + ZnakClose) + ZnakPodzial + "W znaczniku nie może być '" + @"\" + ZnakClose + "'" + System.Environment.NewLine);
                 }
             }
 

@@ -488,7 +488,7 @@ namespace Pelmeto
                         " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDok + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.Dokument + " and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
                         " VALUES (@dok_id, " + (int)eStatusDok.Niewysl + ", GETDATE()) " + Environment.NewLine +
@@ -504,7 +504,7 @@ namespace Pelmeto
                         " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp  from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDok + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.Dokument + " and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ") " + Environment.NewLine +
                         " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE()) " + Environment.NewLine +
@@ -520,7 +520,7 @@ namespace Pelmeto
                         " select @dok_id = dok_Id , @typ = dok_Typ, @podtyp = dok_Podtyp from Deleted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDok + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " DELETE FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdIdDok + " = @dok_id" + Environment.NewLine +
+                        " DELETE FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdIdDok + " = @dok_id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.Dokument + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
         }
@@ -612,11 +612,11 @@ namespace Pelmeto
 
 
             InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
 
 
             InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
@@ -651,7 +651,7 @@ namespace Pelmeto
 
             // Rows added here have an empty UdDokNazwa default overridden by the name. UdWysylaj
             // keeps its default 0, so new types are not sent until enabled.
-            InsertNowyTypDok((int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy, (int)eIdDokumentu.RS, "RS - rachunek sprzedaży", (int)eRodzajTransakcjiVAT.EksportPoza, "Sprzedaż krajowa - S");
+            InsertNowyTypDok((int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy, (int)eIdDokumentu.RS, "RS - rachunek sprzedaży", (int)eRodzajTransakcjiVAT.Krajowa, "Sprzedaż krajowa - S");
             InsertNowyTypDok((int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy, (int)eIdDokumentu.RS, "RS - rachunek sprzedaży", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów (poza UE) - EX");
             InsertNowyTypDok((int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy, (int)eIdDokumentu.RS, "RS - rachunek sprzedaży", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
             InsertNowyTypDok((int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy, (int)eIdDokumentu.RS, "RS - rachunek sprzedaży", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
@@ -752,8 +752,8 @@ namespace Pelmeto
             InsertNowyTypDokKpKw((int)eTypDok.Znf_KW, (int)eTypPodtypuKW.KW, (int)eIdDokumentu.KW, "KW - kasa wyda");
 
 
-            // Works the same as the document insert trigger, but it also writes SdTypDok. The
-            // open-row lookup, however, matches on SdIdDok alone.
+            // Works the same as the document insert trigger, but it also writes SdTypDok, and its
+            // open-row lookup matches SdTypDok too.
             zapytanie = "CREATE TRIGGER zzzqaInv_nz__Finanse_Insert" + Environment.NewLine +
                         " ON " + gtU.na.nz__Finanse + Environment.NewLine +
                         " AFTER INSERT" + Environment.NewLine +
@@ -762,7 +762,7 @@ namespace Pelmeto
                         " select @dok_id = " + gtU.nzf.nz_Id + " , @typ = " + gtU.nzf.nz_Typ + " from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDokFin + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.DokObrFin + " and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ", " + t.sd.SdTypDok + ") " + Environment.NewLine +
                         " VALUES (@dok_id, " + (int)eStatusDok.Niewysl + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
@@ -778,7 +778,7 @@ namespace Pelmeto
                         " select @dok_id = " + gtU.nzf.nz_Id + " , @typ = " + gtU.nzf.nz_Typ + " from Inserted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDokFin + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
+                        " select TOP 1 @jest_triggerek = (" + t.sd.SdId + ") from " + eTabl.Zzzqa_Inv_StatusDok + " where " + t.sd.SdIdDok + " = @dok_Id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.DokObrFin + " and (" + t.sd.SdStatus + " = " + (int)eStatusDok.Niewysl + " or " + t.sd.SdStatus + " = " + (int)eStatusDok.ZmodyfNiewysl + ")" + Environment.NewLine +
                         " if (@jest_triggerek is null) " + Environment.NewLine +
                         " INSERT INTO " + eTabl.Zzzqa_Inv_StatusDok + "(" + t.sd.SdIdDok + ", " + t.sd.SdStatus + ", " + t.sd.SdDataStatusu + ", " + t.sd.SdTypDok + ") " + Environment.NewLine +
                         " VALUES (@dok_id, " + (int)eStatusDok.ZmodyfNiewysl + ", GETDATE(), " + (int)eTypDokuMag.DokObrFin + ") " + Environment.NewLine +
@@ -794,7 +794,7 @@ namespace Pelmeto
                         " select @dok_id = " + gtU.nzf.nz_Id + " , @typ = " + gtU.nzf.nz_Typ + " from Deleted " + Environment.NewLine +
                         " if " + Environment.NewLine + typyDokFin + Environment.NewLine +
                         " begin" + Environment.NewLine +
-                        " DELETE FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdIdDok + " = @dok_id" + Environment.NewLine +
+                        " DELETE FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdIdDok + " = @dok_id and " + t.sd.SdTypDok + " = " + (int)eTypDokuMag.DokObrFin + Environment.NewLine +
                         " end" + Environment.NewLine;
             MsSqlU.ExeCom(zapytanie);
 
@@ -1094,7 +1094,7 @@ namespace Pelmeto
         public static bool KonfigDokToGrid(GridControl grid, bool saveLayout, bool restoreLayout, SqlDataAdapter adapter)
         {
             if (saveLayout)
-                tab.SaveGridLayout(eTabl.Zzzqa_Inv_Szablony, grid.MainView as GridView);
+                tab.SaveGridLayout(eTabl.Zzzqa_Inv_UstawieniaDok, grid.MainView as GridView);
 
             string zapytanie = "SELECT " + t.ud.UdId + " AS 'Id', " + t.ud.UdWysylaj + " AS '" + t.Get(t.ud.UdWysylaj) + "', " + t.ud.UdDokTyp + " AS '" + t.Get(t.ud.UdDokTyp) + "', " + t.ud.UdDokPodTyp + " AS '" + t.Get(t.ud.UdDokPodTyp) + "', " + t.ud.UdDokNazwa + " AS '" + t.Get(t.ud.UdDokNazwa) + "', " + t.ud.UdRodzajOperacjiVAT + " AS '" + t.Get(t.ud.UdRodzajOperacjiVAT) + "', " + t.ud.UdRodzajTransakcjiVAT + " AS '" + t.Get(t.ud.UdRodzajTransakcjiVAT) + "', " + t.ud.UdWzorzecId + " AS '" + t.Get(t.ud.UdWzorzecId) + "', " + t.ud.UdIdSzabl + " AS '" + t.Get(t.ud.UdIdSzabl) + "', " + t.ud.UdWzorzecTyp + " AS '" + t.Get(t.ud.UdWzorzecTyp) + "' FROM " + eTabl.Zzzqa_Inv_UstawieniaDok + " ORDER BY " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + "";
             adapter.SelectCommand = new SqlCommand(zapytanie, adapter.UpdateCommand.Connection);
@@ -1137,7 +1137,7 @@ namespace Pelmeto
                     
 
                     if (restoreLayout)
-                        tab.RestoreGridLayout(eTabl.Zzzqa_Inv_Szablony, gw);
+                        tab.RestoreGridLayout(eTabl.Zzzqa_Inv_UstawieniaDok, gw);
 
                     // Editing is re-enabled after the restore, because a restored layout could
                     // carry column options that block editing. Only these three columns are meant

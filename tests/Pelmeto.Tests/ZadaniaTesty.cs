@@ -54,6 +54,9 @@ namespace Pelmeto.Tests
                 Assert.False(env.Sql("SELECT OBJECT_ID('" + tabela + "')") is DBNull, tabela);
             Assert.Equal(1, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaDok WHERE UdDokTyp = 2 AND UdDokPodTyp = 0 AND UdRodzajTransakcjiVAT = 0")));
             Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_UstawieniaDok WHERE UdDokNazwa = 'RS - rachunek sprzedaży'")) > 0);
+            // the RS rows of the 1.14 step: one for each VAT kind
+            Assert.Equal("0 1 2 3 4 5 6", string.Join(" ", env.Tabela("SELECT UdRodzajTransakcjiVAT FROM Zzzqa_Inv_UstawieniaDok WHERE UdDokTyp = @p0 AND UdDokPodTyp = @p1 ORDER BY UdRodzajTransakcjiVAT",
+                (int)eTypDok.SprzedazRachunek, (int)eTypPodtypuRachSprzedazy.RachunekSprzedazy).Rows.Cast<DataRow>().Select(r => r[0])));
             Assert.True(Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_SferaBledy")) > 0);
             Assert.Equal(1, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM zst__Ewid WHERE zst_Typ = 99")));
             env.Pompuj(1200);
@@ -218,6 +221,31 @@ namespace Pelmeto.Tests
             Assert.Equal("Nie wybrano szablonu wiadomości|Nie wybrano wzorca wydruku", bladWiersza);
             DataRow z = env.Tabela("SELECT UdIdSzabl, UdWzorzecId, UdWysylaj FROM Zzzqa_Inv_UstawieniaDok WHERE UdDokTyp = 2 AND UdDokPodTyp = 0 AND UdRodzajTransakcjiVAT = 0").Rows[0];
             Assert.Equal(new object[] { szablon, Dane.Wzorzec, true }, new object[] { Convert.ToInt32(z[0]), Convert.ToInt32(z[1]), Convert.ToBoolean(z[2]) });
+
+            // a save that fails (the row was deleted meanwhile) keeps the form open
+            int usuniety = Convert.ToInt32(env.Sql("INSERT INTO Zzzqa_Inv_UstawieniaDok (UdDokTyp, UdDokPodTyp, UdWzorzecTyp, UdDokNazwa) VALUES (99, 0, 101, 'ZZ usuwany'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+            int bledy = env.Dialogi.Count;
+            krok = 0;
+            env.PrzyOknie = f =>
+            {
+                if (!(f is FrmKonfigDok)) return;
+                if (krok == 0)
+                {
+                    krok = 1;
+                    DataTable dt = (DataTable)Srodowisko.Pole<GridControl>(f, "grid").DataSource;
+                    dt.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["Id"]) == usuniety)[t.Get(t.ud.UdIdSzabl)] = szablon;
+                    env.Sql("DELETE FROM Zzzqa_Inv_UstawieniaDok WHERE UdId = @p0", usuniety);
+                    Srodowisko.Pole<SimpleButton>(f, "btnOk").PerformClick();
+                }
+                else if (krok == 1 && env.Dialogi.Count > bledy)
+                {
+                    krok = 2;
+                    Srodowisko.Pole<SimpleButton>(f, "btnCancel").PerformClick();
+                }
+            };
+            try { W("bbUstKonfigDok_ItemClick", null, null); }
+            finally { env.PrzyOknie = null; }
+            Assert.Equal(2, krok);
         }
 
         [Fact]
@@ -399,6 +427,22 @@ namespace Pelmeto.Tests
             Assert.Contains("48601100200", File.ReadAllLines(Path.Combine(env.Temp, "sms", "sms.txt")).Single(l => l.StartsWith(st[1] + "\t")));
             string log = Directory.GetFiles(LogiU.Katalog, "*WysylanieDokumentow.txt").Where(f => File.GetLastWriteTime(f) >= start).OrderBy(f => f).Last();
             Assert.Contains("Wysłano dokumentów: 1 z 1", File.ReadAllText(log));
+
+            // a print to PDF that fails (the document was deleted meanwhile) gives the workstation its print pattern back
+            env.Sql("INSERT INTO wy_WzorzecDomyslny (wzd_TypDokumentu, wzd_Stanowisko, wzd_IdWzorca) SELECT UdWzorzecTyp, @p0, 7 FROM Zzzqa_Inv_UstawieniaDok " +
+                "WHERE UdDokTyp = 2 AND UdDokPodTyp = 0 AND UdRodzajTransakcjiVAT = 0", Environment.MachineName);
+            try
+            {
+                d = Dane.Dokument(env, "FS 15/USUNIETY", 2, 0, Dane.Klient(env, "USUNIETY", "usuniety@klient.test"));
+                Zaznacz(d);
+                env.Sql("DELETE FROM dok__Dokument WHERE dok_Id = @p0", d);
+                W("llblWyslijZaznacz_OpenLink", null, null);
+                Assert.Equal(7, Convert.ToInt32(env.Sql("SELECT wzd_IdWzorca FROM wy_WzorzecDomyslny WHERE wzd_Stanowisko = @p0", Environment.MachineName)));
+            }
+            finally
+            {
+                env.Sql("DELETE FROM wy_WzorzecDomyslny WHERE wzd_Stanowisko = @p0", Environment.MachineName);
+            }
         }
 
         [Fact]
@@ -453,6 +497,23 @@ namespace Pelmeto.Tests
                 Assert.Contains("recip: auto@klient.test", env.CzekajNaMail("FS 14/AUTO AUTO-WYSYLKA"));
                 Assert.Equal((int)eStatusDok.Wyslany, Status(d));
                 Assert.True(glo.SprNastepne > DateTime.Now);
+
+                // a check that fails on a database error still schedules the next one
+                env.Sql("DROP TABLE kh_CechaKh");
+                try
+                {
+                    env.Ui(() =>
+                    {
+                        glo.SprOstatnie = DateTime.Now.AddMinutes(-5);
+                        glo.SprNastepne = DateTime.Now.AddSeconds(-1);
+                        Srodowisko.Wywolaj(Okno, "timerSprwadzanie_Tick", P<System.Windows.Forms.Timer>("timerSprwadzanie"), EventArgs.Empty);
+                    }, 180);
+                    Assert.True(glo.SprNastepne > glo.SprOstatnie);
+                }
+                finally
+                {
+                    env.Sql("CREATE TABLE kh_CechaKh (ck_IdCecha int NOT NULL, ck_IdKhnt int NOT NULL, PRIMARY KEY (ck_IdCecha, ck_IdKhnt))");
+                }
             }
             finally
             {
