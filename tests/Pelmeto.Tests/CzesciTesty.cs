@@ -42,8 +42,8 @@ namespace Pelmeto.Tests
             Assert.Equal(0, Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0", id)));
 
             // a cash document with the id of a trade document gets a status row of its own; deleting either leaves the other's
-            Func<int, int> wiersze = typ => Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0 AND SdTypDok = @p1", id, typ));
             id = Convert.ToInt32(env.Sql("SELECT MAX(x) + 1 FROM (SELECT MAX(dok_Id) AS x FROM dok__Dokument UNION ALL SELECT MAX(nz_Id) FROM nz__Finanse) m"));
+            Func<int, int> wiersze = typ => Convert.ToInt32(env.Sql("SELECT COUNT(*) FROM Zzzqa_Inv_StatusDok WHERE SdIdDok = @p0 AND SdTypDok = @p1", id, typ));
             env.Sql("SET IDENTITY_INSERT dok__Dokument ON; INSERT INTO dok__Dokument (dok_Id, dok_Typ, dok_Podtyp, dok_NrPelnyOryg) VALUES (@p0, 2, 0, 'FS 901/2026'); SET IDENTITY_INSERT dok__Dokument OFF", id);
             env.Sql("SET IDENTITY_INSERT nz__Finanse ON; INSERT INTO nz__Finanse (nz_Id, nz_Typ, nz_NrPelny) VALUES (@p0, 17, 'KP 901/2026'); SET IDENTITY_INSERT nz__Finanse OFF", id);
             Assert.Equal(new[] { 1, 1 }, new[] { wiersze(1), wiersze(2) });

@@ -69,7 +69,8 @@ namespace Pelmeto.Tests
                 env.Sql("INSERT INTO Zzzqa_Inv_UstawieniaSms (SmsIdOperatora, SmsLogin, SmsHaslo, SmsPoleOd, SmsApiId) VALUES (1, 'login', '', 'Firma', '')");
         }
 
-        static int Id(Srodowisko env, string insert, params object[] p)
+        /// <summary>Runs the insert and returns the identity it made.</summary>
+        public static int Id(Srodowisko env, string insert, params object[] p)
         {
             return Convert.ToInt32(env.Sql(insert + "; SELECT CAST(SCOPE_IDENTITY() AS int)", p));
         }

@@ -223,7 +223,7 @@ namespace Pelmeto.Tests
             Assert.Equal(new object[] { szablon, Dane.Wzorzec, true }, new object[] { Convert.ToInt32(z[0]), Convert.ToInt32(z[1]), Convert.ToBoolean(z[2]) });
 
             // a save that fails (the row was deleted meanwhile) keeps the form open
-            int usuniety = Convert.ToInt32(env.Sql("INSERT INTO Zzzqa_Inv_UstawieniaDok (UdDokTyp, UdDokPodTyp, UdWzorzecTyp, UdDokNazwa) VALUES (99, 0, 101, 'ZZ usuwany'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+            int usuniety = Dane.Id(env, "INSERT INTO Zzzqa_Inv_UstawieniaDok (UdDokTyp, UdDokPodTyp, UdWzorzecTyp, UdDokNazwa) VALUES (99, 0, 101, 'ZZ usuwany')");
             int bledy = env.Dialogi.Count;
             krok = 0;
             env.PrzyOknie = f =>
