@@ -3,9 +3,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraRichEdit.API.Native;
 using Pelmeto.Utils;
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 

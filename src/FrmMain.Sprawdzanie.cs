@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using Pelmeto.Utils;
 using static Pelmeto.Utils.gtU;
@@ -9,12 +8,6 @@ using StatusDokColumns = Pelmeto.t.sd;
 using SettingsDokColumns = Pelmeto.t.ud;
 using AddressColumns = Pelmeto.t.adr;
 using Globals = Pelmeto.glo;
-using DevExpress.XtraBars;
-using DevExpress.XtraNavBar;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraEditors;
-using DevExpress.Utils;
 
 namespace Pelmeto
 {

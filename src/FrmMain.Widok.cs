@@ -1,13 +1,6 @@
-using DevExpress.XtraNavBar;
 using DevExpress.XtraEditors;
-using DevExpress.Skins;
-using DevExpress.LookAndFeel;
-using DevExpress.UserSkins;
-using DevExpress.XtraGrid;
-using InsERT;
 using System;
 using System.Data;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using Sql = Pelmeto.Utils.MsSqlU;
 using map = Pelmeto.Utils.MatmaU;

@@ -1,16 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
 using Pelmeto.Properties;
 using Pelmeto.Utils;

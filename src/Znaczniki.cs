@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Pelmeto.Utils;
-using System.Windows.Forms;
 using DevExpress.XtraRichEdit;
 
 namespace Pelmeto

@@ -5,12 +5,9 @@ using System.Data;
 using System.IO;
 
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Repository;
 using System.Data.SqlClient;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Pelmeto.Utils;
 

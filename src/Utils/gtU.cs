@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;

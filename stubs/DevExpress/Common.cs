@@ -163,8 +163,3 @@ namespace DevExpress.Data
 {
     public enum ColumnSortOrder { None, Ascending, Descending }
 }
-
-// Skins and look-and-feel: the program imports these namespaces and calls nothing in them; nothing is drawn differently.
-namespace DevExpress.Skins { public static class SkinManager { } }
-namespace DevExpress.UserSkins { public static class BonusSkins { } }
-namespace DevExpress.LookAndFeel { public class UserLookAndFeel { } }

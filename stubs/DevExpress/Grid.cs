@@ -10,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Repository;
@@ -107,12 +106,6 @@ namespace DevExpress.XtraGrid.Views.Base
         internal Action Changed;
         protected void Set<T>(ref T f, T v) { f = v; Changed?.Invoke(); }
     }
-}
-
-namespace DevExpress.XtraGrid.Views.Layout
-{
-    /// <summary>Card layout view: accepted, shown as nothing.</summary>
-    public class LayoutView : ColumnView { }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
