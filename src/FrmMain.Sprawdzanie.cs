@@ -2,12 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Pelmeto.Utils;
-using static Pelmeto.Utils.gtU;
-using SettingsColumns = Pelmeto.t.us;
-using StatusDokColumns = Pelmeto.t.sd;
-using SettingsDokColumns = Pelmeto.t.ud;
-using AddressColumns = Pelmeto.t.adr;
-using Globals = Pelmeto.glo;
 
 namespace Pelmeto
 {
@@ -22,50 +16,50 @@ namespace Pelmeto
                 // Set before anything else. The tick only starts a check while SprNastepne is
                 // later than SprOstatnie, so no new check can start until a new SprNastepne is
                 // computed near the end of the try block, or in its catch.
-                Globals.SprOstatnie = DateTime.Now;
+                glo.SprOstatnie = DateTime.Now;
                 checkAktywny.Enabled = false;
                 txtNastepneSprawdzanie.Visible = false;
 
                 // Cleared so that only this run's value decides the delay below. If it were left
                 // set, a past RPC failure would keep forcing the 2.5 minute wait.
-                Globals.bladSerwerRpcNiedostepny = false;
+                glo.bladSerwerRpcNiedostepny = false;
 
                 txtStatus.Text = "Sprawdzanie zmian dokumentów";
 
-                string cmd = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + SettingsColumns.UsId + " = 1";
+                string cmd = "SELECT * FROM " + eTabl.Zzzqa_Inv_Ustawienia + " WHERE " + t.us.UsId + " = 1";
                 DataRow drUs = MsSqlU.ExeComToDataRow(cmd);
                 // The cast throws if the setting is NULL. The catch below then ends the whole
                 // check and computes the next time.
-                int sprKhCechy = (int)drUs[SettingsColumns.UsSprKhCecha.ToString()];
+                int sprKhCechy = (int)drUs[t.us.UsSprKhCecha.ToString()];
 
                 // Two branches joined by UNION ALL. Type 1 reads dok__Dokument and type 2 reads
                 // nz__Finanse. Both take only statuses 2 or 6, and both must keep the same column
-                // count and order. The original amount is the remaining amount divided by the
-                // exchange rate, so 410 / 4.10 gives 100. An empty acronym or note becomes a
-                // single space. 'Id cechy' is 0 when the customer lacks feature sprKhCechy.
+                // count and order. The original amount is the net value divided by the exchange
+                // rate, so 410 / 4.10 gives 100. An empty subtitle or note becomes a single
+                // space. 'Id cechy' is 0 when the customer lacks feature sprKhCechy.
                 cmd = "SELECT " +
-                StatusDokColumns.SdIdDok + " AS Id, " + StatusDokColumns.SdIdDok + ", " + StatusDokColumns.SdTypDok + ", " + StatusDokColumns.SdId + " AS 'Status id', " + StatusDokColumns.SdStatus + " AS 'Ostatni status', " + StatusDokColumns.SdDataStatusu + ", " +
-                DocumentField._dokData + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + DocumentField._dokTerminPlatnosci + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + DocumentField._dokNrPelny + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " +
-                AddressColumns.adr_NazwaPelna + " AS 'Kontrahent', " + DocumentField._dokKwotaPozostaloNaDokumencie + " / " + DocumentField._dokKursWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " +
-                DocumentField._dokKwotaPozostalaDoZaplaty + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " +
-                DocumentField._dokSymbolWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', " +
-				"CASE WHEN LEN(" + DocumentField._dokAkronim + ") < 1 THEN ' ' ELSE " + DocumentField._dokAkronim + " END " + " AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', " +
-				"CASE WHEN LEN(" + DocumentField._dokUwagi + ") < 1 THEN ' ' ELSE " + DocumentField._dokUwagi + " END " + " AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', " +
-                CustomerField._khNazwaPelna + ", " + DocumentField._dokOdbiorcaId + ", " + DocumentField._dokRodzaj + ", " + DocumentField._dokPodtyp + ", " + SettingsDokColumns.UdWysylaj + ", " + SettingsDokColumns.UdIdSzabl + ", " + SettingsDokColumns.UdWzorzecId + ", " + SettingsDokColumns.UdWzorzecTyp + ", " + SettingsDokColumns.UdDokNazwa + ", " + SettingsDokColumns.UdRodzajTransakcjiVAT + ", " + SettingsDokColumns.UdRodzajOperacjiVAT + ", " +
-                "ISNULL((SELECT TOP 1 " + FeatureField._cchIdCechy + " FROM " + TableName.kh_CechaKh + " WHERE " + FeatureField._cchIdObiektu + " = " + DocumentField._dokOdbiorcaId + " AND " + FeatureField._cchIdCechy + " = " + sprKhCechy.ToString() + "), 0)" + " AS 'Id cechy' " +
-				"FROM " + eTabl.Zzzqa_Inv_StatusDok + " INNER JOIN " + TableName.dok__Dokument + " ON " + DocumentField._dokId + " = " + StatusDokColumns.SdIdDok + " RIGHT OUTER JOIN " + TableName.adr__Ewid + " ON " + AddressColumns.adr_IdObiektu + " = " + DocumentField._dokOdbiorcaId + " AND " + AddressColumns.adr_IdObiektu + " = " + DocumentField._dokOdbiorcaId + " AND " + AddressColumns.adr_TypAdresu + " = 1 INNER JOIN " + TableName.kh__Kontrahent + " ON " + CustomerField._khId + " = " + DocumentField._dokOdbiorcaId + " INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + SettingsDokColumns.UdDokTyp + " = " + DocumentField._dokRodzaj + " AND " + SettingsDokColumns.UdDokPodTyp + " = " + DocumentField._dokPodtyp + " AND " + SettingsDokColumns.UdRodzajTransakcjiVAT + " = " + DocumentField._dokRodzajTransakcjiVAT +
-                " WHERE " + StatusDokColumns.SdTypDok + " = " + 1 + " AND (" + StatusDokColumns.SdStatus + " = " + 2 + " OR " + StatusDokColumns.SdStatus + " = " + 6 + ")" + Environment.NewLine +
+                t.sd.SdIdDok + " AS Id, " + t.sd.SdIdDok + ", " + t.sd.SdTypDok + ", " + t.sd.SdId + " AS 'Status id', " + t.sd.SdStatus + " AS 'Ostatni status', " + t.sd.SdDataStatusu + ", " +
+                gtU.dok.dok_DataWyst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + gtU.dok.dok_Termin + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + gtU.dok.dok_NrPelnyOryg + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " +
+                t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + gtU.dok.dok_WartNetto + " / " + gtU.dok.dok_KursL + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " +
+                gtU.dok.dok_DoZaplaty + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " +
+                gtU.dok.dok_NazwaWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', " +
+				"CASE WHEN LEN(" + gtU.dok.dok_PlatTermin + ") < 1 THEN ' ' ELSE " + gtU.dok.dok_PlatTermin + " END " + " AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', " +
+				"CASE WHEN LEN(" + gtU.dok.dok_UwagiStopka + ") < 1 THEN ' ' ELSE " + gtU.dok.dok_UwagiStopka + " END " + " AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', " +
+                gtU.kh.kh_Symbol + ", " + gtU.dok.dok_OdbiorcaId + ", " + gtU.dok.dok_Typ + ", " + gtU.dok.dok_Podtyp + ", " + t.ud.UdWysylaj + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + ", " + t.ud.UdRodzajOperacjiVAT + ", " +
+                "ISNULL((SELECT TOP 1 " + gtU.ck.ck_IdCechy + " FROM " + gtU.na.kh_CK + " WHERE " + gtU.ck.ck_IdObiektu + " = " + gtU.dok.dok_OdbiorcaId + " AND " + gtU.ck.ck_IdCechy + " = " + sprKhCechy.ToString() + "), 0)" + " AS 'Id cechy' " +
+				"FROM " + eTabl.Zzzqa_Inv_StatusDok + " INNER JOIN " + gtU.na.dokDocument + " ON " + gtU.dok.dok_Id + " = " + t.sd.SdIdDok + " RIGHT OUTER JOIN " + gtU.na.adr__Ewid + " ON " + t.adr.adr_IdObiektu + " = " + gtU.dok.dok_OdbiorcaId + " AND " + t.adr.adr_IdObiektu + " = " + gtU.dok.dok_OdbiorcaId + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + gtU.na.kh__Kontrahent + " ON " + gtU.kh.kh_Id + " = " + gtU.dok.dok_OdbiorcaId + " INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + gtU.dok.dok_Typ + " AND " + t.ud.UdDokPodTyp + " = " + gtU.dok.dok_Podtyp + " AND " + t.ud.UdRodzajTransakcjiVAT + " = " + gtU.dok.dok_RodzajNumeratora +
+                " WHERE " + t.sd.SdTypDok + " = " + 1 + " AND (" + t.sd.SdStatus + " = " + 2 + " OR " + t.sd.SdStatus + " = " + 6 + ")" + Environment.NewLine +
                 " UNION ALL " +
-                "SELECT " + StatusDokColumns.SdIdDok + " AS Id, " + StatusDokColumns.SdIdDok + ", " + StatusDokColumns.SdTypDok + ", " + StatusDokColumns.SdId + " AS 'Status id', " + StatusDokColumns.SdStatus + " AS 'Ostatni status', " + StatusDokColumns.SdDataStatusu + ", " +
-                NonFiscalDocumentField._nzfDataWplywu + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + NonFiscalDocumentField._nzfDataWplywu + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + NonFiscalDocumentField._nzfNumerPelny + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " +
-                AddressColumns.adr_NazwaPelna + " AS 'Kontrahent', " + NonFiscalDocumentField._nzfWartosc + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + NonFiscalDocumentField._nzfWartosc + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " +
-                NonFiscalDocumentField._nzfSymbolWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', "+
+                "SELECT " + t.sd.SdIdDok + " AS Id, " + t.sd.SdIdDok + ", " + t.sd.SdTypDok + ", " + t.sd.SdId + " AS 'Status id', " + t.sd.SdStatus + " AS 'Ostatni status', " + t.sd.SdDataStatusu + ", " +
+                gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + gtU.nzf.nz_NrPelny + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " +
+                t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " +
+                gtU.nzf.nz_FSymbol + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', "+
 				"'' AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', " + 
 				"'' AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', " +
-                CustomerField._khNazwaPelna + ", " + NonFiscalDocumentField._nzfKontrahentId + " AS " + DocumentField._dokOdbiorcaId + ", " + NonFiscalDocumentField._nzfZrodloTyp + " AS " + DocumentField._dokRodzaj + ", 0 AS " + DocumentField._dokPodtyp + ", " + SettingsDokColumns.UdWysylaj + ", " + SettingsDokColumns.UdIdSzabl + ", " + SettingsDokColumns.UdWzorzecId + ", " + SettingsDokColumns.UdWzorzecTyp + ", " + SettingsDokColumns.UdDokNazwa + ", " + SettingsDokColumns.UdRodzajTransakcjiVAT + ", " + SettingsDokColumns.UdRodzajOperacjiVAT + ", " +
-                "ISNULL((SELECT TOP 1 " + FeatureField._cchIdCechy + " FROM " + TableName.kh_CechaKh + " WHERE " + FeatureField._cchIdObiektu + " = " + NonFiscalDocumentField._nzfKontrahentId + " AND " + FeatureField._cchIdCechy + " = " + sprKhCechy.ToString() + "), 0)" + " AS 'Id cechy' " +
-				"FROM " + eTabl.Zzzqa_Inv_StatusDok + " INNER JOIN " + TableName.nz__Finanse + " ON " + NonFiscalDocumentField._nzfID + " = " + StatusDokColumns.SdIdDok + " INNER JOIN " + TableName.adr__Ewid + " ON " + AddressColumns.adr_IdObiektu + " = " + NonFiscalDocumentField._nzfKontrahentId + " AND " + AddressColumns.adr_TypAdresu + " = 1 INNER JOIN " + TableName.kh__Kontrahent + " ON " + CustomerField._khId + " = " + NonFiscalDocumentField._nzfKontrahentId + " INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + SettingsDokColumns.UdDokTyp + " = " + NonFiscalDocumentField._nzfZrodloTyp + " AND " + SettingsDokColumns.UdDokPodTyp + " = 0 AND " + SettingsDokColumns.UdRodzajTransakcjiVAT + " = 0" +
-                " WHERE " + StatusDokColumns.SdTypDok + " = " + 2 + " AND (" + StatusDokColumns.SdStatus + " = " + 2 + " OR " + StatusDokColumns.SdStatus + " = " + 6 + ")";
+                gtU.kh.kh_Symbol + ", " + gtU.nzf.nz_IdKontra + " AS " + gtU.dok.dok_OdbiorcaId + ", " + gtU.nzf.nz_Typ + " AS " + gtU.dok.dok_Typ + ", 0 AS " + gtU.dok.dok_Podtyp + ", " + t.ud.UdWysylaj + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + ", " + t.ud.UdRodzajOperacjiVAT + ", " +
+                "ISNULL((SELECT TOP 1 " + gtU.ck.ck_IdCechy + " FROM " + gtU.na.kh_CK + " WHERE " + gtU.ck.ck_IdObiektu + " = " + gtU.nzf.nz_IdKontra + " AND " + gtU.ck.ck_IdCechy + " = " + sprKhCechy.ToString() + "), 0)" + " AS 'Id cechy' " +
+				"FROM " + eTabl.Zzzqa_Inv_StatusDok + " INNER JOIN " + gtU.na.nz__Finanse + " ON " + gtU.nzf.nz_Id + " = " + t.sd.SdIdDok + " INNER JOIN " + gtU.na.adr__Ewid + " ON " + t.adr.adr_IdObiektu + " = " + gtU.nzf.nz_IdKontra + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + gtU.na.kh__Kontrahent + " ON " + gtU.kh.kh_Id + " = " + gtU.nzf.nz_IdKontra + " INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + gtU.nzf.nz_Typ + " AND " + t.ud.UdDokPodTyp + " = 0 AND " + t.ud.UdRodzajTransakcjiVAT + " = 0" +
+                " WHERE " + t.sd.SdTypDok + " = " + 2 + " AND (" + t.sd.SdStatus + " = " + 2 + " OR " + t.sd.SdStatus + " = " + 6 + ")";
 
                 DataTable dt = MsSqlU.ExeComToDataTable(cmd);
 
@@ -105,7 +99,7 @@ namespace Pelmeto
                 else Logi.InfoAw("Brak zmodyfikowanych dokumentów");
 
                 // Wylicz następne sprawdzanie
-                if (Globals.bladSerwerRpcNiedostepny)
+                if (glo.bladSerwerRpcNiedostepny)
                 {
                     // Jak nie ma połączenia to nie sprawdzaj przez 2,5 minuty, aby zdążył się uruchomić serwer RPC
                     DateTime dm = DateTime.Now;
@@ -114,7 +108,7 @@ namespace Pelmeto
                     // 10:18:00, a wait of 2:20.
                     dm = dm.AddMinutes(2);
                     dm = dm.AddSeconds(30);
-                    Globals.SprNastepne = new DateTime(dm.Year, dm.Month, dm.Day, dm.Hour, dm.Minute, 0);
+                    glo.SprNastepne = new DateTime(dm.Year, dm.Month, dm.Day, dm.Hour, dm.Minute, 0);
                 }
                 else WyliczNastepneSprawdzanie();
 
@@ -160,9 +154,9 @@ namespace Pelmeto
                 {
                     // The next check must be after the last one started. This keeps a check from
                     // repeating before a new schedule exists.
-                    if (Globals.SprNastepne > Globals.SprOstatnie)
+                    if (glo.SprNastepne > glo.SprOstatnie)
                     {
-                        if (Globals.SprNastepne <= DateTime.Now)
+                        if (glo.SprNastepne <= DateTime.Now)
                         {
                             SprawdzanieDokumentow();
                         }

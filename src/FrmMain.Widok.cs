@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Sql = Pelmeto.Utils.MsSqlU;
 using map = Pelmeto.Utils.MatmaU;
 using Pelmeto.Utils;
 
@@ -507,7 +506,7 @@ namespace Pelmeto
       {
         if (e.CurrentState == System.Data.ConnectionState.Open)
         {
-          blblStatus1.Caption = "Połączony z bazą '" + Sql.Connection.Database + "' na serwerze '" + Sql.GetServerName() + "'";
+          blblStatus1.Caption = "Połączony z bazą '" + MsSqlU.Connection.Database + "' na serwerze '" + MsSqlU.GetServerName() + "'";
           Logi.InfoAw(blblStatus1.Caption);
         }
         else

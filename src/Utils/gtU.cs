@@ -118,39 +118,6 @@ namespace Pelmeto.Utils
                 Stanowisko = new wzd("wzd_Stanowisko"), TypDokumentu = new wzd("wzd_TypDokumentu");
         }
 
-        // The names of the same tables and columns as read by FrmMain's automatic check.
-        public static class TableName
-        {
-            public static readonly na dok__Dokument = na.dokDocument, nz__Finanse = na.nz__Finanse, kh__Kontrahent = na.kh__Kontrahent,
-                adr__Ewid = na.adr__Ewid, kh_CechaKh = na.kh_CK;
-        }
-
-        public static class DocumentField
-        {
-            public static readonly dok _dokId = dok.dok_Id, _dokRodzaj = dok.dok_Typ, _dokPodtyp = dok.dok_Podtyp, _dokData = dok.dok_DataWyst,
-                _dokTerminPlatnosci = dok.dok_Termin, _dokNrPelny = dok.dok_NrPelnyOryg, _dokKwotaPozostaloNaDokumencie = dok.dok_WartNetto,
-                _dokKursWaluty = dok.dok_KursL, _dokKwotaPozostalaDoZaplaty = dok.dok_DoZaplaty, _dokSymbolWaluty = dok.dok_NazwaWaluty,
-                _dokAkronim = dok.dok_PlatTermin, _dokUwagi = dok.dok_UwagiStopka, _dokOdbiorcaId = dok.dok_OdbiorcaId,
-                _dokRodzajTransakcjiVAT = dok.dok_RodzajNumeratora;
-        }
-
-        public static class NonFiscalDocumentField
-        {
-            public static readonly nzf _nzfID = nzf.nz_Id, _nzfZrodloTyp = nzf.nz_Typ, _nzfDataWplywu = nzf.nz_DataPowst, _nzfNumerPelny = nzf.nz_NrPelny,
-                _nzfWartosc = nzf.nz_KwotaOderwana, _nzfSymbolWaluty = nzf.nz_FSymbol, _nzfKontrahentId = nzf.nz_IdKontra;
-        }
-
-        public static class CustomerField
-        {
-            // the column the rows to send are read by as the customer's symbol (gtU.kh.Symbol)
-            public static readonly kh _khId = kh.kh_Id, _khNazwaPelna = kh.kh_Symbol;
-        }
-
-        public static class FeatureField
-        {
-            public static readonly ck _cchIdCechy = ck.ck_IdCechy, _cchIdObiektu = ck.ck_IdObiektu;
-        }
-
         /// <summary>The caption of a column (the column name when it has none).</summary>
         public static string Get(Nazwa nazwa) { return nazwa.dod; }
 
