@@ -11,15 +11,15 @@ namespace Pelmeto
         /// -1 means no position has been set.
         /// </summary>
         public int Index = -1;
-        public int Lengtch = 0;
+        public int Length = 0;
         public String Msg = "";
 
         public Blad() { }
 
-        public Blad(int index, int lengtch, String msg)
+        public Blad(int index, int length, String msg)
         {
             this.Index = index;
-            this.Lengtch = lengtch;
+            this.Length = length;
             this.Msg = msg;
         }
     }

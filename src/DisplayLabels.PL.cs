@@ -8,14 +8,14 @@ namespace Pelmeto
     public class DisplayLabels : Pelmeto.Utils.enu
     {
         /// <summary>
-        ///  MailPriority en
+        ///  MailPriority item
         /// </summary>
         /// <returns></returns>
-        public static EASendMail.MailPriority GetEAMailPriority(System.Net.Mail.MailPriority en)
+        public static EASendMail.MailPriority GetEAMailPriority(System.Net.Mail.MailPriority item)
         {
             // Any value outside the three named members, such as an integer cast to the enum,
             // becomes Normal. That matches the "Normalny" label Get shows for it.
-            switch (en)
+            switch (item)
             {
                 case System.Net.Mail.MailPriority.High:
                     return EASendMail.MailPriority.High;
@@ -77,7 +77,7 @@ namespace Pelmeto
             /// </summary>
             ZarzadDokModul = 10,
             ZarzadDokWyslijZaznacz = 15,
-            ZarzadDokAnuluWysylke = 16,
+            ZarzadDokAnulujWysylke = 16,
             ZarzadDokDrukujZaznacz = 17,
             ZarzadDokAktualizujStatSms = 18,
             SzablonyModul = 70,
@@ -101,7 +101,7 @@ namespace Pelmeto
                     return "Zarządzanie dokumentami - MODUŁ";
                 case Uprawnienia.ZarzadDokWyslijZaznacz:
                     return "Zarządzanie dokumentami - Wyślij zaznaczone";
-                case Uprawnienia.ZarzadDokAnuluWysylke:
+                case Uprawnienia.ZarzadDokAnulujWysylke:
                     return "Zarządzanie dokumentami - Anuluj wysyłkę";
                 case Uprawnienia.ZarzadDokDrukujZaznacz:
                     return "Zarządzanie dokumentami - Drukuj zaznaczone";
@@ -232,7 +232,7 @@ namespace Pelmeto
         public enum TypDok
         {
             Wszystkie = 0,
-            HadloweMagaz = 1,
+            HandloweMagaz = 1,
             Finansowe = 2
         }
         #endregion TypDok 
@@ -242,9 +242,9 @@ namespace Pelmeto
         /// <summary>
         /// MailPriority GetPL
         /// </summary>
-        public static string Get(System.Net.Mail.MailPriority en)
+        public static string Get(System.Net.Mail.MailPriority item)
         {
-            switch (en)
+            switch (item)
             {
                 case System.Net.Mail.MailPriority.High:
                     return "Wysoki";

@@ -103,7 +103,7 @@ namespace Pelmeto
     #endregion
 
     #region Zdarzenia i podboedzie
-        private void FrmAddWiadomosc_Load(object sender, EventArgs e)
+        private void FrmAddSzablon_Load(object sender, EventArgs e)
         {
             foreach (en.TypWiad item in Enum.GetValues(typeof(en.TypWiad)))
                 if ((int)item != 0)
@@ -340,20 +340,20 @@ namespace Pelmeto
         /// </summary>
         private bool SprawdzPoprawnoscZnacznikow()
         {
-            bool f = false;
+            bool jestBlad = false;
 
             Blad wynik = Znaczniki.SprawdzKolejZnakowSpec(txtTemat.Text);
-            // An Index of -1 means no error was found. Otherwise Index and Lengtch mark the
+            // An Index of -1 means no error was found. Otherwise Index and Length mark the
             // offending span.
             if (wynik.Index > -1)
             {
                 XtraMessageBox.Show(wynik.Msg, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 txtTemat.Focus();
-                txtTemat.Select(wynik.Index, wynik.Lengtch);
-                f = true;
+                txtTemat.Select(wynik.Index, wynik.Length);
+                jestBlad = true;
             }
 
-            if (!f)
+            if (!jestBlad)
             {
                 wynik = Znaczniki.SprawdzKolejZnakowSpec(txtTresc.rtf.Text);
                 if (wynik.Index > -1)
@@ -363,25 +363,25 @@ namespace Pelmeto
                     // The index comes from the plain text and is used directly as a document
                     // position in the rich editor.
                     DocumentPosition startPos = txtTresc.rtf.Document.CreatePosition(wynik.Index);
-                    DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Lengtch);
+                    DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Length);
                     txtTresc.rtf.Document.Selection = range;
-                    f = true;
+                    jestBlad = true;
                 }
             }
 
-            if (!f)
+            if (!jestBlad)
             {
                 wynik = Znaczniki.SprawdzPoprawnosc(txtTemat.Text, (en.TypSzabl)comboTypSzablonu.EditValue); 
                 if (wynik.Index > -1)
                 {
                     XtraMessageBox.Show(wynik.Msg, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     txtTemat.Focus();
-                    txtTemat.Select(wynik.Index, wynik.Lengtch);
-                    f = true;
+                    txtTemat.Select(wynik.Index, wynik.Length);
+                    jestBlad = true;
                 }
             }
 
-            if (!f)
+            if (!jestBlad)
             {
                 wynik = Znaczniki.SprawdzPoprawnosc(txtTresc.rtf.Text, (en.TypSzabl)comboTypSzablonu.EditValue);
                 if (wynik.Index > -1)
@@ -389,13 +389,13 @@ namespace Pelmeto
                     MsgU.UwagaStandart(wynik.Msg);
                     txtTresc.Focus();
                     DocumentPosition startPos = txtTresc.rtf.Document.CreatePosition(wynik.Index);
-                    DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Lengtch);
+                    DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Length);
                     txtTresc.rtf.Document.Selection = range;
-                    f = true;
+                    jestBlad = true;
                 }
             }
 
-            if (!f)
+            if (!jestBlad)
             {
                 if (checkIsHtml.Checked)
                 {
@@ -405,14 +405,14 @@ namespace Pelmeto
                         MsgU.UwagaStandart(wynik.Msg);
                         txtTresc.Focus();
                         DocumentPosition startPos = txtTresc.rtf.Document.CreatePosition(wynik.Index);
-                        DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Lengtch);
+                        DocumentRange range = txtTresc.rtf.Document.CreateRange(startPos, wynik.Length);
                         txtTresc.rtf.Document.Selection = range;
-                        f = true;
+                        jestBlad = true;
                     }
                 }
             }
 
-            return f;
+            return jestBlad;
         }
 
 
@@ -1029,7 +1029,7 @@ namespace Pelmeto
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "FrmAddWiadomosc";
-            this.Load += new System.EventHandler(this.FrmAddWiadomosc_Load);
+            this.Load += new System.EventHandler(this.FrmAddSzablon_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmAddSzablon_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.txtNazwa.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.checkIsHtml.Properties)).EndInit();

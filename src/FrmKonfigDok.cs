@@ -31,10 +31,10 @@ namespace Pelmeto
             try
             {
 #pragma warning disable CA2100
-                // The select text is empty because only UpdateCommand is used. There are no insert
+                // The select text is set by tab.KonfigDokToGrid, which fills the grid through this adapter. There are no insert
                 // or delete commands, which is why the grid is opened without add and delete.
                 adapter = new System.Data.SqlClient.SqlDataAdapter("", MsSqlU.Connection);
-                string UpdateProcedureName =
+                string zapytanieUpdate =
                     "UPDATE [" + eTabl.Zzzqa_Inv_UstawieniaDok + "] SET " +
                     "[" + t.ud.UdIdSzabl + "] = @" + t.ud.UdIdSzabl +
                     ", [" + t.ud.UdWzorzecId + "] = @" + t.ud.UdWzorzecId +
@@ -42,17 +42,17 @@ namespace Pelmeto
                     " WHERE [" + t.ud.UdId + "] = @" + t.ud.UdId;
 
                 System.Data.SqlClient.SqlCommand upd = new System.Data.SqlClient.SqlCommand
-                    (UpdateProcedureName, MsSqlU.Connection);
+                    (zapytanieUpdate, MsSqlU.Connection);
 
                 upd.Parameters.Add("@" + t.ud.UdIdSzabl, SqlDbType.Int, 0, t.Get(t.ud.UdIdSzabl));
                 upd.Parameters.Add("@" + t.ud.UdWzorzecId, SqlDbType.Int, 0, t.Get(t.ud.UdWzorzecId));
                 upd.Parameters.Add("@" + t.ud.UdWysylaj, SqlDbType.Bit, 0, t.Get(t.ud.UdWysylaj));
                 // The source column is named literally, so the grid's table must contain a column
                 // called "Id".
-                var type_Id =  upd.Parameters.Add("@" + t.ud.UdId, SqlDbType.Int, 0, "Id");
+                var parId =  upd.Parameters.Add("@" + t.ud.UdId, SqlDbType.Int, 0, "Id");
                 // Original version, so the WHERE clause matches the Id the row was loaded with
                 // even if the Id value was edited in the grid.
-                type_Id.SourceVersion = DataRowVersion.Original;
+                parId.SourceVersion = DataRowVersion.Original;
 
                 adapter.UpdateCommand = upd;
 #pragma warning restore CA2100

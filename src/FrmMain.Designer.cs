@@ -113,7 +113,7 @@ namespace Pelmeto
             this.components.Add(this.notifyIcon1); // Mono's NotifyIcon(container) does not add itself, so Dispose would miss it
             this.contextMenuStrip1 = new ContextMenuStrip(this.components);
             this.mnuTrayWyjscie = new ToolStripMenuItem();
-            this.timerSprwadzanie = new Timer(this.components);
+            this.timerSprawdzanie = new Timer(this.components);
             this.helpProvider1 = new HelpProvider();
             this.Validator = new DevExpress.XtraEditors.DXErrorProvider.DXValidationProvider(this.components);
             this.SuspendLayout();
@@ -166,7 +166,7 @@ namespace Pelmeto
             this.bbUstWyjscie.Caption = "Wyjście";
             this.bbUstWyjscie.ItemClick += new ItemClickEventHandler(this.bbUstWyjscie_ItemClick);
             this.bbWidDokHandlMag.Caption = "Dokumenty handlowe i magazynowe";
-            this.bbWidDokHandlMag.ItemClick += new ItemClickEventHandler(this.bbWidWiadWysl_ItemClick);
+            this.bbWidDokHandlMag.ItemClick += new ItemClickEventHandler(this.bbWidDokHandlMag_ItemClick);
             this.bbWidDokFinansowe.Caption = "Dokumenty finansowe";
             this.bbWidDokFinansowe.ItemClick += new ItemClickEventHandler(this.bbWidDokFinansowe_ItemClick);
             this.bbWidKontrahenci.Caption = "Kontrahenci";
@@ -226,7 +226,7 @@ namespace Pelmeto
             this.navBarGroup2.ItemLinks.Add(this.nbUstOpcje);
             this.navBarGroup2.ItemLinks.Add(this.nbUstPersonel);
             this.nbWidDokHandlMag.Caption = "Dokumenty handlowe i magazynowe";
-            this.nbWidDokHandlMag.LinkClicked += new NavBarLinkEventHandler(this.nbWidWiadWyslane_LinkClicked);
+            this.nbWidDokHandlMag.LinkClicked += new NavBarLinkEventHandler(this.nbWidDokHandlMag_LinkClicked);
             this.nbWidDokFinansowe.Caption = "Dokumenty finansowe";
             this.nbWidDokFinansowe.LinkClicked += new NavBarLinkEventHandler(this.nbWidDokFinansowe_LinkClicked);
             this.nbWidKontrahenci.Caption = "Kontrahenci";
@@ -356,10 +356,10 @@ namespace Pelmeto
             this.mnuTrayWyjscie.Text = "Wyjście";
             this.mnuTrayWyjscie.Click += new System.EventHandler(this.mnuTrayWyjscie_Click);
             // 
-            // timerSprwadzanie
+            // timerSprawdzanie
             // 
-            this.timerSprwadzanie.Interval = 10000;
-            this.timerSprwadzanie.Tick += new System.EventHandler(this.timerSprwadzanie_Tick);
+            this.timerSprawdzanie.Interval = 10000;
+            this.timerSprawdzanie.Tick += new System.EventHandler(this.timerSprawdzanie_Tick);
             this.helpProvider1.HelpNamespace = "QInvoice2Mail.chm";
             // 
             // FrmMain

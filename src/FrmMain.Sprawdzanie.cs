@@ -85,7 +85,7 @@ namespace Pelmeto
 
                         // Stays stopped while the modal dialog pumps messages. The tick restarts
                         // it only after this method returns.
-                        timerSprwadzanie.Stop();
+                        timerSprawdzanie.Stop();
                         txtNastepneSprawdzanie.Visible = false;
                         txtStatus.Text = "Wysyłanie dokumentów";
 
@@ -143,11 +143,11 @@ namespace Pelmeto
             GC.Collect();
         }
 
-        private void timerSprwadzanie_Tick(object sender, EventArgs e)
+        private void timerSprawdzanie_Tick(object sender, EventArgs e)
         {
             // Stopped on entry so a long check cannot overlap a later tick. Exceptions are caught,
             // so the restart below always runs.
-            timerSprwadzanie.Stop();
+            timerSprawdzanie.Stop();
             try
             {
                 if (checkAktywny.Checked)
@@ -167,7 +167,7 @@ namespace Pelmeto
             {
                 MsgU.ErrorStandart(ex.Message);
             }
-            timerSprwadzanie.Start();
+            timerSprawdzanie.Start();
         }
 
         private void FrmMain_Shown(object sender, EventArgs e)

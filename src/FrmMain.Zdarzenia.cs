@@ -53,8 +53,8 @@ namespace Pelmeto {
             }
         }
 
-        #region Legacy ustawienia
-        /// <summary>  Legacy. Kliknięcie 'Opcje' z 'Ustawienia' Opcje. </summary>
+        #region Ustawienia
+        /// <summary> Kliknięcie 'Opcje' w menu 'Ustawienia'. </summary>
         void ustOpcje_ItemClick() {
             try {
                 if(new FrmOpcje().ShowDialog() == DialogResult.OK) {
@@ -65,7 +65,7 @@ namespace Pelmeto {
                 MsgU.ErrorStandart(ex.Message);
             }
         }
-        #endregion Legacy ustawienia
+        #endregion Ustawienia
 
         void bbUstKonfigDok_ItemClick(object sender,ItemClickEventArgs e) {
             try {
@@ -76,7 +76,7 @@ namespace Pelmeto {
             }
         }
         void bbUstZalogSub_ItemClick(object sender,ItemClickEventArgs e) {
-            SferaU.ZalogojGratyfikant();
+            SferaU.ZalogujGratyfikant();
         }
         void bbUstWylogSub_ItemClick(object sender,ItemClickEventArgs e) {
             SferaU.ZakonczWszystkie();
@@ -123,7 +123,7 @@ namespace Pelmeto {
         void bbWidSzablonyWiad_ItemClick(object sender,ItemClickEventArgs e) {
             FlTabl = eTabl.Zzzqa_Inv_Szablony;
         }
-        void bbWidWiadWysl_ItemClick(object sender,ItemClickEventArgs e) {
+        void bbWidDokHandlMag_ItemClick(object sender,ItemClickEventArgs e) {
             FlTabl = eTabl.Zzzqa_Inv_StatusDok;
         }
         void bbWidDokFinansowe_ItemClick(object sender,ItemClickEventArgs e) {
@@ -272,11 +272,11 @@ namespace Pelmeto {
                             if(!glo.GetUprawnienie(en.Uprawnienia.SzablonyUsun)) throw new Exception(glo.MsgBrakUprawnien(en.Uprawnienia.SzablonyUsun));
                             string sql = "SELECT " + t.sz.SzId + " FROM " + eTabl.Zzzqa_Inv_Szablony +
                                 " WHERE " + t.sz.SzIdSzablSms + " = " + id ?? "";
-                            int flagszabl = MsSqlU.ExeComToInt(sql);
+                            int idSzablEmail = MsSqlU.ExeComToInt(sql);
                             // A template is not deleted while any row points to it through the SMS
                             // template column. This keeps the e-mail templates from referring to a
                             // missing SMS template.
-                            if(flagszabl > 0) {
+                            if(idSzablEmail > 0) {
                                 MsgU.UwagaStandart("Nie można usunąć szablonu SMS, powiązanego z szablonem E-mail");
                             } else if(MsgU.PytanieStandart("Czy napewno chcesz usunąć szablon '" +
                                 mainView.GetFocusedRowCellDisplayText(t.Get(t.sz.SzNazwa)) + "'?") == DialogResult.Yes) {
@@ -332,7 +332,7 @@ namespace Pelmeto {
                                 frm.Worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
                                 // The automatic-send timer is stopped for the manual run so the
                                 // two cannot overlap. Worker_RunWorkerCompleted starts it again.
-                                timerSprwadzanie.Stop();
+                                timerSprawdzanie.Stop();
                                 txtNastepneSprawdzanie.Visible = false;
                                 txtStatus.Text = "Wysyłanie dokumentów";
                                 frm.ShowDialog();
@@ -396,7 +396,7 @@ namespace Pelmeto {
                 switch(FlTabl) {
                     case eTabl.Zzzqa_Inv_StatusDok:
                     case eTabl.Zest_Inv_DokFinansowe:
-                    if(!glo.GetUprawnienie(en.Uprawnienia.ZarzadDokAnuluWysylke)) throw new Exception(glo.MsgBrakUprawnien(en.Uprawnienia.ZarzadDokAnuluWysylke));
+                    if(!glo.GetUprawnienie(en.Uprawnienia.ZarzadDokAnulujWysylke)) throw new Exception(glo.MsgBrakUprawnien(en.Uprawnienia.ZarzadDokAnulujWysylke));
                     DataRow[] drzs = ((DataTable)gridMain.DataSource).Select("colCheck = 'true'");
                     if(drzs.Length > 0) {
                         foreach(DataRow dr in drzs) {
@@ -433,7 +433,7 @@ namespace Pelmeto {
         void Worker_RunWorkerCompleted(object sender,RunWorkerCompletedEventArgs e) {
             Wiadomosci.AktualizujStatusSms();
             WyliczNastepneSprawdzanie();
-            timerSprwadzanie.Start();
+            timerSprawdzanie.Start();
             txtNastepneSprawdzanie.Visible = true;
             txtStatus.Text = "Oczekiwanie";
             OdswierzWidok(true,true);
@@ -459,7 +459,7 @@ namespace Pelmeto {
         void nbWidSzablonyWiad_LinkClicked(object sender,NavBarLinkEventArgs e) {
             FlTabl = eTabl.Zzzqa_Inv_Szablony;
         }
-        void nbWidWiadWyslane_LinkClicked(object sender,NavBarLinkEventArgs e) {
+        void nbWidDokHandlMag_LinkClicked(object sender,NavBarLinkEventArgs e) {
             FlTabl = eTabl.Zzzqa_Inv_StatusDok;
         }
         void nbWidDokFinansowe_LinkClicked(object sender,NavBarLinkEventArgs e) {
@@ -493,7 +493,7 @@ namespace Pelmeto {
             }
         }
 
-        #region SubiektOperator
+        #region Automatyczna wysyłka
         void checkAktywny_CheckedChanged(object sender,ItemClickEventArgs e) {
             try {
                 if(checkAktywny.Checked) {
@@ -575,7 +575,7 @@ namespace Pelmeto {
                 Logi.ErrorAw("Przy wyliczaniu następnego sprawdzania: " + ex.Message);
             }
         }
-        #endregion SubiektOperator
+        #endregion Automatyczna wysyłka
         #endregion Zdarzenia
     }
 }

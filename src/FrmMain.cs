@@ -99,7 +99,7 @@ namespace Pelmeto
         private LabelControl labelControl2;
         private TextEdit txtOstatnieSprawdzanie;
         private TextEdit txtNastepneSprawdzanie;
-        private System.Windows.Forms.Timer timerSprwadzanie;
+        private System.Windows.Forms.Timer timerSprawdzanie;
         private TextEdit txtStatus;
         private LabelControl labelControl3;
         private HelpProvider helpProvider1;
@@ -356,9 +356,9 @@ namespace Pelmeto
 
         private void DodajMenuItemIloscZaznaczWierszy(DXSubMenuItem menu, string ilosc, int rowHandle)
         {
-            DXMenuItem menuIten = new DXMenuItem(ilosc, new EventHandler(llblZaznaczNastepne_OpenLink));
-            menuIten.Tag = rowHandle;
-            menu.Items.Add(menuIten);
+            DXMenuItem menuItem = new DXMenuItem(ilosc, new EventHandler(llblZaznaczNastepne_OpenLink));
+            menuItem.Tag = rowHandle;
+            menu.Items.Add(menuItem);
 
         }
 
@@ -366,16 +366,16 @@ namespace Pelmeto
         {
             try
             {
-                DXMenuItem menuIter = sender as DXMenuItem;
-                if (menuIter == null)
+                DXMenuItem menuItem = sender as DXMenuItem;
+                if (menuItem == null)
                     return;
 
                 // The menu caption text is the row count itself, so captions added in
                 // mainView_PopupMenuShowing must stay numeric.
-                int ilosc = kU.ObjectToInt(menuIter.Caption);
+                int ilosc = kU.ObjectToInt(menuItem.Caption);
                 // The row handle was stored in Tag when the menu was built, so the run starts from
                 // the row that was right-clicked.
-                int rowHandle = kU.ObjectToInt(menuIter.Tag);
+                int rowHandle = kU.ObjectToInt(menuItem.Tag);
 
                 // Marks up to ilosc rows starting at the clicked row itself; for example, clicking
                 // row 5 with "10" checks rows 5 through 14. The loop stops at the first handle
@@ -410,9 +410,9 @@ namespace Pelmeto
                     // views the lower grid is left unchanged.
                     if (FlTabl == eTabl.Zest_Inv_DokFinansowe || FlTabl == eTabl.Zzzqa_Inv_StatusDok)
                     {
-                        object row = ((sender as GridView)).GetRowCellValue(e.FocusedRowHandle, "Id");
-                        if (row != null)
-                            tab.StatusyDokToGrid(gridWiad, FlTabl, kU.ObjectToInt(row.ToString()));
+                        object id = (sender as GridView).GetRowCellValue(e.FocusedRowHandle, "Id");
+                        if (id != null)
+                            tab.StatusyDokToGrid(gridWiad, FlTabl, kU.ObjectToInt(id.ToString()));
                         else
                             if (gridWiad.DataSource is DataTable) (gridWiad.DataSource as DataTable).Rows.Clear();
                     }
@@ -542,7 +542,7 @@ namespace Pelmeto
                 }
 
                 // The periodic check timer starts even when checking is inactive.
-                timerSprwadzanie.Start();
+                timerSprawdzanie.Start();
             }
             catch (Exception ex)
             {
@@ -583,13 +583,13 @@ namespace Pelmeto
                 // its stored filters, help topic, image and buttons.
                 _flTabl = value;
 
-                DataRow DaneGrid = tab.PamietanieToDataRow( _flTabl );
+                DataRow rowPam = tab.PamietanieToDataRow( _flTabl );
 
 
                 lblGridMain.Text = en.Get( FlTabl );
 
                 UstawPomoc();
-                UstawFiltryGrid(DaneGrid);
+                UstawFiltryGrid(rowPam);
                 UstawPrzyciskiGrid();
                 
                 

@@ -45,7 +45,7 @@ namespace Pelmeto
 
         /// <summary>
         /// Lazily opens and caches the Subiekt GT session. If the settings require login, the
-        /// ZalogojSubiekt path is used; otherwise the session is started from the saved database
+        /// ZalogujSubiekt path is used; otherwise the session is started from the saved database
         /// configuration and the operator stored in settings.
         /// </summary>
         public static InsERT.Subiekt Subiekt
@@ -64,7 +64,7 @@ namespace Pelmeto
                     DataRow row = MsSqlU.ExeComToDataRow(qu);
                     if ((Boolean)row[t.us.UsLogWymagane.ToString()] == true)
                     {
-                        ZalogojSubiekt(glo.IdZalogowany);
+                        ZalogujSubiekt(glo.IdZalogowany);
                     }
                     else
                     {
@@ -77,35 +77,31 @@ namespace Pelmeto
                         Config cfg = new Config();
                         SaverConfigU.LoadFromFile(ref cfg);
 
-                        Object gt = null;
-
-                        GT gt1 = new GT();
-                        if (gt1 == null)
+                        GT gt = new GT();
+                        if (gt == null)
                         {
                             throw new Exception("Nie udało się utworzyć obiektu GT");
                         }
-                        Dodatki dodatki1 = new Dodatki();
-                        gt1.Produkt = ProduktEnum.gtaProduktSubiektGT;
-                        gt1.Serwer = MsSqlU.GetServerName();
+                        Dodatki dodatki = new Dodatki();
+                        gt.Produkt = ProduktEnum.gtaProduktSubiektGT;
+                        gt.Serwer = MsSqlU.GetServerName();
                         if (cfg.msAutenty == true)
                         {
-                            gt1.Autentykacja = AutentykacjaEnum.gtaAutentykacjaWindows;
+                            gt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaWindows;
                         }
                         else
                         {
-                            gt1.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
-                            gt1.Uzytkownik = cfg.msUser;
-                            gt1.UzytkownikHaslo = SzyfrHaslaU.OdKoduj(cfg.msPassword);
+                            gt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
+                            gt.Uzytkownik = cfg.msUser;
+                            gt.UzytkownikHaslo = SzyfrHaslaU.OdKoduj(cfg.msPassword);
                         }
-                        gt1.Baza = cfg.msDatabase;
-                        gt1.Operator = row[t.us.UsSubLogin.ToString()].ToString();
+                        gt.Baza = cfg.msDatabase;
+                        gt.Operator = row[t.us.UsSubLogin.ToString()].ToString();
                         // The operator password is stored encoded in settings. It is decoded and
                         // then re-encrypted with the Dodatki helper, because that is the form GT
                         // expects for OperatorHaslo.
-                        gt1.OperatorHaslo = dodatki1.Szyfruj(SzyfrHaslaU.OdKoduj(row[t.us.UsSubHaslo.ToString()].ToString()));
-                        gt = gt1.Uruchom(3, 6);
-
-                        if (gt != null) subiekt = gt as InsERT.Subiekt;
+                        gt.OperatorHaslo = dodatki.Szyfruj(SzyfrHaslaU.OdKoduj(row[t.us.UsSubHaslo.ToString()].ToString()));
+                        subiekt = gt.Uruchom(3, 6) as InsERT.Subiekt;
                     }
 
                     // The session is probed by reading the operator and entity names. If either
@@ -166,7 +162,7 @@ namespace Pelmeto
                     bool logiPelne = true;
 
                     int iloscDok = rows.Length;
-                    int maxPoziomOb = 0;
+                    int bladDok = 0;
                     int drukowane = 0;
                     int iterator = 0;
                     string qu;
@@ -233,7 +229,7 @@ namespace Pelmeto
 
                             // Warehouse documents are loaded through Dokumenty; every other type
                             // is loaded as a financial document through FinManager.
-                            if ((en.TypDok)wiersz[t.sd.SdTypDok.ToString()] != en.TypDok.HadloweMagaz)
+                            if ((en.TypDok)wiersz[t.sd.SdTypDok.ToString()] != en.TypDok.HandloweMagaz)
                             { //drukowanie faktury                            
                                 FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)wiersz[t.sd.SdIdDok.ToString()]) as FinDokument;
                                 try { drukFak.DrukujWgUstawien(uw); }
@@ -261,14 +257,14 @@ namespace Pelmeto
                             if (logiPelne == false) sbLogi.AppendLine(LogiU.cPocz + doWydruku);
                             sbLogi.AppendLine(LogiU.cLista + MsgU.ErrorSfera(ex, false));
                             worker.ReportProgress(++iterator * 50 / iloscDok, doWydruku + Environment.NewLine + "Błąd");
-                            maxPoziomOb++;
+                            bladDok++;
                         }
                     }
 
                     sbLogi.AppendLine();
                     sbLogi.AppendLine();
                     if (drukowane > 0) sbLogi.AppendLine("Wydrukowano dokumentów: " + drukowane + " z " + iloscDok);
-                    if (maxPoziomOb > 0) sbLogi.AppendLine("Wystąpiły błędy podczas drukowania dokumentów: " + maxPoziomOb + " z " + iloscDok);
+                    if (bladDok > 0) sbLogi.AppendLine("Wystąpiły błędy podczas drukowania dokumentów: " + bladDok + " z " + iloscDok);
                     LogiU.UtworzPlik("DrukowanieDokumentow.txt", sbLogi, (bool)row[t.us.UsLogiNieOtwPliku.ToString()]);
                 }
                 else MsgU.ErrorStandart("Nie udało się otworzyć Subiekta GT");
@@ -319,7 +315,7 @@ namespace Pelmeto
                 string doWyslania = Environment.NewLine + "----- Dokumenty typu '" + rowDok[t.ud.UdDokNazwa.ToString()]
                     + "' do " + rowDok[gtU.kh.Symbol.ToString()] + " (" + rowDok["Kontrahent"]
                     + "), ilość: " + dok.Count() + ", waluta: " + rowDok[Znaczniki.GetZnacz(eFaktury.Waluta)];
-                bool czyLogowac = false;
+                bool naglowekZapisany = false;
                 int policzone = iloscWyslDok + anulowaneDok + bladDok;
 
                 try
@@ -327,7 +323,7 @@ namespace Pelmeto
                     if (logiPelne == true)
                     {
                         sbLogi.AppendLine(doWyslania);
-                        czyLogowac = true;
+                        naglowekZapisany = true;
                     }
 
                     // The message template is chosen from the first document in the group, so
@@ -388,10 +384,10 @@ namespace Pelmeto
                         {
                             if (logiPelne == false)
                             {
-                                if (czyLogowac == false)
+                                if (naglowekZapisany == false)
                                 {
                                     sbLogi.AppendLine(doWyslania);
-                                    czyLogowac = true;
+                                    naglowekZapisany = true;
                                 }
                                 sbLogi.AppendLine(LogiU.cPocz + doWyslania2);
                             }
@@ -433,10 +429,10 @@ namespace Pelmeto
                 {
                     if (logiPelne == false)
                     {
-                        if (czyLogowac == false)
+                        if (naglowekZapisany == false)
                         {
                             sbLogi.AppendLine(doWyslania);
-                            czyLogowac = true;
+                            naglowekZapisany = true;
                         }                        
                     }
                     sbLogi.AppendLine(LogiU.cLista + MsgU.ErrorSfera(ex, false));
@@ -483,13 +479,13 @@ namespace Pelmeto
             // expired. For example, with 7 days on the 10th, a status dated the 2nd is cancelled
             // as expired.
             DateTime minData = DateTime.Today.AddDays(liczbaDniWstecz * -1); //data - liczbaDniWstecz
-            DateTime maxData = (DateTime)rowDok[t.sd.SdDataStatusu.ToString()];
+            DateTime dataStatusu = (DateTime)rowDok[t.sd.SdDataStatusu.ToString()];
 
             if ((int)rowDok["Ostatni status"] == 2)
             { //nowo dodany dokuemnt
                 if ((Boolean)rowDok[t.ud.UdWysylaj.ToString()] == true)
                 {
-                    if (maxData < minData)
+                    if (dataStatusu < minData)
                     {
                         glo.ZapiszStatusDok(rowDok["Status id"], eStatusDok.AnulowanyPrzeterm);
                         if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.AnulowanyPrzeterm));
@@ -565,7 +561,7 @@ namespace Pelmeto
                 }
                 else if ((Boolean)rowDok[t.ud.UdWysylaj.ToString()] == true)
                 {
-                    if (maxData < minData)
+                    if (dataStatusu < minData)
                     {
                         glo.ZapiszStatusDok(rowDok["Status id"], eStatusDok.ZmodyfAnulowanyPrzeterm);
                         if (logiPelne == true) sbLogi.AppendLine(LogiU.cLista + "Status: " + en.Get(eStatusDok.ZmodyfAnulowanyPrzeterm));
@@ -654,10 +650,10 @@ namespace Pelmeto
                 
                 // The keys of ht are the paths of library files that DrukujDoPliku saved for this
                 // document.
-                foreach (Object dupa in ht.Keys)
+                foreach (Object sciezka in ht.Keys)
                 {
-                    if (File.Exists(dupa.ToString())) listPlikow.Add(dupa.ToString());
-                    else throw new ExceptionApp("Nie udało się utworzyć pliku z bibioteki dokumentów " + dupa.ToString());
+                    if (File.Exists(sciezka.ToString())) listPlikow.Add(sciezka.ToString());
+                    else throw new ExceptionApp("Nie udało się utworzyć pliku z bibioteki dokumentów " + sciezka.ToString());
                 }
             }
 
@@ -754,9 +750,9 @@ namespace Pelmeto
             {
                 List<string> listPlikow = new List<string>();
                 listPlikow.Add(nazwaPliku);
-                foreach (Object dupa in ht.Keys)
+                foreach (Object sciezka in ht.Keys)
                 {
-                    if (File.Exists(dupa.ToString())) listPlikow.Add(dupa.ToString());
+                    if (File.Exists(sciezka.ToString())) listPlikow.Add(sciezka.ToString());
                 }
                 
                 string qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzId + " = " + rowDok[t.ud.UdIdSzabl.ToString()];
@@ -869,7 +865,7 @@ namespace Pelmeto
                     zalaczniki = (bool)ustawienia.Rows[0][t.us.UsZalaczniki.ToString()];
                 }
 
-                if ((en.TypDok)rowDok[t.sd.SdTypDok.ToString()] != en.TypDok.HadloweMagaz)
+                if ((en.TypDok)rowDok[t.sd.SdTypDok.ToString()] != en.TypDok.HandloweMagaz)
                 { //faktury i korekty
                     FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as FinDokument;
                     try { drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf); }

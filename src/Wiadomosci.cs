@@ -49,11 +49,11 @@ namespace Pelmeto
 
                     // Expects a settings row for this operator; if none exists, the failure lands
                     // in the catch below and stops the remaining rows.
-                    DataRow imapPar = MsSqlU.ExeComToDataRow(zapytanie);
-                    String userName = (String)imapPar[t.sms.SmsLogin.ToString()];
-                    String userPass = SzyfrHaslaU.OdKoduj((String)imapPar[t.sms.SmsHaslo.ToString()]);
+                    DataRow ustawieniaSms = MsSqlU.ExeComToDataRow(zapytanie);
+                    String userName = (String)ustawieniaSms[t.sms.SmsLogin.ToString()];
+                    String userPass = SzyfrHaslaU.OdKoduj((String)ustawieniaSms[t.sms.SmsHaslo.ToString()]);
                     String smsId = rwSms[t.sd.SdSmsId.ToString()].ToString();
-                    String apiId = (String)imapPar[t.sms.SmsApiId.ToString()];
+                    String apiId = (String)ustawieniaSms[t.sms.SmsApiId.ToString()];
 
                     String nowyStatus = SmsU.GetStatus(opSms, smsId, userName, userPass, apiId);
                     // An empty result leaves the stored status unchanged.

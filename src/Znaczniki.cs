@@ -45,13 +45,13 @@ namespace Pelmeto
         /// other type, or text with no match, gives an empty string, and callers treat that as an
         /// unknown field.
         /// </summary>
-        public static string GetName(Type enu, string value)
+        public static string GetName(Type typ, string value)
         {
             eFaktury[] enuFV;
 
-            if (enu.Name == typeof(eFaktury).Name)
+            if (typ.Name == typeof(eFaktury).Name)
             {
-                enuFV = (eFaktury[])Enum.GetValues(enu);
+                enuFV = (eFaktury[])Enum.GetValues(typ);
                 foreach (eFaktury e in enuFV)
                     if (GetZnacz(e) == value)
                         return e.ToString();
@@ -64,7 +64,7 @@ namespace Pelmeto
             {
                 case eFaktury.NazwaTab: return "Dokument";
                 case eFaktury.PoczLista: return "Początek listy";
-                case eFaktury.KonecLista: return "Koniec listy";
+                case eFaktury.KoniecLista: return "Koniec listy";
                 case eFaktury.SumaPierwotna: return "Suma pierwotna";
                 case eFaktury.SumaPozostala: return "Suma pozostała do zapłaty";
                 case eFaktury.Nr: return "Numer";
@@ -259,9 +259,9 @@ namespace Pelmeto
         public static void ZamienZnaczniki(Dictionary<string, object> dict, DevExpress.XtraRichEdit.API.Native.Document rdoc, string waluta, StringBuilder sbLogi)
         {
             string blad = LogiU.cLista + ZnakBrak;
-            string czas = rdoc.Text;
+            string tekst = rdoc.Text;
             foreach (DevExpress.XtraRichEdit.API.Native.Hyperlink hypLink in rdoc.Hyperlinks)
-                czas += hypLink.NavigateUri;
+                tekst += hypLink.NavigateUri;
 
             foreach (KeyValuePair<string, object> opItem in dict)
             {
@@ -273,9 +273,9 @@ namespace Pelmeto
                     "(?<format0> %(?<format>[^%" + Regex.Escape(ZnakOpen + ZnakClose) + "]*)" +
                     "(?<sep0>%(?<sep>[^%" + Regex.Escape(ZnakOpen + ZnakClose) + "]{0,})" + ")?)?" +
                     ")(" + Regex.Escape(ZnakClose) + ")";
-                MatchCollection matches = Regex.Matches(czas, wzorzec);
+                MatchCollection matches = Regex.Matches(tekst, wzorzec);
 
-                foreach (Match mewItem in matches)
+                foreach (Match match in matches)
                 {
                     object value = opItem.Value;
                     string str = string.Empty;
@@ -284,18 +284,18 @@ namespace Pelmeto
                     // ...> and logged, and the later unprocessed pass leaves it unlogged.
                     if (value == null || value.ToString().Length == 0)
                     {
-                        str = ZnakOpen + ZnakBrak + mewItem.Groups["tekstZnacznika"] + ZnakClose;
-                        sbLogi.AppendLine(blad + mewItem.Groups["tekstZnacznika"]);
+                        str = ZnakOpen + ZnakBrak + match.Groups["tekstZnacznika"] + ZnakClose;
+                        sbLogi.AppendLine(blad + match.Groups["tekstZnacznika"]);
                     }
                     else
                     {
-                        string mnozenie = mewItem.Groups["mnozenie"].Value.Trim();
+                        string mnozenie = match.Groups["mnozenie"].Value.Trim();
 
                         if (mnozenie.Length > 0)
-                            value = kU.DzialanieMat(value, mewItem.Groups["znak"].Value, mnozenie);
+                            value = kU.DzialanieMat(value, match.Groups["znak"].Value, mnozenie);
 
-                        string format = mewItem.Groups["format"].Value.Trim();
-                        string separator = mewItem.Groups["sep"].Value.Trim();
+                        string format = match.Groups["format"].Value.Trim();
+                        string separator = match.Groups["sep"].Value.Trim();
 
                         // "słownie" spells the number out in words. Only int and decimal values
                         // qualify. A separator of "waluta" uses the document currency; any other
@@ -320,7 +320,7 @@ namespace Pelmeto
                             }
                             else if (value is decimal)
                             {
-                                str = DecimalFormat((decimal)value, format, separator, mewItem.Groups["sep0"].Value);
+                                str = DecimalFormat((decimal)value, format, separator, match.Groups["sep0"].Value);
                             }
                             else
                                 str = value.ToString();
@@ -333,9 +333,9 @@ namespace Pelmeto
                     {
                         // The marker text is escaped, so the replacement is literal even when the
                         // marker holds regex characters such as '*' or '+'.
-                        rdoc.ReplaceAll(new Regex(Regex.Escape(mewItem.Value)), str);
+                        rdoc.ReplaceAll(new Regex(Regex.Escape(match.Value)), str);
                         foreach (DevExpress.XtraRichEdit.API.Native.Hyperlink hypLink in rdoc.Hyperlinks)
-                            hypLink.NavigateUri = Regex.Replace(hypLink.NavigateUri, Regex.Escape(mewItem.Value), str);
+                            hypLink.NavigateUri = Regex.Replace(hypLink.NavigateUri, Regex.Escape(match.Value), str);
                     }
                 }
             }
@@ -357,8 +357,8 @@ namespace Pelmeto
                 "(?<tekstZnacznika>[^" + Regex.Escape(ZnakOpen + ZnakClose) + "]*)(" + Regex.Escape(ZnakClose) + ")";
             // Escaped brackets are masked here. Without this, \<text\> would be caught as a
             // marker.
-            string czas = Znaczniki.ZamienZnakSpec(rdoc.Text);
-            MatchCollection matches = Regex.Matches(czas, wzorzec);
+            string tekst = Znaczniki.ZamienZnakSpec(rdoc.Text);
+            MatchCollection matches = Regex.Matches(tekst, wzorzec);
 
             foreach (Match match in matches)
             {
@@ -449,7 +449,7 @@ namespace Pelmeto
             DevExpress.XtraRichEdit.API.Native.DocumentRange[] tempRanges1 = rdoc.FindAll(
                 new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.PoczLista) + ZnakClose));
             DevExpress.XtraRichEdit.API.Native.DocumentRange[] tempRanges2 = rdoc.FindAll(
-                new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.KonecLista) + ZnakClose));
+                new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.KoniecLista) + ZnakClose));
             // Only the first start marker and the first end marker are used. Both must exist, or
             // the list section is skipped and its markers are later labelled as unrecognised.
             if (tempRanges1.Length > 0 && tempRanges2.Length > 0)
@@ -460,7 +460,7 @@ namespace Pelmeto
             {
                 DevExpress.XtraRichEdit.API.Native.DocumentRange docRangeTemp = docRanges[0];
                 rdoc.ReplaceAll(new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.PoczLista) + ZnakClose), string.Empty, docRangeTemp);
-                rdoc.ReplaceAll(new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.KonecLista) + ZnakClose), string.Empty, docRangeTemp);
+                rdoc.ReplaceAll(new Regex(Regex.Escape(ZnakOpen) + GetZnacz(eFaktury.NazwaTab) + Przerywnik + GetZnacz(eFaktury.KoniecLista) + ZnakClose), string.Empty, docRangeTemp);
 
                 string enter = rdoc.GetText(docRangeTemp);
                 // Removes the line break left behind by the start marker, so each copy of the
@@ -571,7 +571,7 @@ namespace Pelmeto
             sb.Append(match.Groups["nazwaWartosci"].Value);
             sb.Append("'");
             bl.Index = match.Groups["nazwaWartosci"].Index;
-            bl.Lengtch = match.Groups["nazwaWartosci"].Length;
+            bl.Length = match.Groups["nazwaWartosci"].Length;
             bl.Msg = sb.ToString();
 
             return bl;
@@ -593,7 +593,7 @@ namespace Pelmeto
                 sb.AppendLine("' zastrzeżone dla znaczników");
 
                 bl.Msg = sb.ToString();
-                bl.Lengtch = ZnakOpen.Length;
+                bl.Length = ZnakOpen.Length;
                 bl.Index = matches[0].Index;
             }
 
@@ -625,7 +625,7 @@ namespace Pelmeto
                         sb.Append("' nie może być pierwszym");
                         bl.Msg = sb.ToString();
                         bl.Index = coll0[i].Index;
-                        bl.Lengtch = 1;
+                        bl.Length = 1;
                         return bl;
                     }
                 }
@@ -641,7 +641,7 @@ namespace Pelmeto
 
                         bl.Msg = sb.ToString();
                         bl.Index = coll0[i].Index;
-                        bl.Lengtch = 1;
+                        bl.Length = 1;
                         return bl;
                     }
                 }
@@ -657,7 +657,7 @@ namespace Pelmeto
 
                         bl.Msg = sb.ToString();
                         bl.Index = coll0[i].Index;
-                        bl.Lengtch = 1;
+                        bl.Length = 1;
                         return bl;
                     }
                 }
@@ -671,13 +671,13 @@ namespace Pelmeto
 
                 bl.Msg = sb.ToString();
                 bl.Index = coll0[coll0.Count - 1].Index;
-                bl.Lengtch = 1;
+                bl.Length = 1;
                 return bl;
             }
 
             return bl;
         }
-        public static Blad SparawdzObecnosc(string text)
+        public static Blad SprawdzObecnosc(string text)
         {
             Blad bl = new Blad();
             text = ZamienZnakSpec(text);
@@ -719,7 +719,7 @@ namespace Pelmeto
                     sb.Append(ZnakPodzial);
                     sb.AppendLine("Znacznik nie może być formatowany różnymi stylami");
                     bl.Index = matchesText[i].Index;
-                    bl.Lengtch = matchesText[i].Length;
+                    bl.Length = matchesText[i].Length;
                     bl.Msg = sb.ToString();
 
                     return bl;
@@ -791,7 +791,7 @@ namespace Pelmeto
                         if (typSzablonu == en.TypSzabl.DokZbiorczo)
                         {
                             if (matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.PoczLista) &&
-                                matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.KonecLista) &&
+                                matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.KoniecLista) &&
                                 matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.Waluta) &&
                                 matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.SumaPierwotna) &&
                                 matches[i].Groups["nazwaWartosci"].Value != GetZnacz(eFaktury.SumaPozostala))
@@ -810,7 +810,7 @@ namespace Pelmeto
                             // meaning, so they count as unknown fields.
                             if (
                             matches[i].Groups["nazwaWartosci"].Value == GetZnacz(eFaktury.PoczLista) ||
-                            matches[i].Groups["nazwaWartosci"].Value == GetZnacz(eFaktury.KonecLista) ||
+                            matches[i].Groups["nazwaWartosci"].Value == GetZnacz(eFaktury.KoniecLista) ||
                             matches[i].Groups["nazwaWartosci"].Value == GetZnacz(eFaktury.SumaPierwotna) ||
                             matches[i].Groups["nazwaWartosci"].Value == GetZnacz(eFaktury.SumaPozostala)
                                 )
@@ -852,13 +852,13 @@ namespace Pelmeto
         {
             string nazwTab = string.Empty;
             string nazwPocz = string.Empty;
-            string nazwKonie = string.Empty;
+            string nazwKon = string.Empty;
 
             if (typSzablonu == en.TypSzabl.DokZbiorczo)
             {
                 nazwTab = GetZnacz(eFaktury.NazwaTab);
                 nazwPocz = GetZnacz(eFaktury.PoczLista);
-                nazwKonie = GetZnacz(eFaktury.KonecLista);
+                nazwKon = GetZnacz(eFaktury.KoniecLista);
             }
             else
                 return null;
@@ -873,7 +873,7 @@ namespace Pelmeto
             {
                 poczListy = matches[0].Index;
 
-                pattern = ZnakOpen + nazwTab + ZnakPodzial + nazwKonie + ZnakClose;
+                pattern = ZnakOpen + nazwTab + ZnakPodzial + nazwKon + ZnakClose;
                 MatchCollection submatches = Regex.Matches(text, pattern);
                 if (submatches.Count > 1)
                 {
@@ -896,7 +896,7 @@ namespace Pelmeto
             }
             else
             {
-                pattern = ZnakOpen + nazwTab + ZnakPodzial + nazwKonie + ZnakClose;
+                pattern = ZnakOpen + nazwTab + ZnakPodzial + nazwKon + ZnakClose;
                 MatchCollection submatches = Regex.Matches(text, pattern);
                 if (submatches.Count > 0)
                 {

@@ -1,7 +1,7 @@
 namespace Pelmeto
 {
     /// <summary>
-    /// NazwaTab,PoczLista,KonecLista,SumaPierwotna,SumaPozostala,Nr,Data,Termin,KwotaPierwotna,KwotaDoZaplaty,Podtytul,Uwagi,Waluta,RodzajOperacjiVAT
+    /// NazwaTab,PoczLista,KoniecLista,SumaPierwotna,SumaPozostala,Nr,Data,Termin,KwotaPierwotna,KwotaDoZaplaty,Podtytul,Uwagi,Waluta,RodzajOperacjiVAT
     /// </summary>
     public enum eFaktury
     {
@@ -14,9 +14,9 @@ namespace Pelmeto
         /// </summary>
         PoczLista,
         /// <summary>
-        /// KonecLista
+        /// KoniecLista
         /// </summary>
-        KonecLista,
+        KoniecLista,
         /// <summary>
         /// SumaPierwotna
         /// </summary>

@@ -64,9 +64,9 @@ namespace Pelmeto
 
     public enum eTypPodtypuKorektySprzedazy { KFSzc = 2 }
 
-    public enum eTypPodtupZew { WydanieZewTowaryVAT = 2 }
+    public enum eTypPodtypuZew { WydanieZewTowaryVAT = 2 }
 
-    public enum eTypPodtupZOOd
+    public enum eTypPodtypuZOOd
     {
         ZamowieniaOdbiorcyTowar = 0,
         ZamowieniaOdbiorcyTowarVat = 1

@@ -542,9 +542,9 @@ namespace Pelmeto
                                                                                                                                                + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.FakturaSprzedazy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuSprzedazy.FakturaZaliczkowaKoncowaNowa + ") "
                                                                                                                                                + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.KFakturaSprzedazy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuSprzedazy.Faktura + ") "
                                                                                                                                                + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.KFakturaSprzedazy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuKorektySprzedazy.KFSzc + ") "
-                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.WydanieZewnetrzneNotOdbior + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtupZew.WydanieZewTowaryVAT + ") "
-                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.ZamowienieOdOdbiorcy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar + ") "
-                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.ZamowienieOdOdbiorcy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat + ") "
+                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.WydanieZewnetrzneNotOdbior + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuZew.WydanieZewTowaryVAT + ") "
+                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.ZamowienieOdOdbiorcy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar + ") "
+                                                                                                                                               + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.ZamowienieOdOdbiorcy + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat + ") "
                                                                                                                                                + " OR (" + t.ud.UdDokTyp + " = " + (int)eTypDok.SprzedazParagon + " AND " + t.ud.UdDokPodTyp + " = " + (int)eTypPodtypuParagonu.PAPfPapFv + ") )";
             MsSqlU.ExeCom(zapytanie);
 
@@ -608,27 +608,27 @@ namespace Pelmeto
             InsertNowyTypDok((int)eTypDok.KFakturaSprzedazy, (int)eTypPodtypuKorektySprzedazy.KFSzc, (int)eIdDokumentu.KFS, "KFSzc - korekta faktury sprzedaży zaliczkowej cząstkowej (nowa)", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
 
 
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
-            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtupZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
+            InsertNowyTypDok((int)eTypDok.WydanieZewnetrzneNotOdbior, (int)eTypPodtypuZew.WydanieZewTowaryVAT, (int)eIdDokumentu.WZ, "WZv - wydanie zewnętrzne z VAT", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
 
 
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowar, (int)eIdDokumentu.ZO, "ZK - zamówienie od klienta", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
 
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
-            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtupZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.WewnWspolnotDostawy, "Wewnątrzwspólnotowa dostawa towarów - WDT");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.TrojstronTransakcja, "Transakcja trójstronna - WTTD");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.EksportUslug, "Eksport usług - EXU");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.OdwrotneObciazenie, "Odwrotne obciązenie - OOs");
+            InsertNowyTypDok((int)eTypDok.ZamowienieOdOdbiorcy, (int)eTypPodtypuZOOd.ZamowieniaOdbiorcyTowarVat, (int)eIdDokumentu.ZO_VAT, "ZKzal - zamówienie od klienta zaliczkowe", (int)eRodzajTransakcjiVAT.SprzedazPozaTerytuKraju, "Sprzedaż poza terytorium kraju - SPTK");
 
 
             InsertNowyTypDok((int)eTypDok.SprzedazParagon, (int)eTypPodtypuParagonu.PAPfPapFv, (int)eIdDokumentu.PAi, "PAi - paragon imienny", (int)eRodzajTransakcjiVAT.EksportPoza, "Eksport towarów - EX");
@@ -1036,7 +1036,7 @@ namespace Pelmeto
         }
 
         /// <summary>
-        /// Fills the user grid with active users (Flag1 = 1) and always leaves out user 1. The
+        /// Fills the user grid with active users (Status = 1) and always leaves out user 1. The
         /// layout is saved before the new data replaces the columns and restored after the editors
         /// are set up.
         /// </summary>
@@ -1044,7 +1044,7 @@ namespace Pelmeto
         {
             if (saveLayout)
                 SaveGridLayout(tabl, grid.MainView as GridView);
-            string zapytanie = "SELECT " + (gtU.uz)gtU.uz.uz_id + " AS 'Id', " + (gtU.uz)gtU.uz.Text1 + " AS '" + gtU.Get((gtU.uz)gtU.uz.Text1) + "', " + (gtU.uz)gtU.uz.Text2 + " AS '" + gtU.Get((gtU.uz)gtU.uz.Text2) + "', 0 AS  'colUprawn' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + (gtU.uz)gtU.uz.Flag1 + " = 1 AND " + (gtU.uz)gtU.uz.uz_id + " <> 1 ORDER BY " + (gtU.uz)gtU.uz.Text1 + ", " + (gtU.uz)gtU.uz.Text2 + "";
+            string zapytanie = "SELECT " + (gtU.uz)gtU.uz.uz_id + " AS 'Id', " + (gtU.uz)gtU.uz.Nazwisko + " AS '" + gtU.Get((gtU.uz)gtU.uz.Nazwisko) + "', " + (gtU.uz)gtU.uz.Imie + " AS '" + gtU.Get((gtU.uz)gtU.uz.Imie) + "', 0 AS  'colUprawn' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + (gtU.uz)gtU.uz.Status + " = 1 AND " + (gtU.uz)gtU.uz.uz_id + " <> 1 ORDER BY " + (gtU.uz)gtU.uz.Nazwisko + ", " + (gtU.uz)gtU.uz.Imie + "";
             bool ok = MsSqlU.ExeComToGrid(zapytanie, grid, false);
 
             if (ok)
@@ -1357,11 +1357,11 @@ namespace Pelmeto
         /// dokFin picks either the KP/KW rows or every other row. In the list, the name is followed
         /// by " - " and the operation text only when that text is not empty.
         /// </summary>
-        public static void RodzajeDokToCheckCombo(CheckedComboBoxEdit look, bool dokFin, string zerowyWiersz, object editValueStr)
+        public static void RodzajeDokToCheckCombo(CheckedComboBoxEdit combo, bool dokFin, string zerowyWiersz, object editValueStr)
         {
             string zapytanie = "SELECT " + t.ud.UdId + " AS 'Id', (cast(UdDokNazwa as varchar (100)) + case when UdRodzajOperacjiVAT  = '' then '' else ' - ' + cast(UdRodzajOperacjiVAT as varchar (100)) end) AS 'Nazwa' FROM " + eTabl.Zzzqa_Inv_UstawieniaDok + " WHERE " + t.ud.UdDokTyp + (dokFin ? "" : " NOT") + " IN (" + (int)eTypDok.Znf_KP + ", " + (int)eTypDok.Znf_KW + ") AND " + t.ud.UdRodzajTransakcjiVAT + " = " +  t.ud.UdRodzajTransakcjiVAT + " ORDER BY " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + "";
             DataTable dt = MsSqlU.ExeComToDataTable(zapytanie);
-            DevU.TableToCheckedCombo(dt, look,  editValueStr);
+            DevU.TableToCheckedCombo(dt, combo,  editValueStr);
         }
 
         /// <summary>
@@ -1683,7 +1683,7 @@ namespace Pelmeto
         /// </summary>
         private static string SelectStatusyDokKoncowka(bool dokFin, string idikiRodzaju, string idikiMag, eStatusDok ostatniStatus, string idikiGrupy, string idikiCechy, DateTime dataOd, DateTime dataDo, string poleIdDok, string poleTypDok, string polePodTypDok, string poleRodzajTransakcjiVAT, string poleIdKh, string poleData)
         {
-            string oper = "";
+            string warunekRodzaju = "";
             string zapytanie = "";
 
             // The chosen settings ids become one OR group of exact type/subtype/VAT triples. If
@@ -1695,14 +1695,14 @@ namespace Pelmeto
                 DataTable dt = MsSqlU.ExeComToDataTable(zapytanie);
                 foreach (DataRow dr in dt.Rows)
                 {
-                    if (oper.Length > 0)
-                        oper += " OR ";
+                    if (warunekRodzaju.Length > 0)
+                        warunekRodzaju += " OR ";
 
-                    oper += "(" + poleTypDok + " = " + dr[t.ud.UdDokTyp.ToString()] + " AND " + polePodTypDok + " = " + dr[t.ud.UdDokPodTyp.ToString()] + " AND " + poleRodzajTransakcjiVAT + " = " + dr[t.ud.UdRodzajTransakcjiVAT.ToString()] + ")";
+                    warunekRodzaju += "(" + poleTypDok + " = " + dr[t.ud.UdDokTyp.ToString()] + " AND " + polePodTypDok + " = " + dr[t.ud.UdDokPodTyp.ToString()] + " AND " + poleRodzajTransakcjiVAT + " = " + dr[t.ud.UdRodzajTransakcjiVAT.ToString()] + ")";
                 }
 
-                if (oper.Length > 0)
-                    oper = " AND (" + oper + ")";
+                if (warunekRodzaju.Length > 0)
+                    warunekRodzaju = " AND (" + warunekRodzaju + ")";
             }
 
             // Fixed rules of this query. RANK over SdId DESC takes the newest status row per
@@ -1710,7 +1710,7 @@ namespace Pelmeto
             // test is "< 1 June". A value of -1 in the group or feature lists also admits
             // customers without a group or without any feature. The warehouse filter is skipped
             // for cash documents.
-            zapytanie = " INNER JOIN " + (gtU.na)gtU.na.adr__Ewid + " ON " + (gtU.adr)gtU.adr.adr_IdObiektu + " = " + poleIdKh + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + poleTypDok + " AND " + t.ud.UdDokPodTyp + " = " + polePodTypDok + " AND " + t.ud.UdRodzajTransakcjiVAT + " = " + poleRodzajTransakcjiVAT + " LEFT OUTER JOIN ( SELECT RANK() OVER (PARTITION BY " + t.sd.SdIdDok + " ORDER BY " + t.sd.SdId + " DESC) r, * FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdTypDok + " = " + (dokFin ? (int)eTypDokuMag.DokObrFin : (int)eTypDokuMag.Dokument) + ") st ON " + poleIdDok + " = st." + t.sd.SdIdDok + " AND st.r = 1 LEFT OUTER JOIN " + (gtU.na)gtU.na.kh__Kontrahent + " ON " + (gtU.kh)gtU.kh.kh_Id + " = " + poleIdKh + " LEFT OUTER JOIN " + (gtU.na)gtU.na.gt__Grupa + " ON " + (gtU.grk)gtU.grk.grk_Id + " = " + (gtU.kh)gtU.kh.kh_IdGrupa + " WHERE " + poleData + " >= " + kU.d(dataOd) + " AND " + poleData + " < " + kU.d(dataDo.AddDays(1)) + (dokFin ? "" : (idikiMag.Length > 0 ? " AND " + (gtU.dok)gtU.dok.dok_IdMagazynu + " IN (" + idikiMag + ")" : "")) + oper + (ostatniStatus == 0 ? "" : " AND " + t.sd.SdStatus + " = " + (int)ostatniStatus) + ((idikiGrupy.Length == 0) ? "" : " AND (" + (gtU.kh)gtU.kh.kh_IdGrupa + " IN(" + idikiGrupy + ")" + (idikiGrupy.Contains("-1") ? " OR " + (gtU.kh)gtU.kh.kh_IdGrupa + " IS NULL" : "") + ")") + ((idikiCechy.Length == 0) ? "" : " AND (" + poleIdKh + " IN(SELECT " + (gtU.ck)gtU.ck.ck_IdObiektu + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdCechy + " IN (" + idikiCechy + "))" + (idikiCechy.Contains("-1") ? " OR (SELECT TOP 1 " + (gtU.ck)gtU.ck.ck_IdCechy + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdObiektu + " = " + poleIdKh + ") IS NULL" : "") + ")");
+            zapytanie = " INNER JOIN " + (gtU.na)gtU.na.adr__Ewid + " ON " + (gtU.adr)gtU.adr.adr_IdObiektu + " = " + poleIdKh + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + poleTypDok + " AND " + t.ud.UdDokPodTyp + " = " + polePodTypDok + " AND " + t.ud.UdRodzajTransakcjiVAT + " = " + poleRodzajTransakcjiVAT + " LEFT OUTER JOIN ( SELECT RANK() OVER (PARTITION BY " + t.sd.SdIdDok + " ORDER BY " + t.sd.SdId + " DESC) r, * FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdTypDok + " = " + (dokFin ? (int)eTypDokuMag.DokObrFin : (int)eTypDokuMag.Dokument) + ") st ON " + poleIdDok + " = st." + t.sd.SdIdDok + " AND st.r = 1 LEFT OUTER JOIN " + (gtU.na)gtU.na.kh__Kontrahent + " ON " + (gtU.kh)gtU.kh.kh_Id + " = " + poleIdKh + " LEFT OUTER JOIN " + (gtU.na)gtU.na.gt__Grupa + " ON " + (gtU.grk)gtU.grk.grk_Id + " = " + (gtU.kh)gtU.kh.kh_IdGrupa + " WHERE " + poleData + " >= " + kU.d(dataOd) + " AND " + poleData + " < " + kU.d(dataDo.AddDays(1)) + (dokFin ? "" : (idikiMag.Length > 0 ? " AND " + (gtU.dok)gtU.dok.dok_IdMagazynu + " IN (" + idikiMag + ")" : "")) + warunekRodzaju + (ostatniStatus == 0 ? "" : " AND " + t.sd.SdStatus + " = " + (int)ostatniStatus) + ((idikiGrupy.Length == 0) ? "" : " AND (" + (gtU.kh)gtU.kh.kh_IdGrupa + " IN(" + idikiGrupy + ")" + (idikiGrupy.Contains("-1") ? " OR " + (gtU.kh)gtU.kh.kh_IdGrupa + " IS NULL" : "") + ")") + ((idikiCechy.Length == 0) ? "" : " AND (" + poleIdKh + " IN(SELECT " + (gtU.ck)gtU.ck.ck_IdObiektu + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdCechy + " IN (" + idikiCechy + "))" + (idikiCechy.Contains("-1") ? " OR (SELECT TOP 1 " + (gtU.ck)gtU.ck.ck_IdCechy + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdObiektu + " = " + poleIdKh + ") IS NULL" : "") + ")");
 
             return zapytanie;
         }
@@ -1720,7 +1720,7 @@ namespace Pelmeto
         /// selects id 0. With no row matching, the first row is selected, and a null editValue
         /// throws and is reported as an error.
         /// </summary>
-        public static bool CechyKhToLookUp(LookUpEdit checkCombo, string zerowyWiersz, object editValue)
+        public static bool CechyKhToLookUp(LookUpEdit look, string zerowyWiersz, object editValue)
         {
             try
             {
@@ -1737,16 +1737,16 @@ namespace Pelmeto
                 int id = 0;
                 int.TryParse(editValue.ToString(), out id);
 
-                checkCombo.Properties.DataSource = null;
-                checkCombo.Properties.Columns.Clear();
-                checkCombo.Properties.DataSource = dt;
-                checkCombo.Properties.DisplayMember = "Nazwa";
-                checkCombo.Properties.ValueMember = "Id";
-                checkCombo.Properties.Columns.Add(new LookUpColumnInfo("Nazwa", 0));
-                checkCombo.EditValue = id;
-                if (checkCombo.ItemIndex < 0)
-                    checkCombo.ItemIndex = 0;
-                checkCombo.Visible = true;
+                look.Properties.DataSource = null;
+                look.Properties.Columns.Clear();
+                look.Properties.DataSource = dt;
+                look.Properties.DisplayMember = "Nazwa";
+                look.Properties.ValueMember = "Id";
+                look.Properties.Columns.Add(new LookUpColumnInfo("Nazwa", 0));
+                look.EditValue = id;
+                if (look.ItemIndex < 0)
+                    look.ItemIndex = 0;
+                look.Visible = true;
                 return true;
             }
             catch (Exception ex)

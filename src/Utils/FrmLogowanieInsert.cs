@@ -23,8 +23,8 @@ namespace Pelmeto.Utils
         {
             InitializeComponent();
             Text = tytul;
-            DevU.TableToLookUp(MsSqlU.ExeComToDataTable("SELECT " + gtU.uz.uz_id + " AS 'Id', " + gtU.uz.Text1 + " + ' ' + " + gtU.uz.Text2
-                + " AS 'Nazwa' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + gtU.uz.Flag1 + " = 1 ORDER BY 'Nazwa'"), lookUzytkownik, null, idUser);
+            DevU.TableToLookUp(MsSqlU.ExeComToDataTable("SELECT " + gtU.uz.uz_id + " AS 'Id', " + gtU.uz.Nazwisko + " + ' ' + " + gtU.uz.Imie
+                + " AS 'Nazwa' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + gtU.uz.Status + " = 1 ORDER BY 'Nazwa'"), lookUzytkownik, null, idUser);
         }
 
         private void FrmLogowanieInsert_Shown(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace Pelmeto.Utils
 
         protected static InsERT.Subiekt subiekt;
 
-        /// <summary>The password of the operator logging in with ZalogojSubiekt (given at the program's login).</summary>
+        /// <summary>The password of the operator logging in with ZalogujSubiekt (given at the program's login).</summary>
         public static string HasloOperatora = "";
 
         /// <summary>The program's user, as Subiekt's operator (set at the program's login).</summary>
@@ -59,7 +59,7 @@ namespace Pelmeto.Utils
         }
 
         /// <summary>Starts Subiekt GT as the operator that is the program's user idUzytkownika (used when login is required).</summary>
-        public static bool ZalogojSubiekt(int idUzytkownika)
+        public static bool ZalogujSubiekt(int idUzytkownika)
         {
             try
             {
@@ -82,7 +82,7 @@ namespace Pelmeto.Utils
         /// The menu's log-in to Subiekt GT: as the logged-in user when the settings require login,
         /// otherwise as the operator kept in the settings (UsSubLogin, UsSubHaslo).
         /// </summary>
-        public static bool ZalogojGratyfikant()
+        public static bool ZalogujGratyfikant()
         {
             try
             {
@@ -90,7 +90,7 @@ namespace Pelmeto.Utils
                 {
                     DataRow us = MsSqlU.ExeComToDataRow("SELECT * FROM Zzzqa_Inv_Ustawienia WHERE UsId = 1");
                     if (us == null) return false;
-                    if ((bool)us["UsLogWymagane"]) ZalogojSubiekt(idOperatora);
+                    if ((bool)us["UsLogWymagane"]) ZalogujSubiekt(idOperatora);
                     else if (us["UsSubLogin"].ToString().Trim().Length == 0)
                         throw new ExceptionApp("Brak w ustawieniach nazwy użytkownika programu Subiekt GT");
                     else subiekt = Uruchom(us["UsSubLogin"].ToString(), SzyfrHaslaU.OdKoduj(us["UsSubHaslo"].ToString()));

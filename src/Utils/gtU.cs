@@ -100,12 +100,12 @@ namespace Pelmeto.Utils
             public static readonly mag mag_Id = new mag("mag_Id"), mag_Symbol = new mag("mag_Symbol"), mag_Nazwa = new mag("mag_Nazwa");
         }
 
-        /// <summary>Subiekt's users (pd_Uzytkownik); Flag1 = 1 is an active user.</summary>
+        /// <summary>Subiekt's users (pd_Uzytkownik); Status = 1 is an active user.</summary>
         public sealed class uz : Nazwa
         {
             uz(string n, string opis = null) : base(n, opis) { }
-            public static readonly uz uz_id = new uz("uz_Id"), Text1 = new uz("uz_Nazwisko", "Nazwisko"),
-                Text2 = new uz("uz_Imie", "Imię"), Flag1 = new uz("uz_Status"),
+            public static readonly uz uz_id = new uz("uz_Id"), Nazwisko = new uz("uz_Nazwisko", "Nazwisko"),
+                Imie = new uz("uz_Imie", "Imię"), Status = new uz("uz_Status"),
                 Identyfikator = new uz("uz_Identyfikator"), // the operator's login name in Subiekt
                 Haslo = new uz("uz_Haslo"); // the operator's password, as Dodatki.Szyfruj gives it
         }
@@ -153,7 +153,7 @@ namespace Pelmeto.Utils
             /// <summary>Subiekt's users (Id, "Nazwisko Imię") for a grid column.</summary>
             public static RepositoryItemLookUpEdit UzytkownicyToRepLookUp()
             {
-                return DevU.TableToRepLookUp(MsSqlU.ExeComToDataTable("SELECT " + uz.uz_id + " AS 'Id', " + uz.Text1 + " + ' ' + " + uz.Text2
+                return DevU.TableToRepLookUp(MsSqlU.ExeComToDataTable("SELECT " + uz.uz_id + " AS 'Id', " + uz.Nazwisko + " + ' ' + " + uz.Imie
                     + " AS 'Nazwa' FROM " + na.zzzqaInv_Uzytkownik + " ORDER BY 'Nazwa'"), null);
             }
         }
@@ -162,7 +162,7 @@ namespace Pelmeto.Utils
         {
             public static string GetNazwaUzytkownikaById(int id)
             {
-                return MsSqlU.ExeComToString("SELECT " + uz.Text2 + " + ' ' + " + uz.Text1 + " FROM " + na.zzzqaInv_Uzytkownik + " WHERE " + uz.uz_id + " = @id",
+                return MsSqlU.ExeComToString("SELECT " + uz.Imie + " + ' ' + " + uz.Nazwisko + " FROM " + na.zzzqaInv_Uzytkownik + " WHERE " + uz.uz_id + " = @id",
                     new System.Data.SqlClient.SqlParameter("@id", id));
             }
 

@@ -102,12 +102,12 @@ namespace InsERT
         /// <summary>A text for a PDF string: Polish letters folded, other letters '?', ( ) \ escaped.</summary>
         internal static string Ascii(string s)
         {
-            const string pl = "ąćęłńóśźżĄĆĘŁŃÓŚŹŻ", as_ = "acelnoszzACELNOSZZ";
+            const string pl = "ąćęłńóśźżĄĆĘŁŃÓŚŹŻ", ascii = "acelnoszzACELNOSZZ";
             var sb = new StringBuilder();
             foreach (char c in s)
             {
                 int i = pl.IndexOf(c);
-                char a = i >= 0 ? as_[i] : c < 32 || c > 126 ? '?' : c;
+                char a = i >= 0 ? ascii[i] : c < 32 || c > 126 ? '?' : c;
                 if (a == '(' || a == ')' || a == '\\') sb.Append('\\');
                 sb.Append(a);
             }

@@ -160,7 +160,7 @@ namespace SqlServerStandIn
             }
             if (pakiet >= 512 && pakiet <= 32767) rozmiarPakietu = pakiet;
             w.EnvStr(1, baza.Nazwa, "master");
-            w.EnvBin(7, Tokeny.Kolacja);
+            w.EnvBin(7, Tokeny.Sortowanie);
             w.EnvStr(4, rozmiarPakietu.ToString(), "4096");
             w.LoginAck();
             w.Done(0, 0, -1);
@@ -377,7 +377,7 @@ namespace SqlServerStandIn
     class Tokeny
     {
         // Polish_CI_AS: LCID 0x415, ignore case/kana/width
-        public static readonly byte[] Kolacja = { 0x15, 0x04, 0xD0, 0x00, 0x00 };
+        public static readonly byte[] Sortowanie = { 0x15, 0x04, 0xD0, 0x00, 0x00 };
         readonly MemoryStream ms = new MemoryStream();
         readonly BinaryWriter w;
         public Tokeny() { w = new BinaryWriter(ms, Encoding.Unicode); }
@@ -445,7 +445,7 @@ namespace SqlServerStandIn
                     case Typ.Dec: w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)38); w.Write((byte)k.Skala); break;
                     case Typ.Float: w.Write((byte)0x6D); w.Write((byte)8); break;
                     case Typ.Bin: w.Write((byte)0xA5); w.Write((ushort)0xFFFF); break;
-                    default: w.Write((byte)0xE7); w.Write((ushort)0xFFFF); w.Write(Kolacja); break;
+                    default: w.Write((byte)0xE7); w.Write((ushort)0xFFFF); w.Write(Sortowanie); break;
                 }
                 string n = k.Nazwa.Length > 128 ? k.Nazwa.Substring(0, 128) : k.Nazwa;
                 BVar(n);

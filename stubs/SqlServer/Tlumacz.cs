@@ -11,13 +11,13 @@ namespace SqlServerStandIn
 {
     class Tlumacz
     {
-        readonly Wykonanie x;
+        readonly Wykonanie wykonanie;
         /// <summary>Variables the SQL refers to (lower case, without '@').</summary>
         public readonly HashSet<string> Uzyte = new HashSet<string>();
         /// <summary>Types of the outermost select list, by result column name.</summary>
         public Dictionary<string, string> TypyWyniku;
         int bez;
-        public Tlumacz(Wykonanie x) { this.x = x; }
+        public Tlumacz(Wykonanie wykonanie) { this.wykonanie = wykonanie; }
 
         public static string Id(string n) => "\"" + n.Replace("\"", "\"\"") + "\"";
         public static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
@@ -81,11 +81,11 @@ namespace SqlServerStandIn
         string Order(OrderByClause o) => " ORDER BY " + string.Join(", ", o.OrderByElements.Select(e =>
             (e.Expression is StringLiteral sl ? Id(sl.Value) : Wyr(e.Expression, out _)) + (e.SortOrder == SortOrder.Descending ? " DESC" : "")));
 
-        /// <summary>Maps a table name: dbo. dropped, Inserted/Deleted to the trigger's temp tables.</summary>
+        /// <summary>Maps a table name: Inserted/Deleted to the trigger's temp tables, any other name unchanged.</summary>
         public string Tabela(string n)
         {
-            if (x.Wstawione != null && n.Equals("inserted", StringComparison.OrdinalIgnoreCase)) return x.Wstawione;
-            if (x.Usuniete != null && n.Equals("deleted", StringComparison.OrdinalIgnoreCase)) return x.Usuniete;
+            if (wykonanie.Wstawione != null && n.Equals("inserted", StringComparison.OrdinalIgnoreCase)) return wykonanie.Wstawione;
+            if (wykonanie.Usuniete != null && n.Equals("deleted", StringComparison.OrdinalIgnoreCase)) return wykonanie.Usuniete;
             return n;
         }
 
@@ -95,18 +95,18 @@ namespace SqlServerStandIn
             {
                 case NamedTableReference n:
                     {
-                        string baza = n.SchemaObject.BaseIdentifier.Value, schemat = n.SchemaObject.SchemaIdentifier?.Value;
+                        string tabela = n.SchemaObject.BaseIdentifier.Value, schemat = n.SchemaObject.SchemaIdentifier?.Value;
                         string alias = n.Alias != null ? " AS " + Id(n.Alias.Value) : "";
                         if (string.Equals(schemat, "INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase))
                         {
                             string typ = "lower(CASE WHEN instr(p.type,'(')>0 THEN substr(p.type,1,instr(p.type,'(')-1) ELSE p.type END)";
-                            string q = baza.Equals("COLUMNS", StringComparison.OrdinalIgnoreCase)
+                            string q = tabela.Equals("COLUMNS", StringComparison.OrdinalIgnoreCase)
                                 ? "SELECT 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION, p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.\"notnull\" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE, CASE " + typ + " WHEN 'integer' THEN 'int' ELSE " + typ + " END AS DATA_TYPE FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table' AND m.name NOT LIKE '\\_\\_%' ESCAPE '\\' AND m.name NOT LIKE 'sqlite\\_%' ESCAPE '\\'"
                                 : "SELECT 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, 'BASE TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type = 'table' AND name NOT LIKE '\\_\\_%' ESCAPE '\\' AND name NOT LIKE 'sqlite\\_%' ESCAPE '\\'";
-                            return "(" + q + ")" + (n.Alias != null ? alias : " AS " + Id(baza));
+                            return "(" + q + ")" + (n.Alias != null ? alias : " AS " + Id(tabela));
                         }
-                        string nazwa = Tabela(baza);
-                        return Id(nazwa) + (n.Alias != null ? alias : nazwa != baza ? " AS " + Id(baza) : "");
+                        string nazwa = Tabela(tabela);
+                        return Id(nazwa) + (n.Alias != null ? alias : nazwa != tabela ? " AS " + Id(tabela) : "");
                     }
                 case QualifiedJoin j:
                     {
@@ -187,7 +187,7 @@ namespace SqlServerStandIn
                     {
                         if (c.ColumnType == ColumnType.Wildcard) return "*";
                         var ids = c.MultiPartIdentifier.Identifiers;
-                        typ = x.Baza.TypKolumny(ids.Last().Value);
+                        typ = wykonanie.Baza.TypKolumny(ids.Last().Value);
                         return string.Join(".", ids.Skip(Math.Max(0, ids.Count - 2)).Select(i => Id(i.Value)));
                     }
                 case IntegerLiteral il: typ = il.Value.Length > 9 ? "bigint" : "int"; return il.Value;
@@ -200,14 +200,14 @@ namespace SqlServerStandIn
                 case VariableReference v:
                     {
                         string n = v.Name.TrimStart('@').ToLowerInvariant();
-                        if (!x.Zmienne.TryGetValue(n, out var z)) throw new BladSql("Must declare the scalar variable \"" + v.Name + "\".", 137);
+                        if (!wykonanie.Zmienne.TryGetValue(n, out var z)) throw new BladSql("Must declare the scalar variable \"" + v.Name + "\".", 137);
                         Uzyte.Add(n); typ = z.Typ;
                         return "@" + n;
                     }
                 case GlobalVariableExpression g:
                     {
                         string n = g.Name.ToUpperInvariant();
-                        if (n == "@@ROWCOUNT") { typ = "int"; return x.IloscOstatnia.ToString(); }
+                        if (n == "@@ROWCOUNT") { typ = "int"; return wykonanie.IloscOstatnia.ToString(); }
                         if (n == "@@IDENTITY") { typ = "decimal(38,0)"; return "last_insert_rowid()"; }
                         if (n == "@@TRANCOUNT" || n == "@@ERROR") { typ = "int"; return "0"; }
                         if (n == "@@VERSION") { typ = "nvarchar"; return "'Microsoft SQL Server stand-in'"; }
@@ -273,7 +273,7 @@ namespace SqlServerStandIn
                 case NullIfExpression ni: return "nullif(" + Wyr(ni.FirstExpression, out typ) + ", " + Wyr(ni.SecondExpression, out _) + ")";
                 case ScalarSubquery sq:
                     {
-                        var t = new Tlumacz(x) { bez = bez };
+                        var t = new Tlumacz(wykonanie) { bez = bez };
                         string s = "(" + t.Zapytanie(sq.QueryExpression, true) + ")";
                         Uzyte.UnionWith(t.Uzyte); bez = t.bez;
                         typ = t.TypyWyniku?.Values.FirstOrDefault();
@@ -350,7 +350,7 @@ namespace SqlServerStandIn
                 case "OBJECT_ID":
                     typ = "int";
                     return "(SELECT _oid(name) FROM (SELECT name FROM sqlite_master WHERE type IN ('table','view') UNION ALL SELECT nazwa FROM __wyzwalacze) WHERE lower(name) = lower(replace(replace(replace(" + a[0] + ", 'dbo.', ''), '[', ''), ']', '')))";
-                case "SCOPE_IDENTITY": typ = "decimal(38,0)"; x.Zmienne["__scope"] = x.Zmienne.TryGetValue("__scope", out var z) ? z : new Zmienna("decimal", null); Uzyte.Add("__scope"); return "@__scope";
+                case "SCOPE_IDENTITY": typ = "decimal(38,0)"; wykonanie.Zmienne["__scope"] = wykonanie.Zmienne.TryGetValue("__scope", out var z) ? z : new Zmienna("decimal", null); Uzyte.Add("__scope"); return "@__scope";
                 case "YEAR": typ = "int"; return "CAST(strftime('%Y', " + a[0] + ") AS INTEGER)";
                 case "MONTH": typ = "int"; return "CAST(strftime('%m', " + a[0] + ") AS INTEGER)";
                 case "DAY": typ = "int"; return "CAST(strftime('%d', " + a[0] + ") AS INTEGER)";

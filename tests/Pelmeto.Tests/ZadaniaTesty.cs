@@ -492,7 +492,7 @@ namespace Pelmeto.Tests
                     // the time of the next check has come
                     glo.SprOstatnie = DateTime.Now.AddMinutes(-5);
                     glo.SprNastepne = DateTime.Now.AddSeconds(-1);
-                    Srodowisko.Wywolaj(Okno, "timerSprwadzanie_Tick", P<System.Windows.Forms.Timer>("timerSprwadzanie"), EventArgs.Empty);
+                    Srodowisko.Wywolaj(Okno, "timerSprawdzanie_Tick", P<System.Windows.Forms.Timer>("timerSprawdzanie"), EventArgs.Empty);
                 }, 180);
                 Assert.Contains("recip: auto@klient.test", env.CzekajNaMail("FS 14/AUTO AUTO-WYSYLKA"));
                 Assert.Equal((int)eStatusDok.Wyslany, Status(d));
@@ -506,7 +506,7 @@ namespace Pelmeto.Tests
                     {
                         glo.SprOstatnie = DateTime.Now.AddMinutes(-5);
                         glo.SprNastepne = DateTime.Now.AddSeconds(-1);
-                        Srodowisko.Wywolaj(Okno, "timerSprwadzanie_Tick", P<System.Windows.Forms.Timer>("timerSprwadzanie"), EventArgs.Empty);
+                        Srodowisko.Wywolaj(Okno, "timerSprawdzanie_Tick", P<System.Windows.Forms.Timer>("timerSprawdzanie"), EventArgs.Empty);
                     }, 180);
                     Assert.True(glo.SprNastepne > glo.SprOstatnie);
                 }
