@@ -169,7 +169,6 @@ namespace Pelmeto {
                 // Failures while restoring focus are ignored so that the refreshed data is still
                 // shown.
                 try {
-                    DataRow[] drz = ((DataTable)gridMain.DataSource).Select("Id = '" + id + "'");
                     // Focus is only restored when there is more than one row. With a single row,
                     // focus needs no choice.
                     if(mainView.RowCount > 1) {
@@ -271,7 +270,7 @@ namespace Pelmeto {
                             // right never reaches the confirmation.
                             if(!glo.GetUprawnienie(en.Uprawnienia.SzablonyUsun)) throw new Exception(glo.MsgBrakUprawnien(en.Uprawnienia.SzablonyUsun));
                             string sql = "SELECT " + t.sz.SzId + " FROM " + eTabl.Zzzqa_Inv_Szablony +
-                                " WHERE " + t.sz.SzIdSzablSms + " = " + id ?? "";
+                                " WHERE " + t.sz.SzIdSzablSms + " = " + id;
                             int idSzablEmail = MsSqlU.ExeComToInt(sql);
                             // A template is not deleted while any row points to it through the SMS
                             // template column. This keeps the e-mail templates from referring to a
@@ -405,12 +404,12 @@ namespace Pelmeto {
                             if((int)dr["Ostatni status"] == 2) {
                                 string sql = "UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "
                                     + t.sd.SdStatus + " = 3 " +
-                                    "WHERE " + t.sd.SdId + " = " + dr["Status id"] ?? "";
+                                    "WHERE " + t.sd.SdId + " = " + dr["Status id"];
                                 MsSqlU.ExeCom(sql);
                             } else if((int)dr["Ostatni status"] == 6) {
                                 string sql = "UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "
                                 + t.sd.SdStatus + " = 7 " +
-                                "WHERE " + t.sd.SdId + " = " + dr["Status id"] ?? "";
+                                "WHERE " + t.sd.SdId + " = " + dr["Status id"];
                                 MsSqlU.ExeCom(sql);
                             }
                         }
@@ -444,7 +443,6 @@ namespace Pelmeto {
                 Environment.Exit(0);
         }
         void filtr_EditValueChanged(object sender,EventArgs e) {
-            var a = lookGrid2.EditValue;
             // flToGrid stops refreshes while it is false, for example when filters are being set
             // up in code.
             if(flToGrid)

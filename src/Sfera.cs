@@ -158,7 +158,7 @@ namespace Pelmeto
                 if (Subiekt != null)
                 {
                     WorkerPasek worker = sender as WorkerPasek;
-                    DataRow[] rows = (((List<object>)worker.ListaObiektow)[0]) as DataRow[];
+                    DataRow[] rows = worker.ListaObiektow[0] as DataRow[];
                     bool logiPelne = true;
 
                     int iloscDok = rows.Length;
@@ -192,7 +192,7 @@ namespace Pelmeto
                         // 1-based document number. For example, iterator 0 becomes 1, 1/2 + 1 = 1,
                         // and iterator 2 becomes 3, 3/2 + 1 = 2.
                         string doWydruku = "Dokument " + (++iterator / 2 + 1) + " z " + iloscDok + " - " 
-                            + wiersz[Znaczniki.GetZnacz(eFaktury.Nr)] + " do " + wiersz["Kontrahent"] ?? "";
+                            + wiersz[Znaczniki.GetZnacz(eFaktury.Nr)] + " do " + wiersz["Kontrahent"];
                         try
                         {
                             worker.ReportProgress(iterator * 50 / iloscDok, doWydruku);
@@ -283,8 +283,8 @@ namespace Pelmeto
         public static void WyslijDokumenty(object sender, DoWorkEventArgs e)
         {
             WorkerPasek worker = sender as WorkerPasek;
-            DataRow[] rows = (((List<object>)worker.ListaObiektow)[0]) as DataRow[];
-            bool auto = (bool)((((List<object>)worker.ListaObiektow)[1]));
+            DataRow[] rows = worker.ListaObiektow[0] as DataRow[];
+            bool auto = (bool)worker.ListaObiektow[1];
 
             glo.richEdit = new RichEditControl();
             glo.richEdit2 = new RichEditControl();
@@ -328,7 +328,7 @@ namespace Pelmeto
 
                     // The message template is chosen from the first document in the group, so
                     // every document in the group is assumed to use the same template.
-                    qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzId + " = " + rowDok[t.ud.UdIdSzabl.ToString()] ?? "";
+                    qu = "SELECT * FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE " + t.sz.SzId + " = " + rowDok[t.ud.UdIdSzabl.ToString()];
                     DataRow rowSzabl = MsSqlU.ExeComToDataRow(qu);
                     List<string> emaile = PobierzOdbiorce(
                         PobierzOdbiorce((int)rowDok[gtU.dok.AdreshId.ToString()], en.TypWiad.Email));
@@ -339,7 +339,7 @@ namespace Pelmeto
                     // e-mail each.
                     foreach (DataRow row in dok)
                     {
-                        string doWyslania2 = "Dokument " + (++iterator / 2 + 1) + " z " + iloscDok + " - " + row[Znaczniki.GetZnacz(eFaktury.Nr)] ?? "";
+                        string doWyslania2 = "Dokument " + (++iterator / 2 + 1) + " z " + iloscDok + " - " + row[Znaczniki.GetZnacz(eFaktury.Nr)];
                         try
                         {
                             worker.ReportProgress(iterator * 50 / iloscDok, doWyslania2);
@@ -685,7 +685,7 @@ namespace Pelmeto
             {
                 string qu = "SELECT " + t.sz.SzId + ", " + t.sz.SzTresc + " FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE "
                     + t.sz.SzId + " = " + rowSzabl[t.sz.SzIdSzablSms.ToString()] + " AND " 
-                    + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Sms ?? "";
+                    + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Sms;
                 var rowSzablSms = MsSqlU.ExeComToDataRow(qu);
 
                 if (rowSzablSms != null)
@@ -774,7 +774,7 @@ namespace Pelmeto
                 {
                     qu = "SELECT " + t.sz.SzId + ", " + t.sz.SzTresc + " FROM " + eTabl.Zzzqa_Inv_Szablony + " WHERE "
                         + t.sz.SzId + " = " + rowSzabl[t.sz.SzIdSzablSms.ToString()] + " AND "
-                        + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Sms ?? "";
+                        + t.sz.SzTypWiad + " = " + (int)en.TypWiad.Sms;
                     var rowSzablSms = MsSqlU.ExeComToDataRow(qu);
 
                     if (rowSzablSms != null)

@@ -45,7 +45,6 @@ namespace Pelmeto
                     // The operator column is cast straight to the enum, so it must hold an int.
                     SmsU.OperatorSms opSms = (SmsU.OperatorSms)rwSms[t.sd.SdSmsOperator.ToString()];
                     zapytanie = "SELECT * FROM " + eTabl.Zzzqa_Inv_UstawieniaSms + " WHERE " + t.sms.SmsIdOperatora + " = " + (int)opSms;
-                    zapytanie = zapytanie ?? "";
 
                     // Expects a settings row for this operator; if none exists, the failure lands
                     // in the catch below and stops the remaining rows.

@@ -1044,7 +1044,7 @@ namespace Pelmeto
         {
             if (saveLayout)
                 SaveGridLayout(tabl, grid.MainView as GridView);
-            string zapytanie = "SELECT " + (gtU.uz)gtU.uz.uz_id + " AS 'Id', " + (gtU.uz)gtU.uz.Nazwisko + " AS '" + gtU.Get((gtU.uz)gtU.uz.Nazwisko) + "', " + (gtU.uz)gtU.uz.Imie + " AS '" + gtU.Get((gtU.uz)gtU.uz.Imie) + "', 0 AS  'colUprawn' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + (gtU.uz)gtU.uz.Status + " = 1 AND " + (gtU.uz)gtU.uz.uz_id + " <> 1 ORDER BY " + (gtU.uz)gtU.uz.Nazwisko + ", " + (gtU.uz)gtU.uz.Imie + "";
+            string zapytanie = "SELECT " + gtU.uz.uz_id + " AS 'Id', " + gtU.uz.Nazwisko + " AS '" + gtU.Get(gtU.uz.Nazwisko) + "', " + gtU.uz.Imie + " AS '" + gtU.Get(gtU.uz.Imie) + "', 0 AS  'colUprawn' FROM " + gtU.na.zzzqaInv_Uzytkownik + " WHERE " + gtU.uz.Status + " = 1 AND " + gtU.uz.uz_id + " <> 1 ORDER BY " + gtU.uz.Nazwisko + ", " + gtU.uz.Imie + "";
             bool ok = MsSqlU.ExeComToGrid(zapytanie, grid, false);
 
             if (ok)
@@ -1575,13 +1575,13 @@ namespace Pelmeto
                 // The original amount is net value divided by dok_KursL. For example, net 410.00
                 // at rate 4.10 shows 100.00. When powiazaneKfs is not zero, only documents with
                 // (Tak) or without (other) at least one linked sales invoice correction are kept.
-                sql = "SELECT " + (gtU.dok)gtU.dok.dok_Id + " AS 'Id', " + (gtU.dok)gtU.dok.dok_Id + " AS '" + t.sd.SdIdDok + "', " + (gtU.dok)gtU.dok.dok_DataWyst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + (gtU.dok)gtU.dok.dok_Termin + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + (gtU.dok)gtU.dok.dok_NrPelnyOryg + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " + t.ud.UdRodzajOperacjiVAT + " AS 'Rodzaj transakcji VAT', " + t.adr.kh_Symbol + " AS 'Symbol Kontrahenta', " + t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + (gtU.dok)gtU.dok.dok_WartNetto + " / " + (gtU.dok)gtU.dok.dok_KursL + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + (gtU.dok)gtU.dok.dok_DoZaplaty + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " + (gtU.dok)gtU.dok.dok_NazwaWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', CASE WHEN LEN(" + (gtU.dok)gtU.dok.dok_PlatTermin + ") < 1 THEN ' 'ELSE " + (gtU.dok)gtU.dok.dok_PlatTermin + " END  AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', CASE WHEN LEN(" + (gtU.dok)gtU.dok.dok_UwagiStopka + ") < 1 THEN ' 'ELSE " + (gtU.dok)gtU.dok.dok_UwagiStopka + " END  AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', ISNULL(" + t.sd.SdStatus + ", 0) AS 'Ostatni status', ISNULL(" + t.sd.SdId + ", 0) AS 'Status id', " + ((int)eTypDokuMag.Dokument) + " AS " + t.sd.SdTypDok + ", " + (gtU.kh)gtU.kh.kh_Symbol + ", " + (gtU.dok)gtU.dok.dok_OdbiorcaId + ", " + (gtU.dok)gtU.dok.dok_Typ + ", " + (gtU.dok)gtU.dok.dok_Podtyp + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + " FROM " + (gtU.na)gtU.na.dokDocument + " d" + SelectStatusyDokKoncowka(false, idikiRodzajDok, idikiMagazyn, ostatniStatus, idikiGrupy, idikiCechy, dataOd, dataDo, "" + (gtU.dok)gtU.dok.dok_Id + "", "" + (gtU.dok)gtU.dok.dok_Typ + "", "" + (gtU.dok)gtU.dok.dok_Podtyp + "", "" + (gtU.dok)gtU.dok.dok_RodzajNumeratora + "", "" + (gtU.dok)gtU.dok.dok_OdbiorcaId + "", "" + (gtU.dok)gtU.dok.dok_DataWyst + "") + (powiazaneKfs == 0 ? "" : " AND (SELECT COUNT (dok." + (gtU.dok)gtU.dok.dok_Id + ") FROM " + (gtU.na)gtU.na.dokDocument + " dok WHERE dok." + (gtU.dok)gtU.dok.dok_IdDostawcy + " = d." + (gtU.dok)gtU.dok.dok_Id + " AND dok." + (gtU.dok)gtU.dok.dok_Typ + " = " + ((int)eTypDok.KFakturaSprzedazy) + ") " + (powiazaneKfs == enu.TakNieWszystkie.Tak ? " > " : " = ") + "0");
+                sql = "SELECT " + gtU.dok.dok_Id + " AS 'Id', " + gtU.dok.dok_Id + " AS '" + t.sd.SdIdDok + "', " + gtU.dok.dok_DataWyst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + gtU.dok.dok_Termin + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + gtU.dok.dok_NrPelnyOryg + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " + t.ud.UdRodzajOperacjiVAT + " AS 'Rodzaj transakcji VAT', " + t.adr.kh_Symbol + " AS 'Symbol Kontrahenta', " + t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + gtU.dok.dok_WartNetto + " / " + gtU.dok.dok_KursL + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + gtU.dok.dok_DoZaplaty + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " + gtU.dok.dok_NazwaWaluty + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', CASE WHEN LEN(" + gtU.dok.dok_PlatTermin + ") < 1 THEN ' 'ELSE " + gtU.dok.dok_PlatTermin + " END  AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', CASE WHEN LEN(" + gtU.dok.dok_UwagiStopka + ") < 1 THEN ' 'ELSE " + gtU.dok.dok_UwagiStopka + " END  AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', ISNULL(" + t.sd.SdStatus + ", 0) AS 'Ostatni status', ISNULL(" + t.sd.SdId + ", 0) AS 'Status id', " + ((int)eTypDokuMag.Dokument) + " AS " + t.sd.SdTypDok + ", " + gtU.kh.kh_Symbol + ", " + gtU.dok.dok_OdbiorcaId + ", " + gtU.dok.dok_Typ + ", " + gtU.dok.dok_Podtyp + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + ", " + t.ud.UdRodzajTransakcjiVAT + " FROM " + gtU.na.dokDocument + " d" + SelectStatusyDokKoncowka(false, idikiRodzajDok, idikiMagazyn, ostatniStatus, idikiGrupy, idikiCechy, dataOd, dataDo, "" + gtU.dok.dok_Id + "", "" + gtU.dok.dok_Typ + "", "" + gtU.dok.dok_Podtyp + "", "" + gtU.dok.dok_RodzajNumeratora + "", "" + gtU.dok.dok_OdbiorcaId + "", "" + gtU.dok.dok_DataWyst + "") + (powiazaneKfs == 0 ? "" : " AND (SELECT COUNT (dok." + gtU.dok.dok_Id + ") FROM " + gtU.na.dokDocument + " dok WHERE dok." + gtU.dok.dok_IdDostawcy + " = d." + gtU.dok.dok_Id + " AND dok." + gtU.dok.dok_Typ + " = " + ((int)eTypDok.KFakturaSprzedazy) + ") " + (powiazaneKfs == enu.TakNieWszystkie.Tak ? " > " : " = ") + "0");
             }
             else
             {
                 // The cash document number and amount fill the same aliases. The currency alias
                 // shows nz_FSymbol, and 0 stands for subtype and VAT kind in the joins.
-                sql = "SELECT " + (gtU.nzf)gtU.nzf.nz_Id + " AS 'Id', " + (gtU.nzf)gtU.nzf.nz_Id + " AS '" + t.sd.SdIdDok + "', " + (gtU.nzf)gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + (gtU.nzf)gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + (gtU.nzf)gtU.nzf.nz_NrPelny + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " + t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + (gtU.nzf)gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + (gtU.nzf)gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " + (gtU.nzf)gtU.nzf.nz_FSymbol + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', '' AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', '' AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', ISNULL(" + t.sd.SdStatus + ", 0) AS 'Ostatni status', ISNULL(" + t.sd.SdId + ", 0) AS 'Status id', " + ((int)eTypDokuMag.DokObrFin) + " AS " + t.sd.SdTypDok + ", " + (gtU.kh)gtU.kh.kh_Symbol + ", " + (gtU.nzf)gtU.nzf.nz_IdKontra + " AS " + (gtU.dok)gtU.dok.dok_OdbiorcaId + ", " + (gtU.nzf)gtU.nzf.nz_Typ + " AS " + (gtU.dok)gtU.dok.dok_Typ + ", 0 AS " + (gtU.dok)gtU.dok.dok_Podtyp + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + " FROM " + (gtU.na)gtU.na.nz__Finanse + SelectStatusyDokKoncowka(true, idikiRodzajDok, string.Empty, ostatniStatus, idikiGrupy, idikiCechy, dataOd, dataDo, "" + (gtU.nzf)gtU.nzf.nz_Id + "", "" + (gtU.nzf)gtU.nzf.nz_Typ + "", "0", "0", "" + (gtU.nzf)gtU.nzf.nz_IdKontra + "", "" + (gtU.nzf)gtU.nzf.nz_DataPowst + "");
+                sql = "SELECT " + gtU.nzf.nz_Id + " AS 'Id', " + gtU.nzf.nz_Id + " AS '" + t.sd.SdIdDok + "', " + gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Data) + "', " + gtU.nzf.nz_DataPowst + " AS '" + Znaczniki.GetZnacz(eFaktury.Termin) + "', " + gtU.nzf.nz_NrPelny + " AS '" + Znaczniki.GetZnacz(eFaktury.Nr) + "', " + t.adr.adr_NazwaPelna + " AS 'Kontrahent', " + gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaPierwotna) + "', " + gtU.nzf.nz_KwotaOderwana + " AS '" + Znaczniki.GetZnacz(eFaktury.KwotaDoZaplaty) + "', " + gtU.nzf.nz_FSymbol + " AS '" + Znaczniki.GetZnacz(eFaktury.Waluta) + "', '' AS '" + Znaczniki.GetZnacz(eFaktury.Podtytul) + "', '' AS '" + Znaczniki.GetZnacz(eFaktury.Uwagi) + "', ISNULL(" + t.sd.SdStatus + ", 0) AS 'Ostatni status', ISNULL(" + t.sd.SdId + ", 0) AS 'Status id', " + ((int)eTypDokuMag.DokObrFin) + " AS " + t.sd.SdTypDok + ", " + gtU.kh.kh_Symbol + ", " + gtU.nzf.nz_IdKontra + " AS " + gtU.dok.dok_OdbiorcaId + ", " + gtU.nzf.nz_Typ + " AS " + gtU.dok.dok_Typ + ", 0 AS " + gtU.dok.dok_Podtyp + ", " + t.ud.UdIdSzabl + ", " + t.ud.UdWzorzecId + ", " + t.ud.UdWzorzecTyp + ", " + t.ud.UdDokNazwa + " FROM " + gtU.na.nz__Finanse + SelectStatusyDokKoncowka(true, idikiRodzajDok, string.Empty, ostatniStatus, idikiGrupy, idikiCechy, dataOd, dataDo, "" + gtU.nzf.nz_Id + "", "" + gtU.nzf.nz_Typ + "", "0", "0", "" + gtU.nzf.nz_IdKontra + "", "" + gtU.nzf.nz_DataPowst + "");
             }
 
             bool ok = MsSqlU.ExeComToGrid(sql, grid, true);
@@ -1624,17 +1624,17 @@ namespace Pelmeto
                     gw.Columns[t.sd.SdTypDok.ToString()].Visible = false;
                     gw.Columns[t.sd.SdTypDok.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
-                    gw.Columns[(t.adr.kh_Symbol).ToString()].Visible = false;
-                    gw.Columns[(t.adr.kh_Symbol).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[t.adr.kh_Symbol.ToString()].Visible = false;
+                    gw.Columns[t.adr.kh_Symbol.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
-                    gw.Columns[((gtU.dok)gtU.dok.dok_OdbiorcaId).ToString()].Visible = false;
-                    gw.Columns[((gtU.dok)gtU.dok.dok_OdbiorcaId).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[gtU.dok.dok_OdbiorcaId.ToString()].Visible = false;
+                    gw.Columns[gtU.dok.dok_OdbiorcaId.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
-                    gw.Columns[((gtU.dok)gtU.dok.dok_Typ).ToString()].Visible = false;
-                    gw.Columns[((gtU.dok)gtU.dok.dok_Typ).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[gtU.dok.dok_Typ.ToString()].Visible = false;
+                    gw.Columns[gtU.dok.dok_Typ.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
-                    gw.Columns[((gtU.dok)gtU.dok.dok_Podtyp).ToString()].Visible = false;
-                    gw.Columns[((gtU.dok)gtU.dok.dok_Podtyp).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[gtU.dok.dok_Podtyp.ToString()].Visible = false;
+                    gw.Columns[gtU.dok.dok_Podtyp.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
                     gw.Columns[t.ud.UdIdSzabl.ToString()].Visible = false;
                     gw.Columns[t.ud.UdIdSzabl.ToString()].OptionsColumn.ShowInCustomizationForm = false;
@@ -1649,11 +1649,11 @@ namespace Pelmeto
                     gw.Columns[t.ud.UdDokNazwa.ToString()].OptionsColumn.ShowInCustomizationForm = false;
 
                     //ukryte kolumny
-                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Podtytul).ToString()].Visible = false;
-                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Podtytul).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Podtytul)].Visible = false;
+                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Podtytul)].OptionsColumn.ShowInCustomizationForm = false;
 
-                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Uwagi).ToString()].Visible = false;
-                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Uwagi).ToString()].OptionsColumn.ShowInCustomizationForm = false;
+                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Uwagi)].Visible = false;
+                    gw.Columns[Znaczniki.GetZnacz(eFaktury.Uwagi)].OptionsColumn.ShowInCustomizationForm = false;
 
                     grid.Select();
                 }
@@ -1710,7 +1710,7 @@ namespace Pelmeto
             // test is "< 1 June". A value of -1 in the group or feature lists also admits
             // customers without a group or without any feature. The warehouse filter is skipped
             // for cash documents.
-            zapytanie = " INNER JOIN " + (gtU.na)gtU.na.adr__Ewid + " ON " + (gtU.adr)gtU.adr.adr_IdObiektu + " = " + poleIdKh + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + poleTypDok + " AND " + t.ud.UdDokPodTyp + " = " + polePodTypDok + " AND " + t.ud.UdRodzajTransakcjiVAT + " = " + poleRodzajTransakcjiVAT + " LEFT OUTER JOIN ( SELECT RANK() OVER (PARTITION BY " + t.sd.SdIdDok + " ORDER BY " + t.sd.SdId + " DESC) r, * FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdTypDok + " = " + (dokFin ? (int)eTypDokuMag.DokObrFin : (int)eTypDokuMag.Dokument) + ") st ON " + poleIdDok + " = st." + t.sd.SdIdDok + " AND st.r = 1 LEFT OUTER JOIN " + (gtU.na)gtU.na.kh__Kontrahent + " ON " + (gtU.kh)gtU.kh.kh_Id + " = " + poleIdKh + " LEFT OUTER JOIN " + (gtU.na)gtU.na.gt__Grupa + " ON " + (gtU.grk)gtU.grk.grk_Id + " = " + (gtU.kh)gtU.kh.kh_IdGrupa + " WHERE " + poleData + " >= " + kU.d(dataOd) + " AND " + poleData + " < " + kU.d(dataDo.AddDays(1)) + (dokFin ? "" : (idikiMag.Length > 0 ? " AND " + (gtU.dok)gtU.dok.dok_IdMagazynu + " IN (" + idikiMag + ")" : "")) + warunekRodzaju + (ostatniStatus == 0 ? "" : " AND " + t.sd.SdStatus + " = " + (int)ostatniStatus) + ((idikiGrupy.Length == 0) ? "" : " AND (" + (gtU.kh)gtU.kh.kh_IdGrupa + " IN(" + idikiGrupy + ")" + (idikiGrupy.Contains("-1") ? " OR " + (gtU.kh)gtU.kh.kh_IdGrupa + " IS NULL" : "") + ")") + ((idikiCechy.Length == 0) ? "" : " AND (" + poleIdKh + " IN(SELECT " + (gtU.ck)gtU.ck.ck_IdObiektu + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdCechy + " IN (" + idikiCechy + "))" + (idikiCechy.Contains("-1") ? " OR (SELECT TOP 1 " + (gtU.ck)gtU.ck.ck_IdCechy + " FROM " + (gtU.na)gtU.na.kh_CK + " WHERE " + (gtU.ck)gtU.ck.ck_IdObiektu + " = " + poleIdKh + ") IS NULL" : "") + ")");
+            zapytanie = " INNER JOIN " + gtU.na.adr__Ewid + " ON " + gtU.adr.adr_IdObiektu + " = " + poleIdKh + " AND " + t.adr.adr_TypAdresu + " = 1 INNER JOIN " + eTabl.Zzzqa_Inv_UstawieniaDok + " ON " + t.ud.UdDokTyp + " = " + poleTypDok + " AND " + t.ud.UdDokPodTyp + " = " + polePodTypDok + " AND " + t.ud.UdRodzajTransakcjiVAT + " = " + poleRodzajTransakcjiVAT + " LEFT OUTER JOIN ( SELECT RANK() OVER (PARTITION BY " + t.sd.SdIdDok + " ORDER BY " + t.sd.SdId + " DESC) r, * FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdTypDok + " = " + (dokFin ? (int)eTypDokuMag.DokObrFin : (int)eTypDokuMag.Dokument) + ") st ON " + poleIdDok + " = st." + t.sd.SdIdDok + " AND st.r = 1 LEFT OUTER JOIN " + gtU.na.kh__Kontrahent + " ON " + gtU.kh.kh_Id + " = " + poleIdKh + " LEFT OUTER JOIN " + gtU.na.gt__Grupa + " ON " + gtU.grk.grk_Id + " = " + gtU.kh.kh_IdGrupa + " WHERE " + poleData + " >= " + kU.d(dataOd) + " AND " + poleData + " < " + kU.d(dataDo.AddDays(1)) + (dokFin ? "" : (idikiMag.Length > 0 ? " AND " + gtU.dok.dok_IdMagazynu + " IN (" + idikiMag + ")" : "")) + warunekRodzaju + (ostatniStatus == 0 ? "" : " AND " + t.sd.SdStatus + " = " + (int)ostatniStatus) + ((idikiGrupy.Length == 0) ? "" : " AND (" + gtU.kh.kh_IdGrupa + " IN(" + idikiGrupy + ")" + (idikiGrupy.Contains("-1") ? " OR " + gtU.kh.kh_IdGrupa + " IS NULL" : "") + ")") + ((idikiCechy.Length == 0) ? "" : " AND (" + poleIdKh + " IN(SELECT " + gtU.ck.ck_IdObiektu + " FROM " + gtU.na.kh_CK + " WHERE " + gtU.ck.ck_IdCechy + " IN (" + idikiCechy + "))" + (idikiCechy.Contains("-1") ? " OR (SELECT TOP 1 " + gtU.ck.ck_IdCechy + " FROM " + gtU.na.kh_CK + " WHERE " + gtU.ck.ck_IdObiektu + " = " + poleIdKh + ") IS NULL" : "") + ")");
 
             return zapytanie;
         }
@@ -1724,7 +1724,7 @@ namespace Pelmeto
         {
             try
             {
-                string zapytanie = "SELECT " + (gtU.ckh)gtU.ckh.ckh_Id + " AS 'Id', " + (gtU.ckh)gtU.ckh.ckh_Nazwa + " AS 'Nazwa' FROM " + (gtU.na)gtU.na.kh_CKh + " ORDER BY " + (gtU.ckh)gtU.ckh.ckh_Nazwa + "";
+                string zapytanie = "SELECT " + gtU.ckh.ckh_Id + " AS 'Id', " + gtU.ckh.ckh_Nazwa + " AS 'Nazwa' FROM " + gtU.na.kh_CKh + " ORDER BY " + gtU.ckh.ckh_Nazwa + "";
                 DataTable dt = MsSqlU.ExeComToDataTable(zapytanie);
                 if (zerowyWiersz.Length > 0)
                 {

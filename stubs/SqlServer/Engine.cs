@@ -218,7 +218,6 @@ namespace SqlServerStandIn
             else return m;
             i = m.IndexOf(" - should"); if (i > 0) m = m.Substring(0, i);
             return "Invalid column name '" + m.Trim('"') + "'.";
-            return m;
         }
 
         public void Zmieniono() { typy = null; }

@@ -251,7 +251,7 @@ namespace Pelmeto.Tests
         [Fact]
         public void SzablonyWidokZFiltrem_DodanieZKontrolaZnacznikowIPowielenie()
         {
-            int sms = Dane.Szablon(env, "Widok SMS", "", "SMS <Dokument - Numer>", 1, 2);
+            Dane.Szablon(env, "Widok SMS", "", "SMS <Dokument - Numer>", 1, 2);
             env.Ui(() =>
             {
                 Srodowisko.Wywolaj(Okno, "nbWidSzablonyWiad_LinkClicked", null, null);
