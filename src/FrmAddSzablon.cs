@@ -106,7 +106,7 @@ namespace Pelmeto
         private void FrmAddSzablon_Load(object sender, EventArgs e)
         {
             foreach (en.TypWiad item in Enum.GetValues(typeof(en.TypWiad)))
-                if ((int)item != 0)
+                if (item != en.TypWiad.Wszystkie)
                     comboTypWiad.Properties.Items.Add(
                         new ImageComboBoxItem(en.Get(item), (int)item));
             // Item 0 of each enum is left out of the list, so 1 is the first selectable value.
@@ -116,7 +116,7 @@ namespace Pelmeto
 
 
             foreach (en.TypSzabl item in Enum.GetValues(typeof(en.TypSzabl)))
-                if ((int)item != 0)
+                if (item != en.TypSzabl.Wszystkie)
                     comboTypSzablonu.Properties.Items.Add(
                         new ImageComboBoxItem(en.Get(item), (int)item));
             // Assigning the type raises comboTypSzablonu_SelectedIndexChanged. That handler hides
@@ -198,7 +198,7 @@ namespace Pelmeto
         private void UstawMenuZnacznikow()
         {
             //Kontrahent
-            for (t.adr a = t.adr.adr_NazwaPelna; (int)a <= 8; a++)
+            for (t.adr a = t.adr.adr_NazwaPelna; a <= t.adr.kh_EMail; a++)
             {
                 DevExpress.XtraBars.BarButtonItem bb =
                 new DevExpress.XtraBars.BarButtonItem(this.barManager1, en.Get(eTabl.kh__Kontrahent) + " - " + t.Get(a));
@@ -207,7 +207,7 @@ namespace Pelmeto
             }
 
             //Dokument
-            for (eFaktury z = eFaktury.PoczLista; (int)z <= 12; z++)
+            for (eFaktury z = eFaktury.PoczLista; z <= eFaktury.Waluta; z++)
             {
                 DevExpress.XtraBars.BarButtonItem bb =
                 new DevExpress.XtraBars.BarButtonItem(this.barManager1, Znaczniki.GetZnacz(eFaktury.NazwaTab) + " - " + Znaczniki.GetZnacz(z));

@@ -22,7 +22,7 @@ namespace Pelmeto
       else
           splitContainerControl1.PanelVisibility = SplitPanelVisibility.Panel1;
 
-      if (_flTabl == default(eTabl) || _flTabl == eTabl.kh__Kontrahent || _flTabl == eTabl.Zzzqa_Inv_Uprawnienia
+      if (_flTabl == eTabl.NieWybrano || _flTabl == eTabl.kh__Kontrahent || _flTabl == eTabl.Zzzqa_Inv_Uprawnienia
         || _flTabl == eTabl.Zzzqa_Inv_StatusDok || _flTabl == eTabl.Zest_Inv_DokFinansowe)
       {
         llblDodaj.Visible = false;

@@ -401,12 +401,12 @@ namespace Pelmeto {
                         foreach(DataRow dr in drzs) {
                             // Only rows whose last status is 2 or 6 are changed, to 3 and 7
                             // respectively. All other checked rows are skipped without a message.
-                            if((int)dr["Ostatni status"] == 2) {
+                            if((int)dr["Ostatni status"] == (int)eStatusDok.Niewysl) {
                                 string sql = "UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "
                                     + t.sd.SdStatus + " = 3 " +
                                     "WHERE " + t.sd.SdId + " = " + dr["Status id"];
                                 MsSqlU.ExeCom(sql);
-                            } else if((int)dr["Ostatni status"] == 6) {
+                            } else if((int)dr["Ostatni status"] == (int)eStatusDok.ZmodyfNiewysl) {
                                 string sql = "UPDATE " + eTabl.Zzzqa_Inv_StatusDok + " SET "
                                 + t.sd.SdStatus + " = 7 " +
                                 "WHERE " + t.sd.SdId + " = " + dr["Status id"];

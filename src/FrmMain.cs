@@ -570,7 +570,7 @@ namespace Pelmeto
                 flToGrid = false;
 
                 // zazwyczaj start programu wtedy nie zapis  
-                if (_flTabl != 0) 
+                if (_flTabl != eTabl.NieWybrano) 
                 {
                     tab.SaveGridLayout(_flTabl, mainView);
                 }

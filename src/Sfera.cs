@@ -481,7 +481,7 @@ namespace Pelmeto
             DateTime minData = DateTime.Today.AddDays(liczbaDniWstecz * -1); //data - liczbaDniWstecz
             DateTime dataStatusu = (DateTime)rowDok[t.sd.SdDataStatusu.ToString()];
 
-            if ((int)rowDok["Ostatni status"] == 2)
+            if ((int)rowDok["Ostatni status"] == (int)eStatusDok.Niewysl)
             { //nowo dodany dokuemnt
                 if ((Boolean)rowDok[t.ud.UdWysylaj.ToString()] == true)
                 {
