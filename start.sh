@@ -11,7 +11,7 @@ sql=$!
 dotnet stubs/SmsGateway/bin/Debug/net10.0/SmsGatewayStandIn.dll --port 8081 --data data/sms &
 sms=$!
 trap 'kill $sql $sms 2>/dev/null' EXIT
-# The program lives in the system tray (Opcje > tray); give a bare X display one.
+# The program lives in the system tray (Opcje > Inne); give a bare X display one.
 if command -v trayer >/dev/null && ! pgrep -x trayer >/dev/null; then
   trayer --edge top --align right --widthtype pixel --width 60 --height 24 &
 fi

@@ -15,7 +15,7 @@ namespace Pelmeto
         public const string ZalaczKreska = "_";
 
         /// <summary>
-        /// Dopuszczalne wyceniki plików z załącznikami
+        /// Dopuszczalne rozszerzenia plików z załącznikami
         /// </summary>
         public const string ZalaczRozsz = "*.pdf;*.doc;*.rtf;*.xls";
 

@@ -83,8 +83,8 @@ namespace Pelmeto
                         frm.Worker.DoWork += Sfera.WyslijDokumenty;
                         frm.Worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
 
-                        // Stays stopped while the modal dialog pumps messages. The tick restarts
-                        // it only after this method returns.
+                        // Stopped for the send; Worker_RunWorkerCompleted starts it again when the
+                        // send completes.
                         timerSprawdzanie.Stop();
                         txtNastepneSprawdzanie.Visible = false;
                         txtStatus.Text = "Wysyłanie dokumentów";

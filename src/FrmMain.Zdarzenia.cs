@@ -546,8 +546,8 @@ namespace Pelmeto {
                 if((bool)dr[t.us.UsSprCo.ToString()] && interval > 0) {
                     // If today's start time is still ahead, step back one day so the grid stays
                     // anchored to the start time. Example: start 22:00, interval 60, now 10:10.
-                    // The anchor becomes yesterday 22:00 and the loop lands on today 10:22... in
-                    // fact on 11:00, since each step is 60 minutes from 22:00.
+                    // The anchor becomes yesterday 22:00 and the loop lands on today 11:00, since
+                    // each step is 60 minutes from 22:00.
                     if(poczatkoweSprawdzenie > czasOdniesienia)
                         poczatkoweSprawdzenie = poczatkoweSprawdzenie.AddDays(-1d);
                     czasNastepnego = poczatkoweSprawdzenie;

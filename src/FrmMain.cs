@@ -187,9 +187,9 @@ namespace Pelmeto
                 viewWiad.OptionsView.ShowFooter = false;
                 viewWiad.OptionsBehavior.Editable = false;
 
-                // A second level is added to the main grid so each document row can expand into
-                // its status history. The relation name must match the relation in the DataSet
-                // bound to gridMain, or the detail level stays empty.
+                // A second level (relation "Historia statusów") is registered on gridMain; the
+                // tables bound to it carry no such relation, so the status history is shown in
+                // gridWiad (mainView_FocusedRowChanged).
                 viewLevel = new GridView();
                 gridMain.ViewCollection.Add(viewLevel);
                 viewLevel.OptionsView.ShowGroupPanel = false;
@@ -225,7 +225,7 @@ namespace Pelmeto
                 glo.SprOstatnieChange += new glo.ChangingHandler(glo_SprOstatnieChange);
                 glo.SprNastepneChange += new glo.ChangingHandler(glo_SprNastepneChange);
 
-                // The one-second timer keeps the clock in the status bar up to date.
+                // The one-second timer keeps the date in the status bar up to date.
                 System.Windows.Forms.Timer data = new System.Windows.Forms.Timer();
                 data.Tick += new EventHandler(data_Tick);
                 data.Interval = 1000;

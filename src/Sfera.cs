@@ -227,10 +227,10 @@ namespace Pelmeto
                             uw.WzorzecWydruku = idWzorca;
                             uw.IloscKopii = (int)row[t.us.UsDrukIloscKopii.ToString()];
 
-                            // Warehouse documents are loaded through Dokumenty; every other type
-                            // is loaded as a financial document through FinManager.
+                            // Trade and warehouse documents are loaded through Dokumenty; every other
+                            // type is loaded as a financial document through FinManager.
                             if ((en.TypDok)wiersz[t.sd.SdTypDok.ToString()] != en.TypDok.HandloweMagaz)
-                            { //drukowanie faktury                            
+                            { //dokumenty finansowe
                                 FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)wiersz[t.sd.SdIdDok.ToString()]) as FinDokument;
                                 try { drukFak.DrukujWgUstawien(uw); }
                                 finally { drukFak.Zamknij(); }
@@ -822,7 +822,7 @@ namespace Pelmeto
          /// <summary>
         /// Drukuje dokument (faktura lub magazyn) do pliku PDF
         /// </summary>
-        /// <param name="rowDok">Wiersz DataRow tabeli mag+_dokument lub fk</param>
+        /// <param name="rowDok">Wiersz DataRow tabeli dok__Dokument lub nz__Finanse</param>
         /// <param name="nazwaPliku">Nazwa (ścieżka) dokumentu zapisywanego pliku</param>
         /// <param name="idWzorca">Id wzorca wydruku</param>
         /// <param name="typWzorca">Typ wzorca wydruku</param>
@@ -866,18 +866,18 @@ namespace Pelmeto
                 }
 
                 if ((en.TypDok)rowDok[t.sd.SdTypDok.ToString()] != en.TypDok.HandloweMagaz)
-                { //faktury i korekty
+                { //dokumenty finansowe
                     FinDokument drukFak = Subiekt.FinManager.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as FinDokument;
                     try { drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf); }
                     finally { drukFak.Zamknij(); }
                 }
                 else
-                { //dokumenty magazynowe
+                { //dokumenty handlowe i magazynowe
                     SuDokument drukFak = Subiekt.Dokumenty.Wczytaj((int)rowDok[t.sd.SdIdDok.ToString()]) as SuDokument;
                     try
                     {
                         drukFak.DrukujDoPliku(nazwaPliku, TypPlikuEnum.gtaTypPlikuPdf);
-                        // Library attachments are exported only for warehouse documents, and only when the
+                        // Library attachments are exported only for trade and warehouse documents, and only when the
                         // attachments setting is on. Each one is saved as "<id>_<name>.<type>" in the PDF
                         // folder.
                         if (zalaczniki)

@@ -522,7 +522,7 @@ namespace Pelmeto
         /// Formats a decimal with a one-character decimal separator, using the default "N2". When
         /// the marker has a bare "%" with nothing after it, "," is used as the decimal separator
         /// and every "," is then stripped. In that case 1234.5 becomes "123450" under a culture
-        /// whose group separator is not ",".
+        /// whose group separator is "," (e.g. en-US), and "1 23450" under pl-PL.
         /// </summary>
         static string DecimalFormat(decimal value, string format, string sep, string sep0)
         {
@@ -767,8 +767,9 @@ namespace Pelmeto
             if (bl != null)
                 return bl;
 
-            // The loop runs from the last match back, but each marker checked is hidden with '#'
-            // of the same length, so indices stay valid. Whatever is not hidden is then caught by
+            // Matches are collected right to left, so going from the last index down visits the
+            // markers in text order; each marker checked is hidden with '#' of the same length, so
+            // indices stay valid. Whatever is not hidden is then caught by
             // the final pattern.
             matches = Regex.Matches(text, PatternZnacznikiZnane(), RegexOptions.RightToLeft);
             for (int i = matches.Count - 1; i >= 0; i--)

@@ -215,7 +215,7 @@ namespace Pelmeto
                     // A document type outside it never gets a status row.
                     string typyDok = TypyDokTrigger();
 
-                    // Insert trigger, part one: it reads the id, type and subtype into scalar
+                    // Insert trigger: it reads the id, type and subtype into scalar
                     // variables. When Inserted holds several rows, only one row's values end up in
                     // the variables.
                     zapytanie = "CREATE TRIGGER zzzqaInv_dokDocument_Insert" + Environment.NewLine +
@@ -1084,8 +1084,8 @@ namespace Pelmeto
         }
 
         /// <summary>
-        /// This grid stores and restores its layout under the templates key, the same key
-        /// SzablonyToGrid uses. The adapter must already have an UpdateCommand, because its
+        /// This grid stores and restores its layout under its own key, Zzzqa_Inv_UstawieniaDok.
+        /// The adapter must already have an UpdateCommand, because its
         /// connection is reused for the select.
         /// </summary>
         public static bool KonfigDokToGrid(GridControl grid, bool saveLayout, bool restoreLayout, SqlDataAdapter adapter)
@@ -1668,7 +1668,7 @@ namespace Pelmeto
 
 
         /// <summary>
-        /// With dokfin true the document id is negated; the only call shown passes false.
+        /// With dokfin true the document id is negated; its only caller passes false.
         /// </summary>
         private static string SelectStatusy(bool dokfin)
         {
