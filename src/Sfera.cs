@@ -713,19 +713,19 @@ namespace Pelmeto
                             counter++;
                         }
                     }
-                    else glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.None, "", "Brak nr telefonu odbiorcy");
+                    else glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.Brak, "", "Brak nr telefonu odbiorcy");
                 }
                 else
                 {
                     // When no SMS template is linked, an empty SMS status is recorded.
-                    glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.None, "", "");
+                    glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.Brak, "", "");
                 }
                 
             }
             catch (Exception ex)
             {
                 sbLogi.AppendLine("Błąd przy wysyłaniu SMS: " + ex.Message);
-                glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.None, string.Empty, "Błąd: " + ex.Message);
+                glo.ZapiszStatusDokSms(rowsDok, SmsU.OperatorSms.Brak, string.Empty, "Błąd: " + ex.Message);
             }
 
             return string.Empty;
@@ -800,17 +800,17 @@ namespace Pelmeto
                                 counter++;
                             }
                         }
-                        else glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.None, "", "Brak nr telefonu odbiorcy");
+                        else glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.Brak, "", "Brak nr telefonu odbiorcy");
                     }
                     else
                     {
-                        glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.None, "", "");
+                        glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.Brak, "", "");
                     }
                 }
                 catch (Exception ex)
                 {
                     sbLogi.AppendLine("Błąd przy wysyłaniu SMS: " + ex.Message);
-                    glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.None, string.Empty, "Błąd: " + ex.Message);
+                    glo.ZapiszStatusDokSms(rowDok["Status id"], SmsU.OperatorSms.Brak, string.Empty, "Błąd: " + ex.Message);
                 }
 
 

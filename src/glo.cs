@@ -95,7 +95,7 @@ namespace Pelmeto
                     ") SELECT " + t.sd.SdIdDok + ", @st, GETDATE(), @uz, " + t.sd.SdTypDok + ", " + t.sd.SdSmsOperator + ", " + t.sd.SdSmsId + ", " + t.sd.SdSmsStatus + " FROM " + eTabl.Zzzqa_Inv_StatusDok + " WHERE " + t.sd.SdId + " = @id",
                     P("@id", idStatusu), P("@st", (int)eStatusDok.Wyslany), P("@uz", IdZalogowany));
                 if (ostatni != (int)eStatusDok.Wyslany && ostatni != (int)eStatusDok.ZmodyfWyslany)
-                    ZapiszStatusDokSms(idStatusu, SmsU.OperatorSms.None, null, null);
+                    ZapiszStatusDokSms(idStatusu, SmsU.OperatorSms.Brak, null, null);
             }
             else
                 DodajStatusDok(row[t.sd.SdIdDok.ToString()], row[t.sd.SdTypDok.ToString()], eStatusDok.Wyslany);

@@ -16,8 +16,8 @@ namespace Pelmeto.Utils
     {
         public static string AdresApi = Environment.GetEnvironmentVariable("PELMETO_SMS_URL") ?? "";
 
-        /// <summary>Brak and None are one value (no operator); the operators follow in the order Wiadomosci needs.</summary>
-        public enum OperatorSms { Brak = 0, None = 0, SMSAPI = 1 }
+        /// <summary>Brak is no operator; the operators follow in the order Wiadomosci needs.</summary>
+        public enum OperatorSms { Brak = 0, SMSAPI = 1 }
 
         /// <summary>FormatKrajowy2: a Polish mobile number as 48 followed by its 9 digits (48601234567).</summary>
         public enum FormatNumerow { FormatKrajowy2 }

@@ -1,4 +1,4 @@
-// The parts the jobs rest on: the database triggers, mail and SMS, the connection dialog, the progress form, the
+// The parts the program's tasks rest on: the database triggers, mail and SMS, the connection dialog, the progress form, the
 // connection settings file and the password coding.
 using System;
 using System.Collections.Generic;

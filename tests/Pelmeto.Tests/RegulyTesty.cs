@@ -1,4 +1,4 @@
-// The rules the jobs rest on: placeholders, their checks, recipients, the rules of automatic sending,
+// The rules the program's tasks rest on: placeholders, their checks, recipients, the rules of automatic sending,
 // the schedule of checks and the version check.
 using System;
 using System.Collections.Generic;

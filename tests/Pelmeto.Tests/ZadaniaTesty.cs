@@ -1,4 +1,4 @@
-// One short test for each job of the program, started the way a user starts it: through FrmMain's
+// One short test for each task of the program, started the way a user starts it: through FrmMain's
 // handlers, its forms and the stand-ins.
 using System;
 using System.Collections.Generic;
